@@ -1,0 +1,14 @@
+namespace MidiJack
+{
+    public enum MidiChannel
+    {
+        /// <summary>
+        /// Ch1 is 0, so channel n has value n-1; All is 16.
+        /// </summary>
+        Ch1, Ch2, Ch3, Ch4,
+        Ch5, Ch6, Ch7, Ch8,
+        Ch9, Ch10, Ch11, Ch12,
+        Ch13, Ch14, Ch15, Ch16,
+        All
+    }
+}
