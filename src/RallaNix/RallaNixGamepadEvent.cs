@@ -96,6 +96,13 @@ public class RallaNixGamepadEvent
         threshold.dropdown.value=1;
         threshold.dropdown.value=0;
         threshold.dropdown.onValueChanged.AddListener(delegate{
+            List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+            if (selected!=null && selected.Count>0) {
+                for (int i=0; i<selected.Count; i++) {
+                    // Column 2 of the LED table holds the threshold, as the mapped value.
+                    mapper.GetOverlayList().GetCurrentMap().GetMapLED()[selected[i],2]=RallaNixMapper.threshold_vals[threshold.dropdown.value];
+                }
+            }
             mapper.Save();
         });
         text_threshold = new NorsanexText(game_event, "Threshold", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);

@@ -223,9 +223,8 @@ namespace RallaNix {
 					break;
 				}
 			}
-			// Only the low 7 bits of pitch decide the checkbox: any nonzero low bits show it
-			// unchecked, and zero shows it checked.
-			if(((int)pitch & 127) > 0) {
+			// Bit 7 of pitch decides the checkbox: set shows it unchecked, clear shows it checked.
+			if(((int)pitch & 128) > 0) {
 				radio_pitchbend_toggle = false;
 				pitchbend.button.image.overrideSprite = mapper.GetCheckOff();
 			} else {
