@@ -1263,6 +1263,12 @@ namespace RallaNix {
 			overlays.GetCurrentMap().Export(path);
 		}
 
+		public void ImportBackground(string path) {
+			Texture2D texture = new Texture2D(2, 2);
+			texture.LoadImage(File.ReadAllBytes(path));
+			overlay_panel.SetBG(Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
+		}
+
 
 
 		IEnumerator ReadVersion() {

@@ -1,7 +1,7 @@
-// Stand-in for Unity: the namespaces src/ names in its using directives.
-namespace UnityEngine { internal static class NamespaceMarker { } }
-namespace UnityEngine.UI { internal static class NamespaceMarker { } }
-namespace UnityEngine.Events { internal static class NamespaceMarker { } }
-namespace UnityEngine.EventSystems { internal static class NamespaceMarker { } }
-namespace UnityEngine.SceneManagement { internal static class NamespaceMarker { } }
-namespace UnityEngine.Networking { internal static class NamespaceMarker { } }
+// Stand-in for Unity: namespaces src/ names in using directives but takes no member from.
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene { public string name { get { return "Main"; } } }
+    public static class SceneManager { public static Scene GetActiveScene() { return new Scene(); } }
+}
+namespace UnityEngine.Networking { public static class NetworkingMarker { } }

@@ -1,0 +1,3 @@
+#define VERSION_MAJOR 0
+#define VERSION_MINOR 16
+#define VERSION_BUILD 0

@@ -1,0 +1,3 @@
+#define VERSION_MAJOR 0
+#define VERSION_MINOR 15
+#define VERSION_BUILD 16
