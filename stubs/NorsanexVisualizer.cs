@@ -15,6 +15,7 @@ namespace RallaNix {
 
         public void Close() {
             gameObject.SetActive(false);
+            print("Visualizer: closed");
         }
     }
 }

@@ -107,9 +107,8 @@ namespace RallaNix
         /// </summary>
         public static GameObject Instantiate(GameObject parent, string name, GameObject prefab)
         {
-            GameObject go = Object.Instantiate(prefab);
+            GameObject go = Object.Instantiate(prefab, parent.transform);
             go.name = name;
-            go.transform.SetParent(parent.transform, false);
             Place(go.GetComponent<RectTransform>());
             return go;
         }

@@ -107,6 +107,16 @@ public static class Host
         }
     }
 
+    /// <summary>The listings the console's `screen` commands printed in an output, in order.</summary>
+    public static string[] Screens(string output)
+    {
+        string[] parts = output.Split("== screen ==\n");
+        string[] screens = new string[parts.Length - 1];
+        for (int i = 1; i < parts.Length; i++)
+            screens[i - 1] = parts[i].Substring(0, parts[i].IndexOf("== end ==\n"));
+        return screens;
+    }
+
     static int FreePort()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

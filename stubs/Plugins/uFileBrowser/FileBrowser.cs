@@ -1,6 +1,7 @@
 // Stand-in for uFileBrowser's FileBrowser, a file dialog: nothing is drawn. The console's `choose PATH`
-// picks PATH in the open dialog (a folder takes FileName inside it) and invokes onFileSelected;
+// (may be "quoted") picks PATH in the open dialog (a folder takes FileName inside it) and invokes onFileSelected;
 // `choose` alone cancels. Either way the dialog closes itself.
+using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
@@ -16,9 +17,13 @@ namespace uFileBrowser {
         }
 
         private static void Choose(string path) {
+            path = path.Trim();
+            if (path.Length >= 2 && path[0] == '"' && path[path.Length - 1] == '"') {
+                path = path.Substring(1, path.Length - 2);
+            }
             FileBrowser browser = FindObjectOfType<FileBrowser>();
             if (browser == null) {
-                print("choose: no file dialog is open");
+                Console.WriteLine("choose: no file dialog is open");
                 return;
             }
             browser.gameObject.SetActive(false);

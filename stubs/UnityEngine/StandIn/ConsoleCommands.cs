@@ -4,10 +4,12 @@
 //   wait MS             run frames for MS milliseconds
 //   until TEXT [SECS]   run frames until a visible element's text or name contains TEXT (default 15 s; a
 //                       last word that is a number is SECS); prints "until: found TEXT" or "until: timeout TEXT"
-//   screen              "== screen ==", one line per visible element in draw order, "== end ==":
+//   screen              "== screen ==", one line per visible element (active, with a Graphic or Selectable,
+//                       of non-zero size, not clipped away) in draw order, "== end ==":
 //                       name [x,y,w,h] text="…" color=#RRGGBBAA (as drawn: a Selectable's colour tint
 //                       multiplies its target graphic's colour), plus caption="…" value=N (Dropdown),
-//                       input="…" (InputField), on=true|false (Toggle). Pixels, origin bottom-left.
+//                       input="…" (InputField), on=true|false (Toggle). Pixels, origin bottom-left; in names
+//                       and texts \ " newline are written \\ \" \n.
 //   move TARGET         put the pointer on TARGET (one frame)
 //   click TARGET        left button down on TARGET for one frame, up the next
 //   rclick TARGET       the same with the right button
@@ -65,11 +67,11 @@ namespace UnityEngine.StandIn
 
         internal static void Execute(string line)
         {
-            string l = line.Trim();
-            if (l.Length == 0 || l.StartsWith("#")) return;
-            int sp = l.IndexOf(' ');
-            string name = sp < 0 ? l : l.Substring(0, sp);
-            string rest = sp < 0 ? string.Empty : line.TrimStart().Substring(sp + 1);
+            line = line.TrimStart().TrimEnd('\r', '\n');
+            if (line.Trim().Length == 0 || line.StartsWith("#")) return;
+            int sp = line.IndexOf(' ');
+            string name = sp < 0 ? line : line.Substring(0, sp);
+            string rest = sp < 0 ? string.Empty : line.Substring(sp + 1);
             Action<string> h;
             if (!commands.TryGetValue(name, out h)) { Say("console: unknown command " + name); return; }
             try { h(rest); }
@@ -274,7 +276,7 @@ namespace UnityEngine.StandIn
         {
             GameObject go = d.go;
             StringBuilder sb = new StringBuilder();
-            sb.Append(go.name).Append(" [").Append(Px(d.rect.x)).Append(',').Append(Px(d.rect.y)).Append(',').Append(Px(d.rect.width)).Append(',').Append(Px(d.rect.height)).Append(']');
+            sb.Append(Escape(go.name)).Append(" [").Append(Px(d.rect.x)).Append(',').Append(Px(d.rect.y)).Append(',').Append(Px(d.rect.width)).Append(',').Append(Px(d.rect.height)).Append(']');
             sb.Append(" text=").Append(Quote(TextOf(d) ?? string.Empty));
             Graphic g = go.GetComponent<Graphic>();
             Selectable s = go.GetComponent<Selectable>();
@@ -300,6 +302,7 @@ namespace UnityEngine.StandIn
         }
 
         static string Px(float v) { return ((int)Math.Round(v)).ToString(CultureInfo.InvariantCulture); }
-        static string Quote(string s) { return "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r") + "\""; }
+        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r"); }
+        static string Quote(string s) { return "\"" + Escape(s) + "\""; }
     }
 }

@@ -110,11 +110,13 @@ namespace UnityEngine.StandIn
 
         internal static void RequestQuit(int code) { exitCode = code; quitRequested = true; }
 
-        // Ends the loop and the process, whatever threads the scripts left running.
+        // Ends the loop and the process, whatever threads the scripts left running: OnApplicationQuit, then
+        // the scene is torn down (OnDisable, OnDestroy), as Unity does on quitting.
         internal static void Exit()
         {
             foreach (MonoBehaviour s in Engine.scripts.ToArray())
                 if (!s.m_Destroyed && s.m_Awoken) Engine.Send(s, "OnApplicationQuit");
+            foreach (Transform root in Engine.roots.ToArray()) Engine.DestroyNow(root.m_GameObject);
             Console.Out.Flush();
             Console.Error.Flush();
             Environment.Exit(exitCode);

@@ -25,7 +25,7 @@ namespace UnityEngine.StandIn
         static GameObject hovered;
         static PointerEventData[] pointers = new PointerEventData[3];
 
-        // Every active UI object with an enabled Graphic or Selectable that is not wholly clipped, in draw order.
+        // Every active UI object with an enabled Graphic or Selectable, of non-zero size and not wholly clipped, in draw order.
         internal static List<Drawn> Visible()
         {
             List<Drawn> list = new List<Drawn>();
@@ -50,7 +50,7 @@ namespace UnityEngine.StandIn
                 float x0 = pos.x + scale.x * local.xMin, x1 = pos.x + scale.x * local.xMax, y0 = pos.y + scale.y * local.yMin, y1 = pos.y + scale.y * local.yMax;
                 Rect r = new Rect(Math.Min(x0, x1), Math.Min(y0, y1), Math.Abs(x1 - x0), Math.Abs(y1 - y0));
                 Rect vis = clipped ? Intersect(r, clip) : r;
-                if ((!clipped || (vis.width > 0 && vis.height > 0)) && Drawable(go))
+                if (vis.width > 0 && vis.height > 0 && Drawable(go))
                     list.Add(new Drawn { go = go, rect = r, visible = vis, order = order });
                 if (Clips(go)) { clip = clipped ? Intersect(clip, r) : r; clipped = true; }
             }

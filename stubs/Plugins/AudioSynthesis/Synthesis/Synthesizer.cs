@@ -56,7 +56,7 @@ namespace AudioSynthesis.Synthesis {
             }
         }
 
-        // immediate: silence at once; otherwise each voice fades out over a few milliseconds.
+        // immediate: silence at once; otherwise each voice fades out within about a fifth of a second.
         public void NoteOffAll(bool immediate) {
             lock (voices) {
                 if (immediate) {
