@@ -74,6 +74,8 @@ public static class Host
                 throw new TimeoutException("host ran past " + setup.Seconds + " s:\n" + output);
             }
             host.WaitForExit();
+            if (host.ExitCode != 0)
+                throw new Exception("host exited with " + host.ExitCode + ":\n" + output);
             return output.ToString();
         } finally {
             if (server != null) {
