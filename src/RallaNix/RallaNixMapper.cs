@@ -972,7 +972,10 @@ namespace RallaNix {
 	    }
 
 	    public void DevicesChanged() {
-	      	synthesizer.NoteOffAll(true);
+	    	// Called from the device thread, which Start begins before it makes the synthesizer.
+	    	if(synthesizer != null) {
+	      		synthesizer.NoteOffAll(true);
+	    	}
 	    	devices_changed = true;
 	    	new_layout = true;
 	    	clear_maps = true;

@@ -5,6 +5,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 
 class Program
@@ -23,56 +24,81 @@ class Program
                 port = int.Parse(args[++i]);
         }
 
-        // A proxied request names a foreign host; only a wildcard-host prefix accepts it.
-        HttpListener listener = new HttpListener();
-        listener.Prefixes.Add("http://*:" + port + "/");
+        // A plain TCP listener: the managed HttpListener fails in Start when a client connects while it
+        // starts (dotnet/corefx#35191), as the callers' wait for the port does.
+        TcpListener listener = new TcpListener(IPAddress.Any, port);
         listener.Start();
         Console.Error.WriteLine("UpdateServer: serving " + Path.GetFullPath(root) + " on port " + port);
 
         while (true)
         {
-            HttpListenerContext context = listener.GetContext();
-            try
+            using (TcpClient client = listener.AcceptTcpClient())
             {
-                Handle(context, root);
+                try
+                {
+                    Handle(client.GetStream(), root);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("UpdateServer: " + e.Message);
+                }
             }
-            catch (Exception e)
-            {
-                Console.Error.WriteLine("UpdateServer: " + e.Message);
-            }
-            context.Response.Close();
         }
     }
 
-    static void Handle(HttpListenerContext context, string root)
+    /// <summary>
+    /// One request a connection: the request line (a proxied one names the whole URL), headers, then a
+    /// body of Content-Length bytes; the answer closes the connection.
+    /// </summary>
+    static void Handle(NetworkStream stream, string root)
     {
-        HttpListenerRequest request = context.Request;
-        HttpListenerResponse response = context.Response;
-        string path = request.Url.AbsolutePath;
+        string line = ReadLine(stream);
+        if (string.IsNullOrEmpty(line))
+            return;
+        string[] request = line.Split(' ');
+        int length = 0;
+        string header;
+        while (!string.IsNullOrEmpty(header = ReadLine(stream)))
+            if (header.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                length = int.Parse(header.Substring(15).Trim());
+        string path = new Uri(new Uri("http://localhost"), request[1]).AbsolutePath;
 
-        if (request.HttpMethod == "POST")
+        if (request[0] == "POST")
         {
-            string body;
-            using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
-                body = reader.ReadToEnd();
-            Console.WriteLine("POST " + path + " " + body);
-            response.StatusCode = 200;
+            byte[] body = new byte[length];
+            for (int read = 0, n = 1; read < length && n > 0; read += n)
+                n = stream.Read(body, read, length - read);
+            Console.WriteLine("POST " + path + " " + Encoding.UTF8.GetString(body));
+            Respond(stream, "200 OK", "text/plain", new byte[0]);
             return;
         }
 
         string[] parts = path.Trim('/').Split('/');
         string file = parts.Length == 2 && Array.IndexOf(channels, parts[0]) >= 0 ? Path.Combine(root, parts[0], parts[1]) : null;
 
-        if (request.HttpMethod != "GET" || file == null || !File.Exists(file))
+        if (request[0] != "GET" || file == null || !File.Exists(file))
         {
-            response.StatusCode = 404;
+            Respond(stream, "404 Not Found", "text/plain", new byte[0]);
             return;
         }
 
-        byte[] data = File.ReadAllBytes(file);
-        response.StatusCode = 200;
-        response.ContentType = file.EndsWith(".bin") ? "application/octet-stream" : "text/plain";
-        response.ContentLength64 = data.Length;
-        response.OutputStream.Write(data, 0, data.Length);
+        Respond(stream, "200 OK", file.EndsWith(".bin") ? "application/octet-stream" : "text/plain", File.ReadAllBytes(file));
+    }
+
+    static string ReadLine(NetworkStream stream)
+    {
+        StringBuilder line = new StringBuilder();
+        int b;
+        while ((b = stream.ReadByte()) >= 0 && b != '\n')
+            if (b != '\r')
+                line.Append((char)b);
+        return b < 0 && line.Length == 0 ? null : line.ToString();
+    }
+
+    static void Respond(NetworkStream stream, string status, string type, byte[] data)
+    {
+        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n");
+        stream.Write(head, 0, head.Length);
+        stream.Write(data, 0, data.Length);
     }
 }

@@ -8,7 +8,8 @@
 //                       of non-zero size, not clipped away) in draw order, "== end ==":
 //                       name [x,y,w,h] text="…" color=#RRGGBBAA (as drawn: a Selectable's colour tint
 //                       multiplies its target graphic's colour), plus caption="…" value=N (Dropdown),
-//                       input="…" (InputField), on=true|false (Toggle). Pixels, origin bottom-left; in names
+//                       input="…" (InputField), on=true|false (Toggle), sprite="…" (an Image's overrideSprite,
+//                       e.g. a checkbox's check-on/check-off). Pixels, origin bottom-left; in names
 //                       and texts \ " newline are written \\ \" \n.
 //   move TARGET         put the pointer on TARGET (one frame)
 //   click TARGET        left button down on TARGET for one frame, up the next
@@ -18,6 +19,8 @@
 //                       OnGUI's ScrollWheel Event.delta.y = -3*DELTA; then one more frame
 //   key K1[+K2…]        hold KeyCodes (e.g. LeftControl+Q) for one frame (GetKeyDown), release the next
 //                       (GetKeyUp); Return/Backspace/printable keys also reach a focused InputField
+//   hold K1[+K2…]       press KeyCodes and keep them held (e.g. LeftControl for a Ctrl+click); one frame
+//   release K1[+K2…]    release held KeyCodes; one frame
 //   type TEXT           each character: its key down and Input.inputString for one frame (a focused
 //                       InputField appends it), key up the next
 //   pick DROPDOWN OPTION set the dropdown's value to the option whose text is OPTION (or #N for index N),
@@ -60,6 +63,8 @@ namespace UnityEngine.StandIn
                 Player.Frame();
             });
             Register("key", Key);
+            Register("hold", a => Hold(a, true));
+            Register("release", a => Hold(a, false));
             Register("type", a => { foreach (char c in a) TypeChar(c); });
             Register("pick", Pick);
             Register("quit", a => Player.RequestQuit(0));
@@ -166,6 +171,17 @@ namespace UnityEngine.StandIn
             Input.s_InputString = typed.ToString();
             Player.Frame();
             foreach (KeyCode k in keys) Input.Release(k);
+            Player.Frame();
+        }
+
+        static void Hold(string a, bool press)
+        {
+            foreach (string k in a.Trim().Split('+'))
+            {
+                KeyCode kc;
+                if (!Enum.TryParse(k.Trim(), true, out kc)) { Say("console: no key " + k.Trim()); return; }
+                if (press) Input.Press(kc); else Input.Release(kc);
+            }
             Player.Frame();
         }
 
@@ -286,6 +302,8 @@ namespace UnityEngine.StandIn
             if (dd != null) sb.Append(" caption=").Append(Quote(dd.captionText != null ? dd.captionText.text : string.Empty)).Append(" value=").Append(dd.value);
             InputField f = go.GetComponent<InputField>();
             if (f != null) sb.Append(" input=").Append(Quote(f.text));
+            Image im = g as Image;
+            if (im != null && im.m_OverrideSprite != null) sb.Append(" sprite=").Append(Quote(im.m_OverrideSprite.name));
             Toggle tg = go.GetComponent<Toggle>();
             if (tg != null) sb.Append(" on=").Append(tg.isOn ? "true" : "false");
             return sb.ToString();
