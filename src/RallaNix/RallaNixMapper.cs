@@ -143,6 +143,8 @@ namespace RallaNix {
         	hex = Resources.Load<Sprite>("UI/hex");
 
 			overlays = new RallaNixOverlayList(this);
+			// The device thread that this starts calls DevicesChanged, which needs the synthesizer.
+			synthesizer = new Synthesizer(44100, 2, 1024, 1);
 			norsanex_devices = new RallaNixDevices(this);
         	app_version = new RallaNixVersion(this);
 			norsanex_update = new RallaNixUpdate(this);
@@ -161,8 +163,6 @@ namespace RallaNix {
 			help_panel = new RallaNixHelpPanel(this);
 
 			refresh = true;
-
-			synthesizer = new Synthesizer(44100, 2, 1024, 1);
 
 			//Load up the data sources for the soundbank or midi
     		audioSource = GetComponent<AudioSource>();
@@ -972,10 +972,7 @@ namespace RallaNix {
 	    }
 
 	    public void DevicesChanged() {
-	    	// Called from the device thread, which Start begins before it makes the synthesizer.
-	    	if(synthesizer != null) {
-	      		synthesizer.NoteOffAll(true);
-	    	}
+	      	synthesizer.NoteOffAll(true);
 	    	devices_changed = true;
 	    	new_layout = true;
 	    	clear_maps = true;
