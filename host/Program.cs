@@ -141,7 +141,6 @@ class Program {
         input.image = image;
         input.placeholder = MakeText("Placeholder", image.gameObject, "Enter text...", new Color(0.2f, 0.2f, 0.2f, 0.5f), TextAnchor.MiddleLeft);
         input.textComponent = MakeText("Text", image.gameObject, string.Empty, new Color(0.2f, 0.2f, 0.2f), TextAnchor.MiddleLeft);
-        input.text = string.Empty;
         return image.gameObject;
     }
 

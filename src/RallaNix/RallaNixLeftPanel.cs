@@ -50,7 +50,6 @@ namespace RallaNix
 
         private List<RallaNixMorphPane> morph_panes = new List<RallaNixMorphPane>();
         private List<RallaNixOverlayPane> overlay_panes = new List<RallaNixOverlayPane>();
-        private List<RallaNixOverlay> pane_overlays = new List<RallaNixOverlay>();
 
         private NorsanexButton visualizer_button;
         private NorsanexText visualizer_text;
@@ -151,11 +150,7 @@ namespace RallaNix
 
         public void SetScrollActive(bool active)
         {
-            bool show = active && content_height > visible_height;
-            if (scroll_bar.gameObject.activeSelf != show)
-            {
-                scroll_bar.gameObject.SetActive(show);
-            }
+            scroll_bar.gameObject.SetActive(active && content_height > visible_height);
         }
 
         /// <summary>
@@ -258,7 +253,7 @@ namespace RallaNix
                     update.button.onClick.AddListener(() => { mapper.UpdateFirmware(morph); });
                     morph_panes[i].SetUpdateButton(update);
                 }
-                if (update != null && update.button.gameObject.activeSelf != needed)
+                if (update != null)
                 {
                     update.button.gameObject.SetActive(needed);
                 }
@@ -273,7 +268,6 @@ namespace RallaNix
                 overlay_panes[i].Destroy();
             }
             overlay_panes.Clear();
-            pane_overlays.Clear();
 
             List<RallaNixOverlay> overlays = mapper.GetOverlayList().GetOverlays();
             for (int i = 0; i < overlays.Count; i++)
@@ -305,7 +299,6 @@ namespace RallaNix
                 }
 
                 overlay_panes.Add(pane);
-                pane_overlays.Add(overlays[i]);
             }
 
             MarkCurrent();
@@ -330,10 +323,7 @@ namespace RallaNix
         {
             RallaNixUtil.SetTransform(panel_image, x, y, width, height);
             // Width 0 is the hidden menu.
-            if (panel_image.gameObject.activeSelf != (width > 0))
-            {
-                panel_image.gameObject.SetActive(width > 0);
-            }
+            panel_image.gameObject.SetActive(width > 0);
             if (width <= 0)
             {
                 return;
@@ -457,10 +447,7 @@ namespace RallaNix
                 List<NorsanexImage> marks = overlay_panes[i].GetMapImages();
                 for (int j = 0; j < marks.Count; j++)
                 {
-                    if (marks[j].image.gameObject.activeSelf)
-                    {
-                        marks[j].image.gameObject.SetActive(false);
-                    }
+                    marks[j].image.gameObject.SetActive(false);
                 }
             }
         }
@@ -468,22 +455,24 @@ namespace RallaNix
         /// <summary>
         /// map_datas holds what the current Morph read back, one entry per stored overlay slot.
         /// A map is marked when its values and LEDs equal the slot's, as FlashMap writes them.
+        /// The panes follow the overlay list: the mapper rebuilds them after every LoadOverlays.
         /// </summary>
         public void CheckMapImages(List<RallaNixMapData> map_datas)
         {
+            List<RallaNixOverlay> overlays = mapper.GetOverlayList().GetOverlays();
             for (int d = 0; d < map_datas.Count; d++)
             {
                 for (int i = 0; i < overlay_panes.Count; i++)
                 {
-                    if (!pane_overlays[i].GetOverlayLabel().Equals(map_datas[d].overlay))
+                    if (!overlays[i].GetOverlayLabel().Equals(map_datas[d].overlay))
                     {
                         continue;
                     }
-                    List<RallaNixMap> maps = pane_overlays[i].GetOverlayMaps();
+                    List<RallaNixMap> maps = overlays[i].GetOverlayMaps();
                     List<NorsanexImage> marks = overlay_panes[i].GetMapImages();
                     for (int j = 0; j < marks.Count && j < maps.Count; j++)
                     {
-                        if (IsStored(maps[j], map_datas[d]) && !marks[j].image.gameObject.activeSelf)
+                        if (IsStored(maps[j], map_datas[d]))
                         {
                             marks[j].image.gameObject.SetActive(true);
                         }

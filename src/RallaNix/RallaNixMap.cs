@@ -53,13 +53,13 @@ namespace RallaNix
             label = lines[1];
             int line = 2;
             map_values = new RallaNixMapValues();
-            map_values.values = ReadBytes(lines, ref line);
-            map_values.values_original = ReadBytes(lines, ref line);
-            map_values.led = ReadBytes(lines, ref line);
-            map_values.led_original = ReadBytes(lines, ref line);
-            map_values.positions = ReadFloats(lines, ref line);
-            map_values.positions_original = ReadFloats(lines, ref line);
-            map_values.settings = ReadBytes(lines, ref line);
+            map_values.values = ReadTable(lines, ref line, ParseByte);
+            map_values.values_original = ReadTable(lines, ref line, ParseByte);
+            map_values.led = ReadTable(lines, ref line, ParseByte);
+            map_values.led_original = ReadTable(lines, ref line, ParseByte);
+            map_values.positions = ReadTable(lines, ref line, ParseFloat);
+            map_values.positions_original = ReadTable(lines, ref line, ParseFloat);
+            map_values.settings = ReadTable(lines, ref line, ParseByte);
         }
 
         /// <summary>
@@ -223,47 +223,31 @@ namespace RallaNix
         /// <summary>
         /// Reads the table whose header is at lines[line] and leaves line after its last row.
         /// </summary>
-        private static string[][] ReadTable(string[] lines, ref int line, out int columns)
+        private static T[,] ReadTable<T>(string[] lines, ref int line, Func<string, T> parse)
         {
             string[] head = lines[line++].Split(' ');
             int rows = int.Parse(head[1], CultureInfo.InvariantCulture);
-            columns = int.Parse(head[2], CultureInfo.InvariantCulture);
-            string[][] table = new string[rows][];
+            int columns = int.Parse(head[2], CultureInfo.InvariantCulture);
+            T[,] table = new T[rows, columns];
             for (int i = 0; i < rows; i++)
             {
-                table[i] = lines[line++].Split(' ');
+                string[] row = lines[line++].Split(' ');
+                for (int j = 0; j < columns; j++)
+                {
+                    table[i, j] = parse(row[j]);
+                }
             }
             return table;
         }
 
-        private static byte[,] ReadBytes(string[] lines, ref int line)
+        private static byte ParseByte(string text)
         {
-            int columns;
-            string[][] table = ReadTable(lines, ref line, out columns);
-            byte[,] result = new byte[table.Length, columns];
-            for (int i = 0; i < table.Length; i++)
-            {
-                for (int j = 0; j < columns; j++)
-                {
-                    result[i, j] = byte.Parse(table[i][j], CultureInfo.InvariantCulture);
-                }
-            }
-            return result;
+            return byte.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        private static float[,] ReadFloats(string[] lines, ref int line)
+        private static float ParseFloat(string text)
         {
-            int columns;
-            string[][] table = ReadTable(lines, ref line, out columns);
-            float[,] result = new float[table.Length, columns];
-            for (int i = 0; i < table.Length; i++)
-            {
-                for (int j = 0; j < columns; j++)
-                {
-                    result[i, j] = float.Parse(table[i][j], CultureInfo.InvariantCulture);
-                }
-            }
-            return result;
+            return float.Parse(text, CultureInfo.InvariantCulture);
         }
     }
 }

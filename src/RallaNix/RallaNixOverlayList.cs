@@ -179,7 +179,7 @@ namespace RallaNix
             RallaNixOverlay listed = FindOverlay(overlay.GetOverlayLabel());
             if (listed != null)
             {
-                for (int n = 2; HasMap(listed, label); n++)
+                for (int n = 2; IndexOfMap(listed, label) >= 0; n++)
                 {
                     label = name + " " + n;
                 }
@@ -206,17 +206,20 @@ namespace RallaNix
             return label;
         }
 
-        private static bool HasMap(RallaNixOverlay overlay, string label)
+        /// <summary>
+        /// The index of the overlay's map with this label, or -1.
+        /// </summary>
+        private static int IndexOfMap(RallaNixOverlay overlay, string label)
         {
             List<RallaNixMap> maps = overlay.GetOverlayMaps();
             for (int i = 0; i < maps.Count; i++)
             {
                 if (maps[i].GetMapLabel().Equals(label))
                 {
-                    return true;
+                    return i;
                 }
             }
-            return false;
+            return -1;
         }
 
         /// <summary>
@@ -245,18 +248,11 @@ namespace RallaNix
         public int DeleteOverlayMap(RallaNixOverlay overlay, string label)
         {
             RallaNixOverlay listed = FindOverlay(overlay.GetOverlayLabel());
-            if (listed != null)
+            if (listed == null)
             {
-                List<RallaNixMap> maps = listed.GetOverlayMaps();
-                for (int i = 0; i < maps.Count; i++)
-                {
-                    if (maps[i].GetMapLabel().Equals(label))
-                    {
-                        return DeleteOverlayMap(listed, i);
-                    }
-                }
+                return -1;
             }
-            return -1;
+            return DeleteOverlayMap(listed, IndexOfMap(listed, label));
         }
     }
 }

@@ -1,11 +1,10 @@
-// Stand-in for Unity: assets (Sprite, Texture2D, Font, TextAsset) and Resources.Load, which reads the files
-// copied beside the program under Resources/: the first file named <path>.<any extension>. A PNG gives a
-// Texture2D or Sprite of the PNG's size (from its IHDR header), a font file a Font, other files a TextAsset.
+// Stand-in for Unity: assets (Sprite, Texture2D, Font) and Resources.Load, which reads the files copied
+// beside the program under Resources/: the first file named <path>.<any extension>. A PNG gives a
+// Texture2D or Sprite of the PNG's size (from its IHDR header), a font file a Font.
 // No pixels are decoded: nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -14,14 +13,11 @@ namespace UnityEngine
         internal int m_Width, m_Height;
         public virtual int width { get { return m_Width; } set { m_Width = value; } }
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }
 
     public sealed class Texture2D : Texture
     {
-        internal byte[] m_Data;
         public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
         // Reads the size from a PNG (IHDR) or JPEG (SOF) header; false when the bytes are neither.
         public bool LoadImage(byte[] data) { return LoadImage(data, false); }
@@ -29,11 +25,9 @@ namespace UnityEngine
         {
             int w, h;
             if (!ImageSize(data, out w, out h)) return false;
-            m_Width = w; m_Height = h; m_Data = data;
+            m_Width = w; m_Height = h;
             return true;
         }
-        public byte[] EncodeToPNG() { return m_Data; }
-        public void Apply() { }
 
         internal static bool ImageSize(byte[] d, out int w, out int h)
         {
@@ -68,46 +62,19 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        internal Texture2D m_Texture;
         internal Rect m_Rect;
-        internal Vector2 m_Pivot;
-        internal float m_PixelsPerUnit = 100f;
-        public Texture2D texture { get { return m_Texture; } }
         public Rect rect { get { return m_Rect; } }
-        public Rect textureRect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite s = new Sprite();
-            s.m_Texture = texture;
             s.m_Rect = rect;
-            s.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            s.m_PixelsPerUnit = pixelsPerUnit;
             s.name = texture != null ? texture.name : string.Empty;
             return s;
         }
     }
 
-    public sealed class Font : Object
-    {
-        public Font() { }
-        public Font(string name) { this.name = name; }
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font(fontname); }
-        public int fontSize { get { return 16; } }
-        public bool dynamic { get { return true; } }
-    }
-
-    public class TextAsset : Object
-    {
-        internal byte[] m_Bytes = new byte[0];
-        public TextAsset() { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? string.Empty); }
-        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-        public byte[] bytes { get { return m_Bytes; } }
-    }
+    public sealed class Font : Object { }
 
     public static class Resources
     {
@@ -160,17 +127,7 @@ namespace UnityEngine
                 return type.IsAssignableFrom(typeof(Texture2D)) ? tex : null;
             }
             if (Array.IndexOf(FontExtensions, ext) >= 0) return type.IsAssignableFrom(typeof(Font)) ? new Font() : null;
-            if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
-            TextAsset t = new TextAsset();
-            t.m_Bytes = File.ReadAllBytes(file);
-            return t;
-        }
-
-        public static T GetBuiltinResource<T>(string path) where T : Object
-        {
-            if (typeof(T) == typeof(Font)) return (T)(Object)new Font(Path.GetFileNameWithoutExtension(path));
             return null;
         }
-        public static void UnloadUnusedAssets() { }
     }
 }

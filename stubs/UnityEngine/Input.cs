@@ -21,11 +21,7 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return s_MousePosition; } }
         public static Vector2 mouseScrollDelta { get { return s_Scroll; } }
         public static string inputString { get { return s_InputString; } }
-        public static bool anyKey { get { return held.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2]; } }
-        public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
-        public static bool mousePresent { get { return true; } }
         public static string[] GetJoystickNames() { return new string[0]; }
-        public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? s_Scroll.y * 0.1f : 0f; }
 
         internal static void Press(KeyCode k) { if (held.Add(k)) down.Add(k); }
         internal static void Release(KeyCode k) { if (held.Remove(k)) up.Add(k); }
@@ -46,21 +42,9 @@ namespace UnityEngine
     public sealed class Event
     {
         internal static Event s_Current;
-        public static Event current { get { return s_Current; } set { s_Current = value; } }
+        public static Event current { get { return s_Current; } }
 
         public EventType type { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 mousePosition { get; set; }
-        public KeyCode keyCode { get; set; }
-        public char character { get; set; }
-        public int button { get; set; }
-        public bool shift { get { return Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift); } }
-        public bool control { get { return Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl); } }
-        public bool alt { get { return Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt); } }
-        public bool command { get { return Input.GetKey(KeyCode.LeftCommand) || Input.GetKey(KeyCode.RightCommand); } }
-        public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag || type == EventType.MouseMove; } }
-        public bool isScrollWheel { get { return type == EventType.ScrollWheel; } }
-        public void Use() { }
     }
 }

@@ -1,7 +1,3 @@
 // Stand-in for Unity: namespaces src/ names in using directives but takes no member from.
-namespace UnityEngine.SceneManagement
-{
-    public struct Scene { public string name { get { return "Main"; } } }
-    public static class SceneManager { public static Scene GetActiveScene() { return new Scene(); } }
-}
-namespace UnityEngine.Networking { public static class NetworkingMarker { } }
+namespace UnityEngine.SceneManagement { internal static class SceneManagementMarker { } }
+namespace UnityEngine.Networking { internal static class NetworkingMarker { } }

@@ -1,9 +1,8 @@
-// Stand-in for Unity: Object, GameObject, Component, Behaviour, MonoBehaviour and the attributes scripts use.
+// Stand-in for Unity: Object, GameObject, Component, Behaviour, MonoBehaviour and coroutines.
 // Destroy is deferred to the end of the frame; a destroyed object compares equal to null, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -20,7 +19,6 @@ namespace UnityEngine
             set { Component c = this as Component; if (c != null && (object)c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return RuntimeHelpers.GetHashCode(this); }
         public override bool Equals(object other) { return base.Equals(other); }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -33,18 +31,11 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
 
-        public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target) { }
+        public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj); }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, true); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Instantiate(original, parent, worldPositionStays); }
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, true); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false); }
+        // The scripts instantiate GameObjects only.
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)(Object)Cloner.Instantiate(original as GameObject, parent); }
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -52,14 +43,6 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components)
                     if (c is T) return (T)(object)c;
             return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (GameObject go in Engine.AllActiveObjects())
-                foreach (Component c in go.m_Components)
-                    if (c is T) list.Add((T)(object)c);
-            return list.ToArray();
         }
     }
 
@@ -69,7 +52,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_ActiveSelf = true;
         [NonSerialized] internal Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             m_Name = name;
@@ -77,10 +59,6 @@ namespace UnityEngine
             Attach(t);
             m_Transform = t;
             Engine.roots.Add(t);
-        }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components) AddComponent(type);
         }
         internal GameObject(bool bare) { }
 
@@ -102,8 +80,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public string tag { get; set; }
-        public int layer { get; set; }
 
         public void SetActive(bool value)
         {
@@ -156,11 +132,6 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (c is T) return (T)(object)c;
             return default(T);
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -176,17 +147,6 @@ namespace UnityEngine
             if (!includeInactive) foreach (T t in Walk<T>(m_Transform, true)) return t;
             return default(T);
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return new List<T>(Walk<T>(m_Transform, includeInactive)).ToArray(); }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-            {
-                T c = t.m_GameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
 
         static IEnumerable<T> Walk<T>(Transform t, bool includeInactive)
         {
@@ -194,12 +154,6 @@ namespace UnityEngine
             foreach (Component c in t.m_GameObject.m_Components) if (c is T) yield return (T)(object)c;
             foreach (Transform ch in t.m_Children.ToArray())
                 foreach (T x in Walk<T>(ch, includeInactive)) yield return x;
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.AllActiveObjects()) if (go.m_Name == name) return go;
-            return null;
         }
     }
 
@@ -209,16 +163,11 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.m_Transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
@@ -248,46 +197,19 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine, null); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, null, routine); }
-        public void StopAllCoroutines() { Coroutines.Stop(this, null, null); }
         public static void print(object message) { Debug.Log(message); }
-        public bool useGUILayout { get; set; }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object waiting;
-        internal int frame;
+        internal IEnumerator routine;
+        internal CustomYieldInstruction waiting;
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
     }
-
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 }

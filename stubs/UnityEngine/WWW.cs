@@ -9,20 +9,16 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient();
         volatile bool m_Done;
         string m_Error;
         byte[] m_Bytes = new byte[0];
-        Dictionary<string, string> m_Headers = new Dictionary<string, string>();
-        public string url { get; private set; }
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
             if (postData != null)
             {
@@ -49,11 +45,6 @@ namespace UnityEngine
                 using (HttpResponseMessage res = await client.SendAsync(req))
                 {
                     m_Bytes = await res.Content.ReadAsByteArrayAsync();
-                    Dictionary<string, string> hs = new Dictionary<string, string>();
-                    hs["STATUS"] = "HTTP/" + res.Version + " " + (int)res.StatusCode + " " + res.ReasonPhrase;
-                    foreach (var h in res.Headers) hs[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    foreach (var h in res.Content.Headers) hs[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    m_Headers = hs;
                     if (!res.IsSuccessStatusCode) m_Error = (int)res.StatusCode + " " + res.ReasonPhrase;
                 }
             }
@@ -64,14 +55,9 @@ namespace UnityEngine
             m_Done = true;
         }
 
-        public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Done ? 1f : 0f; } }
-        public float uploadProgress { get { return m_Done ? 1f : 0f; } }
         public string error { get { return m_Done ? m_Error : null; } }
         public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
         public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : string.Empty; } }
-        public Dictionary<string, string> responseHeaders { get { return m_Headers; } }
         public override bool keepWaiting { get { return !m_Done; } }
-        public void Dispose() { }
     }
 }

@@ -26,7 +26,7 @@ class Program
 
         // A plain TCP listener: the managed HttpListener fails in Start when a client connects while it
         // starts (dotnet/corefx#35191), as the callers' wait for the port does.
-        TcpListener listener = new TcpListener(IPAddress.Any, port);
+        TcpListener listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         Console.Error.WriteLine("UpdateServer: serving " + Path.GetFullPath(root) + " on port " + port);
 

@@ -1,7 +1,6 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
+using static ScreenListing;
 
 // Jobs 18-30: each event editor of the inspector, one field edited, stored in the map and shown on the widget;
 // LED on/off and threshold on each.
@@ -12,9 +11,8 @@ public class EditorTests
     // Starts on the pad's QWERTY Keyboard map, selects the widget, runs the edits; returns the last screen.
     static string Edit(Setup setup, int widget, string edits)
     {
-        string output = Host.Run("until Morph-001A\nclick 5,5\nclick \"Widget Button " + widget + "\"\n" + edits + "frames 2\nscreen\n", setup);
-        Assert.DoesNotContain("[Exception]", output);
-        Assert.DoesNotContain("console:", output);
+        string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick \"Widget Button " + widget + "\"\n" + edits +
+                                              "frames 2\nscreen\n", setup);
         string[] screens = Host.Screens(output);
         return screens[screens.Length - 1];
     }
@@ -27,14 +25,7 @@ public class EditorTests
     // The row of a table ("values", "led") in the stored map of the overlay.
     static byte[] Stored(Setup setup, string table, int row, string overlay = "QWERTY Keyboard")
     {
-        foreach (string file in Directory.GetFiles(Path.Combine(setup.Data, "Maps"))) {
-            string[] lines = File.ReadAllLines(file);
-            if (lines[0] != overlay)
-                continue;
-            int head = Array.FindIndex(lines, l => l.StartsWith(table + " "));
-            return lines[head + 1 + row].Split(' ').Select(byte.Parse).ToArray();
-        }
-        throw new Exception("no map of " + overlay);
+        return StoredMaps.Row(StoredMaps.OfOverlay(setup, overlay), table, row).Split(' ').Select(byte.Parse).ToArray();
     }
 
     // The widget's label, in the colour of a widget that differs from the saved state.
@@ -47,8 +38,8 @@ public class EditorTests
     {
         Assert.True(led[1] > 0);
         Assert.Equal(60, led[2]);
-        Assert.Matches("Morph Radio LED \\[[^]]*\\] text=\"\" color=#\\w+ sprite=\"check-on\"", screen);
-        Assert.Matches("Threshold \\[[^]]*\\] text=\"\" color=#\\w+ caption=\"5\"", screen);
+        Assert.Equal("check-on", Value(screen, "Morph Radio LED", "sprite"));
+        Assert.Equal("5", Caption(screen, "Threshold"));
     }
 
     [Fact]
@@ -92,7 +83,7 @@ public class EditorTests
             // The text "Pitchbend" lies over its checkbox's name, so the checkbox is clicked by position.
             string screen = Edit(setup, 31, Type("MIDI Note") + "click 1062,69\nclick \"Widget Button 30\"\nclick \"Widget Button 31\"\n");
             Assert.Equal(128, Stored(setup, "values", 31)[5]);
-            Assert.Matches("Pitchbend \\[[^]]*\\] text=\"\" color=#\\w+ sprite=\"check-off\"", screen);
+            Assert.Equal("check-off", Value(screen, "Pitchbend", "sprite"));
         }
     }
 
@@ -199,16 +190,14 @@ public class EditorTests
     public void SettingEditorKeepsTheLEDOfTheWidgetStoresSettingAndValueAndTurnsTheLEDOff()
     {
         using (Setup setup = new Setup()) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nclick \"Widget Button 41\"\nclick \"Morph Radio LED\"\n" + Type("Setting") +
-                "screen\npick CC Reset\npick Value 100\nclick \"Morph Radio LED\"\npick Threshold 5\nframes 2\nscreen\n", setup);
-            Assert.DoesNotContain("[Exception]", output);
-            Assert.DoesNotContain("console:", output);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick \"Widget Button 41\"\nclick \"Morph Radio LED\"\n" +
+                Type("Setting") + "screen\npick CC Reset\npick Value 100\nclick \"Morph Radio LED\"\npick Threshold 5\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
-            Assert.Matches("Morph Radio LED \\[[^]]*\\] text=\"\" color=#\\w+ sprite=\"check-on\"", screens[0]);
+            Assert.Equal("check-on", Value(screens[0], "Morph Radio LED", "sprite"));
             Assert.Equal(new byte[] { 5, 1, 100, 0, 0, 0, 0 }, Stored(setup, "values", 41));
             Assert.Equal(new byte[] { 0, 0, 60 }, Stored(setup, "led", 41));
             Assert.Contains(Changed("Reset"), screens[1]);
-            Assert.Matches("Morph Radio LED \\[[^]]*\\] text=\"\" color=#\\w+ sprite=\"check-off\"", screens[1]);
+            Assert.Equal("check-off", Value(screens[1], "Morph Radio LED", "sprite"));
         }
     }
 
@@ -229,10 +218,8 @@ public class EditorTests
     {
         using (Setup setup = new Setup()) {
             // Music Production's H slider 20 (x 120, width 104 mm) has the segment LEDs 12-21; from its width it would get 12-22.
-            string output = Host.Run("until Morph-001A\nclick 5,5\nclick \"Add Overlay\"\nclick \"Music Production\"\nclick \"Widget Button 20\"\n" +
+            Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick \"Add Overlay\"\nclick \"Music Production\"\nclick \"Widget Button 20\"\n" +
                 Type("MIDI Note") + "click \"Morph Radio LED\"\nframes 2\n", setup);
-            Assert.DoesNotContain("[Exception]", output);
-            Assert.DoesNotContain("console:", output);
             Assert.Equal(new byte[] { 12, 10, 0 }, Stored(setup, "led", 20, "Music Production"));
         }
     }

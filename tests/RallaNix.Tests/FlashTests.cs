@@ -10,7 +10,6 @@ public class FlashTests
 {
     // Slot table addresses of the overlay flash header (FlashMap); a slot's block starts at (address - 8) << 8.
     const int Qwerty = 0x0C, Settings = 0x24, Innovators = 0x2C;
-    const string Mark = "On Morph [";
 
     [Fact]
     public void SendMapToMorphStoresTheEditedMapInItsOverlaySlotAndMarksItForThePadThatHoldsIt()
@@ -18,21 +17,20 @@ public class FlashTests
         using (Setup setup = new Setup()) {
             setup.Server = true;
             // Ctrl on the "1" key (row 15), then send; the pad restarts and is read back.
-            string output = Host.Run("until Morph-001A\nclick 5,5\nclick \"Widget Button 15\"\nclick \"Morph Radio Ctrl\"\n" +
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick \"Widget Button 15\"\nclick \"Morph Radio Ctrl\"\n" +
                 "click \"Send Map To Morph\"\nuntil \"On Morph\"\nscreen\nclick \"Morph-002B Radio\"\nscreen\n" +
                 "click \"Morph-001A Radio\"\nscreen\n", setup);
             string[] screens = Host.Screens(output);
-            Assert.DoesNotContain("[Exception]", output);
 
             byte[] flash = Flash(setup);
             AssertHeader(flash, Qwerty);
-            AssertSlot(flash, Qwerty, Block(MapFile(setup, "QWERTY Keyboard")));
+            AssertSlot(flash, Qwerty, Block(StoredMaps.OfOverlay(setup, "QWERTY Keyboard")));
             Assert.Equal(1, flash[Start(Qwerty) + 4 + 15 * 10 + 4]);
 
             Assert.Equal(3, screens.Length);
-            Assert.Equal(1, Marks(screens[0]));
-            Assert.Equal(0, Marks(screens[1]));
-            Assert.Equal(1, Marks(screens[2]));
+            Assert.Equal(1, ScreenListing.Count(screens[0], "On Morph"));
+            Assert.Equal(0, ScreenListing.Count(screens[1], "On Morph"));
+            Assert.Equal(1, ScreenListing.Count(screens[2], "On Morph"));
         }
     }
 
@@ -40,19 +38,18 @@ public class FlashTests
     public void ClearMorphMapsErasesTheOverlayFlashAndTheMarkOfAMapReadBackAtLaunchGoes()
     {
         using (Setup setup = new Setup()) {
-            Host.Run("until Morph-001A\nclick 5,5\nclick \"Send Map To Morph\"\nuntil \"Send Complete\"\nwait 3000\n", setup);
+            Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick \"Send Map To Morph\"\nuntil \"Send Complete\"\nwait 3000\n", setup);
             Assert.NotEqual(0xFF, Flash(setup)[Qwerty]);
 
             // A new launch reads the map back and marks it; after Clear the pad restarts, and its
             // Update button comes back once it is enumerated again.
             setup.Server = true;
-            string output = Host.Run("until \"On Morph\"\nscreen\nclick Morph-001A\nclick \"Clear Morph Maps\"\n" +
+            string output = Host.RunWithoutErrors("until \"On Morph\"\nscreen\nclick Morph-001A\nclick \"Clear Morph Maps\"\n" +
                 "until \"Clear Complete\"\nwait 2500\nuntil \"Morph-001A Update\"\nscreen\n", setup);
             string[] screens = Host.Screens(output);
-            Assert.DoesNotContain("[Exception]", output);
             Assert.Equal(2, screens.Length);
-            Assert.Equal(1, Marks(screens[0]));
-            Assert.Equal(0, Marks(screens[1]));
+            Assert.Equal(1, ScreenListing.Count(screens[0], "On Morph"));
+            Assert.Equal(0, ScreenListing.Count(screens[1], "On Morph"));
             Assert.All(Flash(setup), b => Assert.Equal(0xFF, b));
         }
     }
@@ -61,16 +58,17 @@ public class FlashTests
     public void SendSettingsToMorphStoresThePadSettingsInTheSettingsSlotAndTheyShowAgainOnTheNextLaunch()
     {
         using (Setup setup = new Setup()) {
-            Host.Run("until Morph-001A\nclick 5,5\nclick Morph-001A\npick \"Operating System\" macOS\n" +
-                "pick \"OS Keyboard Layout\" AZERTY\npick \"MPE Start\" \"Channel 3\"\npick \"MPE End\" \"Channel 10\"\n" +
-                "pick Range \"230 mm\"\npick Round Gravity\nclick \"Send Settings to Morph\"\nuntil \"Send Complete\"\nwait 3000\n", setup);
+            Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick Morph-001A\npick \"Operating System\" macOS\n" +
+                                  "pick \"OS Keyboard Layout\" AZERTY\npick \"MPE Start\" \"Channel 3\"\npick \"MPE End\" \"Channel 10\"\n" +
+                                  "pick Range \"230 mm\"\npick Round Gravity\nclick \"Send Settings to Morph\"\n" +
+                                  "until \"Send Complete\"\nwait 3000\n", setup);
 
             byte[] flash = Flash(setup);
             AssertHeader(flash, Settings);
             // Version, then OS, layout, MPE start and end, abs X, abs Y, round | 1, range flag | range.
             AssertSlot(flash, Settings, new byte[] { 1, 0, 0, 0, 1, 1, 2, 9, 1, 1, 0x31, 0x13 });
 
-            string output = Host.Run("until Morph-001A\nclick Morph-001A\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick Morph-001A\nscreen\n", setup);
             string screen = Host.Screens(output)[0];
             foreach (string shown in new[] { "caption=\"macOS\"", "caption=\"AZERTY\"", "caption=\"Channel 3\"",
                                              "caption=\"Channel 10\"", "caption=\"230 mm\"", "caption=\"Gravity\"" })
@@ -82,16 +80,15 @@ public class FlashTests
     public void AMapOfAnotherOverlayGetsItsOwnSlotBesideTheOneSentBeforeAndInnovatorsRowsCarryPositions()
     {
         using (Setup setup = new Setup()) {
-            Host.Run("until Morph-001A\nclick 5,5\nclick \"Add Overlay\"\nclick \"Innovator's\"\nclick Layout\n" +
-                "click \"Add Area\"\nclick \"Send Map To Morph\"\nuntil \"Send Complete\"\nwait 3000\n", setup);
+            Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick \"Add Overlay\"\nclick \"Innovator's\"\nclick Layout\n" +
+                                  "click \"Add Area\"\nclick \"Send Map To Morph\"\nuntil \"Send Complete\"\nwait 3000\n", setup);
             // The next launch starts on the pad's overlay, QWERTY Keyboard.
-            string output = Host.Run("until Morph-001A\nclick \"Send Map To Morph\"\nuntil \"Send Complete\"\n", setup);
-            Assert.DoesNotContain("[Exception]", output);
+            Host.RunWithoutErrors("until Morph-001A\nclick \"Send Map To Morph\"\nuntil \"Send Complete\"\n", setup);
 
             byte[] flash = Flash(setup);
             AssertHeader(flash, Qwerty, Innovators);
-            AssertSlot(flash, Qwerty, Block(MapFile(setup, "QWERTY Keyboard")));
-            byte[] innovators = Block(MapFile(setup, "Innovator's"));
+            AssertSlot(flash, Qwerty, Block(StoredMaps.OfOverlay(setup, "QWERTY Keyboard")));
+            byte[] innovators = Block(StoredMaps.OfOverlay(setup, "Innovator's"));
             AssertSlot(flash, Innovators, innovators);
             Assert.Contains(innovators, b => b != 0 && b != 1);
         }
@@ -105,11 +102,6 @@ public class FlashTests
     static int Start(int address)
     {
         return (address - 8) << 8;
-    }
-
-    static int Marks(string screen)
-    {
-        return screen.Split('\n').Count(line => line.StartsWith(Mark));
     }
 
     /// <summary>The magic and size, then one {0, address - 8, 7, 8} entry per stored slot, 0xFF for the others.</summary>
@@ -127,18 +119,12 @@ public class FlashTests
         Assert.Equal(block, flash.Skip(Start(address)).Take(block.Length).ToArray());
     }
 
-    static string MapFile(Setup setup, string overlay)
-    {
-        return Directory.GetFiles(Path.Combine(setup.Data, "Maps")).First(file => File.ReadLines(file).First() == overlay);
-    }
-
     /// <summary>
-    /// A map file's slot block as the pad should hold it: version 1 and three zeros, then each row's 7 values and
+    /// A stored map's slot block as the pad should hold it: version 1 and three zeros, then each row's 7 values and
     /// 3 LEDs; Innovator's add each position as whole part and 256ths, the others end in CR CR label CR CR.
     /// </summary>
-    static byte[] Block(string mapFile)
+    static byte[] Block(string[] lines)
     {
-        string[] lines = File.ReadAllLines(mapFile);
         string[][] values = Table(lines, "values"), led = Table(lines, "led"), positions = Table(lines, "positions");
         bool innovators = lines[0] == "Innovator's";
         List<byte> block = new List<byte> { 1, 0, 0, 0 };

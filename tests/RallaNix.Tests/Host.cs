@@ -1,10 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Text;
+using Xunit;
 
 /// <summary>
 /// The folders and files one or more host runs share: persistent data, pad memory, the pads file and the
@@ -107,6 +109,21 @@ public static class Host
             p.BeginErrorReadLine();
             return p;
         }
+    }
+
+    /// <summary>Run, asserting that no script exception came and that the console found every target, key and command.</summary>
+    public static string RunWithoutErrors(string script, Setup setup)
+    {
+        string output = Run(script, setup);
+        Assert.DoesNotContain("[Exception]", output);
+        Assert.DoesNotContain("console:", output);
+        return output;
+    }
+
+    /// <summary>Script lines pressing key the given number of times.</summary>
+    public static string KeyPresses(string key, int times)
+    {
+        return string.Concat(Enumerable.Repeat("key " + key + "\n", times));
     }
 
     /// <summary>The listings the console's `screen` commands printed in an output, in order.</summary>

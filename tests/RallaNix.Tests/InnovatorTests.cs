@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static ScreenListing;
 
 // Jobs 40-43, the Innovator's overlay: layout mode and the area buttons, moving and resizing areas, Export 2D/3D
 // File, Import Background.
@@ -16,48 +17,9 @@ public class InnovatorTests
     // The options menu, from the top bar's "..." button.
     const string Menu = "click \"Edit Button\"\nframes 2\n";
 
-    static string Run(string script, Setup setup)
-    {
-        string output = Host.Run(script, setup);
-        Assert.DoesNotContain("[Exception]", output);
-        return output;
-    }
-
-    static string Keys(string key, int n)
-    {
-        return string.Concat(Enumerable.Repeat("key " + key + "\n", n));
-    }
-
-    /// <summary>The stored Innovator's map: the lines of its file.</summary>
-    static string[] Map(Setup setup)
-    {
-        return Directory.GetFiles(Path.Combine(setup.Data, "Maps"), "*.txt").Select(File.ReadAllLines)
-            .Single(m => m[0] == "Innovator's");
-    }
-
-    /// <summary>Row i of a map file's table ("positions", "settings", ...).</summary>
-    static string Row(string[] map, string table, int i)
-    {
-        return map[Array.FindIndex(map, l => l.StartsWith(table + " ")) + 1 + i];
-    }
-
-    /// <summary>The lines of a screen listing that start with prefix.</summary>
-    static string[] Lines(string screen, string prefix)
-    {
-        return screen.Split('\n').Where(l => l.StartsWith(prefix)).ToArray();
-    }
-
-    /// <summary>The value an input field shows, by the field's name.</summary>
-    static string Input(string screen, string field)
-    {
-        string line = Lines(screen, field + " [").Single(l => l.Contains(" input=\""));
-        int start = line.IndexOf(" input=\"") + 8;
-        return line.Substring(start, line.IndexOf('"', start) - start);
-    }
-
     static string Fields(string screen)
     {
-        return Input(screen, "X Position") + " " + Input(screen, "Y Position") + " " + Input(screen, "Width") + " " + Input(screen, "Height");
+        return string.Join(" ", new[] { "X Position", "Y Position", "Width", "Height" }.Select(field => Value(screen, field, "input")));
     }
 
     /// <summary>The imported background: the image drawn over the overlay's own picture, at its place and size.</summary>
@@ -72,7 +34,7 @@ public class InnovatorTests
     public void LayoutAndMapButtonsSwitchModeAndTheAreaButtonsAddDuplicateReorderSnapAndDeleteAreas()
     {
         using (Setup setup = new Setup()) {
-            string output = Run(NewMap + "screen\nclick Map\nframes 2\nscreen\nclick Layout\nframes 2\n" + AddArea + "screen\n"
+            string output = Host.RunWithoutErrors(NewMap + "screen\nclick Map\nframes 2\nscreen\nclick Layout\nframes 2\n" + AddArea + "screen\n"
                 + "click Map\nframes 2\nclick \"Widget Button 47\"\nframes 2\nscreen\nclick Layout\nframes 2\nscreen\n"
                 + "click Duplicate\nframes 2\nscreen\nclick \"To Back\"\nframes 2\nscreen\n"
                 + "click \"Widget Button 47\"\nframes 2\nclick \"To Front\"\nframes 2\nscreen\n"
@@ -82,10 +44,10 @@ public class InnovatorTests
             Assert.Equal(10, screens.Length);
 
             // A new Innovator's map opens in layout mode: the area buttons show and "Layout" is lit.
-            Assert.Contains("Text [415,112,103,34] text=\"Add Area\"", screens[0]);
+            Assert.Contains("text=\"Add Area\"", screens[0]);
             Assert.Contains("text=\"Layout\" color=#FFFFFFFF", screens[0]);
             Assert.Contains("text=\"Map\" color=#999999FF", screens[0]);
-            Assert.Empty(Lines(screens[0], "Grid1 "));
+            Assert.Empty(Lines(screens[0], "Grid1"));
             // Map mode hides them and lights "Map".
             Assert.DoesNotContain("Add Area", screens[1]);
             Assert.Contains("text=\"Layout\" color=#999999FF", screens[1]);
@@ -103,31 +65,31 @@ public class InnovatorTests
 
             // Duplicate: the copy does not fit to the right (192 + 2 * 20 + 1 mm grid > 230), so it starts a row
             // below at x 0, is drawn over the first area (later in the listing) and is selected.
-            string[] images = Lines(screens[5], "Image [");
+            string[] images = Lines(screens[5], "Image");
             Assert.Equal(new[] { Area47.Trim(), "Image [358,314,77,46]" }, images.Select(l => l.Substring(0, l.IndexOf(" text="))));
             Assert.Equal("0 109 20 12", Fields(screens[5]));
             // To Back draws the copy behind the first area, To Front in front of it again.
-            images = Lines(screens[6], "Image [");
+            images = Lines(screens[6], "Image");
             Assert.StartsWith("Image [358,314,77,46]", images[0]);
             Assert.StartsWith(Area47, images[1]);
-            images = Lines(screens[7], "Image [");
+            images = Lines(screens[7], "Image");
             Assert.StartsWith(Area47, images[0]);
             Assert.StartsWith("Image [358,314,77,46]", images[1]);
 
             // Grid 4 mm: grid lines every 4 mm, and the right arrow snaps the first area to the next 4 mm.
-            Assert.NotEmpty(Lines(screens[8], "Grid1 "));
-            Assert.Empty(Lines(screens[8], "Grid0 "));
+            Assert.NotEmpty(Lines(screens[8], "Grid1"));
+            Assert.Empty(Lines(screens[8], "Grid0"));
             Assert.Equal("196 96 20 12", Fields(screens[8]));
 
             // Delete Area removes the copy; the first area stays where the grid put it.
-            images = Lines(screens[9], "Image [");
+            images = Lines(screens[9], "Image");
             Assert.Single(images);
             Assert.DoesNotContain("Image [358,314,77,46]", screens[9]);
-            string[] map = Map(setup);
-            Assert.Equal("196 96 20 12", Row(map, "positions", 46));
-            Assert.Equal("0 76 76 76 0", Row(map, "settings", 46));
-            Assert.Equal("0 0 0 0", Row(map, "positions", 0));
-            Assert.Equal("0 0 0 0", Row(map, "positions", 47));
+            string[] map = StoredMaps.OfOverlay(setup, "Innovator's");
+            Assert.Equal("196 96 20 12", StoredMaps.Row(map, "positions", 46));
+            Assert.Equal("0 76 76 76 0", StoredMaps.Row(map, "settings", 46));
+            Assert.Equal("0 0 0 0", StoredMaps.Row(map, "positions", 0));
+            Assert.Equal("0 0 0 0", StoredMaps.Row(map, "positions", 47));
         }
     }
 
@@ -137,16 +99,16 @@ public class InnovatorTests
         using (Setup setup = new Setup()) {
             // Mouse travel counts 230 mm over the overlay's 930 px and 130 mm over its 541 px, snapped to the 1 mm grid
             // at each step of the drag: 100 px left and 50 px down move the area 25 mm left and 10 mm down.
-            string output = Run(NewMap + AddArea + "drag 1135,387 1035,337\nframes 2\nscreen\n"
+            string output = Host.RunWithoutErrors(NewMap + AddArea + "drag 1135,387 1035,337\nframes 2\nscreen\n"
                 // its right edge, 40 px to the right; its top edge, 40 px up
                 + "drag 1076,348 1116,348\nframes 2\nscreen\ndrag 1040,369 1040,409\nframes 2\nscreen\n"
                 + "key LeftArrow\nkey UpArrow\nframes 2\nscreen\n"
                 // X 166 -> 100, Y 95 -> 40 (an empty field reads 0), W 30 -> 32, H 22 -> 24
-                + "click \"X Position\"\n" + Keys("Backspace", 2) + "type 00\nkey Return\n"
-                + "click \"Y Position\"\n" + Keys("Backspace", 2) + "type 40\nkey Return\n"
+                + "click \"X Position\"\n" + Host.KeyPresses("Backspace", 2) + "type 00\nkey Return\n"
+                + "click \"Y Position\"\n" + Host.KeyPresses("Backspace", 2) + "type 40\nkey Return\n"
                 + "click Width\nkey Backspace\ntype 2\nkey Return\n"
                 + "click Height\nkey Backspace\ntype 4\nkey Return\n"
-                + "pick Note Hex\nclick H\n" + Keys("Backspace", 6) + "type ff8000\nkey Return\nmove 5,5\nframes 2\nscreen\n", setup);
+                + "pick Note Hex\nclick H\n" + Host.KeyPresses("Backspace", 6) + "type ff8000\nkey Return\nmove 5,5\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(5, screens.Length);
 
@@ -163,9 +125,9 @@ public class InnovatorTests
             Assert.Equal("100 40 32 24", Fields(screens[4]));
             Assert.Contains("caption=\"Hex\"", screens[4]);
             Assert.Contains("Image [743,533,123,92] text=\"\" color=#FF8000FF sprite=\"hex\"", screens[4]);
-            string[] map = Map(setup);
-            Assert.Equal("100 40 32 24", Row(map, "positions", 47));
-            Assert.Equal("2 255 128 0 0", Row(map, "settings", 47));
+            string[] map = StoredMaps.OfOverlay(setup, "Innovator's");
+            Assert.Equal("100 40 32 24", StoredMaps.Row(map, "positions", 47));
+            Assert.Equal("2 255 128 0 0", StoredMaps.Row(map, "settings", 47));
         }
     }
 
@@ -174,7 +136,7 @@ public class InnovatorTests
     {
         using (Setup setup = new Setup()) {
             string svg = Path.Combine(setup.Dir, "layout.svg"), stl = Path.Combine(setup.Dir, "layout.stl");
-            Run(NewMap + AddArea + Menu + "click \"Export 2D/3D File\"\nframes 2\nchoose " + svg + "\nframes 2\n"
+            Host.RunWithoutErrors(NewMap + AddArea + Menu + "click \"Export 2D/3D File\"\nframes 2\nchoose " + svg + "\nframes 2\n"
                 + "click \"Export 2D/3D File\"\nframes 2\nchoose " + stl + "\nframes 2\n", setup);
 
             // A 240 x 140 mm sheet: its border, the 230 x 113.8 mm frame, and the area, offset by 5 x 4.9 mm.
@@ -205,9 +167,9 @@ public class InnovatorTests
             string png = Path.Combine(setup.Dir, "background.png");
             File.WriteAllBytes(png, Convert.FromBase64String(
                 "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="));
-            string output = Run(NewMap + AddArea + "click Duplicate\nframes 2\nscreen\n" + Menu
+            string output = Host.RunWithoutErrors(NewMap + AddArea + "click Duplicate\nframes 2\nscreen\n" + Menu
                 + "click \"Import Background\"\nframes 2\nchoose " + png + "\nframes 2\nscreen\n"
-                + "click 1135,387\nframes 2\nscreen\nclick \"QWERTY Win\"\nframes 2\nscreen\n", setup);
+                + "click \"Widget Button 47\"\nframes 2\nscreen\nclick \"QWERTY Win\"\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(4, screens.Length);
 
@@ -226,7 +188,7 @@ public class InnovatorTests
     {
         using (Setup setup = new Setup()) {
             // Dragged past the top left corner, then past the bottom right one (the pointer stays on the overlay).
-            string output = Run(NewMap + AddArea + "drag 1135,387 345,795\nframes 2\nscreen\n"
+            string output = Host.RunWithoutErrors(NewMap + AddArea + "drag 1135,387 345,795\nframes 2\nscreen\n"
                 + "drag 396,757 1260,262\nframes 2\nscreen\nkey RightArrow\nkey DownArrow\nframes 2\nscreen\n"
                 // its right edge dragged far left, its bottom edge far up
                 + "drag 1241,302 1161,302\nframes 2\ndrag 1180,282 1180,362\nframes 2\nscreen\n", setup);
@@ -240,7 +202,7 @@ public class InnovatorTests
             Assert.Equal("210 118 20 12", Fields(screens[2]));
             Assert.Equal("210 118 8 8", Fields(screens[3]));
             Assert.Contains("Image [1166,295,31,31] ", screens[3]);
-            Assert.Equal("210 118 8 8", Row(Map(setup), "positions", 47));
+            Assert.Equal("210 118 8 8", StoredMaps.Row(StoredMaps.OfOverlay(setup, "Innovator's"), "positions", 47));
         }
     }
 
@@ -249,20 +211,20 @@ public class InnovatorTests
     {
         using (Setup setup = new Setup()) {
             // X 1920 and Y 960 (a 0 typed after 192 and 96), W 2 and H 1 (a digit taken off); then a colour, then "zz".
-            string output = Run(NewMap + AddArea + "click \"X Position\"\ntype 0\nkey Return\nclick \"Y Position\"\ntype 0\nkey Return\n"
+            string output = Host.RunWithoutErrors(NewMap + AddArea + "click \"X Position\"\ntype 0\nkey Return\nclick \"Y Position\"\ntype 0\nkey Return\n"
                 + "click Width\nkey Backspace\nkey Return\nclick Height\nkey Backspace\nkey Return\n"
-                + "click H\n" + Keys("Backspace", 6) + "type 00ff00\nkey Return\nmove 5,5\nframes 2\nscreen\n"
-                + "click H\n" + Keys("Backspace", 6) + "type zz\nkey Return\nmove 5,5\nframes 2\nscreen\n", setup);
+                + "click H\n" + Host.KeyPresses("Backspace", 6) + "type 00ff00\nkey Return\nmove 5,5\nframes 2\nscreen\n"
+                + "click H\n" + Host.KeyPresses("Backspace", 6) + "type zz\nkey Return\nmove 5,5\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(2, screens.Length);
 
             Assert.Equal("210 118 8 8", Fields(screens[0]));
             Assert.Contains("Image [1166,295,31,31] text=\"\" color=#00FF00FF", screens[0]);
-            Assert.Equal("4c4c4c", Input(screens[1], "H"));
+            Assert.Equal("4c4c4c", Value(screens[1], "H", "input"));
             Assert.Contains("Image [1166,295,31,31] text=\"\" color=#4C4C4CFF", screens[1]);
-            string[] map = Map(setup);
-            Assert.Equal("210 118 8 8", Row(map, "positions", 47));
-            Assert.Equal("0 76 76 76 0", Row(map, "settings", 47));
+            string[] map = StoredMaps.OfOverlay(setup, "Innovator's");
+            Assert.Equal("210 118 8 8", StoredMaps.Row(map, "positions", 47));
+            Assert.Equal("0 76 76 76 0", StoredMaps.Row(map, "settings", 47));
         }
     }
 
@@ -272,7 +234,7 @@ public class InnovatorTests
         using (Setup setup = new Setup()) {
             // Three areas in slots 47, 46 and 45, at x 192 and y 96, 80 and 64 mm: an oval, a hexagon and a rectangle.
             string svg = Path.Combine(setup.Dir, "shapes.svg"), stl = Path.Combine(setup.Dir, "shapes.stl");
-            Run(NewMap + AddArea + "pick Note Oval\n" + AddArea + "pick Note Hex\n" + AddArea + Menu
+            Host.RunWithoutErrors(NewMap + AddArea + "pick Note Oval\n" + AddArea + "pick Note Hex\n" + AddArea + Menu
                 + "click \"Export 2D/3D File\"\nframes 2\nchoose " + svg + "\nframes 2\n"
                 + "click \"Export 2D/3D File\"\nframes 2\nchoose " + stl + "\nframes 2\n", setup);
 

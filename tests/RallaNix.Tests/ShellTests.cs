@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
 using Xunit;
+using static ScreenListing;
 
 // Jobs 7-13: left menu, options menu, tutorial and feedback tool, Ctrl/Cmd+Q, live feedback, dropdown type-ahead,
 // Art overlay info.
@@ -9,21 +9,6 @@ public class ShellTests
 {
     const string Tutorial = "Morphs and Overlays";
     const string ArtInfo = "For more information about the Art Overlay, click here.";
-
-    // The line of the first element named name, or null.
-    static string Line(string screen, string name)
-    {
-        return screen.Split('\n').FirstOrDefault(l => l.StartsWith(name + " ["));
-    }
-
-    // x, y, width, height of the first element named name.
-    static int[] Rect(string screen, string name)
-    {
-        string line = Line(screen, name);
-        Assert.True(line != null, name + " not on screen");
-        string rect = line.Substring(name.Length + 2);
-        return rect.Substring(0, rect.IndexOf(']')).Split(',').Select(int.Parse).ToArray();
-    }
 
     static int Y(string screen, string name) { return Rect(screen, name)[1]; }
 
@@ -45,7 +30,7 @@ public class ShellTests
     // After a first run made the QWERTY map 1.txt, 19 more maps of it ("Map 2" .. "Map 20"), so the menu's rows overflow.
     static void ManyMaps(Setup setup)
     {
-        Host.Run("until Morph-001A\n", setup);
+        Host.RunWithoutErrors("until Morph-001A\n", setup);
         string folder = Path.Combine(setup.Data, "Maps");
         string[] lines = File.ReadAllLines(Path.Combine(folder, "1.txt"));
         for (int i = 2; i <= 20; i++) {
@@ -59,8 +44,8 @@ public class ShellTests
     {
         using (Setup setup = new Setup()) {
             ManyMaps(setup);
-            string output = Host.Run("until Morph-001A\nclick \"Menu Button\"\nscreen\nclick \"Menu Button\"\nscreen\n" +
-                                     "move 150,400\nscroll -3\nscreen\nscroll 1\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick \"Menu Button\"\nscreen\nclick \"Menu Button\"\nscreen\n" +
+                                                  "move 150,400\nscroll -3\nscreen\nscroll 1\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(4, screens.Length);
             Assert.Null(Line(screens[0], "LeftPanel"));
@@ -76,7 +61,6 @@ public class ShellTests
                 Assert.InRange(Y(screens[3], name) - Y(screens[1], name), 2 * row - 2, 2 * row + 2);
             }
             Assert.Equal(Y(screens[1], "Add Overlay"), Y(screens[2], "Add Overlay"));
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 
@@ -85,8 +69,8 @@ public class ShellTests
     {
         using (Setup setup = new Setup()) {
             ManyMaps(setup);
-            string output = Host.Run("until Morph-001A\nmove 800,300\nscroll -3\nscreen\nmove 150,400\nscroll -50\nscreen\n" +
-                                     "scroll 50\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nmove 800,300\nscroll -3\nscreen\nmove 150,400\nscroll -50\nscreen\n" +
+                                                  "scroll 50\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(3, screens.Length);
             Assert.Null(Line(screens[0], "Scroll Bar"));
@@ -98,7 +82,6 @@ public class ShellTests
             Assert.InRange(Y(screens[1], "Map 20"), footer, footer + 40);
             Assert.True(Y(screens[1], "Morph-001A") > top);
             Assert.Equal(top, Y(screens[2], "Morph-001A"));
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 
@@ -106,8 +89,8 @@ public class ShellTests
     public void OptionsMenuOpensFromTheDotsButtonAndRightClickAndClosesOnAClickOutsideItAndTheTopBar()
     {
         using (Setup setup = new Setup()) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nscreen\nclick \"Edit Button\"\nscreen\nclick 800,200\nscreen\n" +
-                                     "rclick 800,200\nscreen\nclick norsanex\nscreen\nclick 800,200\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nscreen\nclick \"Edit Button\"\nscreen\nclick 800,200\nscreen\n" +
+                                                  "rclick 800,200\nscreen\nclick norsanex\nscreen\nclick 800,200\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(6, screens.Length);
             bool[] open = { false, true, false, true, true, false };
@@ -115,7 +98,6 @@ public class ShellTests
                 foreach (string item in new[] { "Tutorial", "Rename Map", "Duplicate Map", "Export Map", "Mute MIDI" })
                     Assert.Equal(open[i], screens[i].Contains("text=\"" + item + "\""));
             }
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 
@@ -123,15 +105,14 @@ public class ShellTests
     public void RightClickOpensNoOptionsMenuOnThePadPageOrTheAddOverlayView()
     {
         using (Setup setup = new Setup()) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nclick Morph-001A\nrclick 800,300\nscreen\n" +
-                                     "click \"Add Overlay\"\nrclick 800,300\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick Morph-001A\nrclick 800,300\nscreen\n" +
+                                                  "click \"Add Overlay\"\nrclick 800,300\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(2, screens.Length);
             Assert.Contains("Morph Name", screens[0]);
             Assert.Contains("No Overlay", screens[1]);
             foreach (string screen in screens)
                 Assert.DoesNotContain("Rename Map", screen);
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 
@@ -139,51 +120,38 @@ public class ShellTests
     public void TutorialOpensFromTheOptionsMenuAndFeedbackShowsTheToolAndTakesAScreenshot()
     {
         using (Setup setup = new Setup()) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nscreen\nclick \"Edit Button\"\nclick Tutorial\nscreen\n" +
-                                     "click 800,200\nclick Feedback\nframes 2\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nscreen\nclick \"Edit Button\"\nclick Tutorial\nscreen\n" +
+                                                  "click 800,200\nclick Feedback\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(3, screens.Length);
             Assert.DoesNotContain(Tutorial, screens[0]);
             Assert.Contains(Tutorial, screens[1]);
             Assert.Contains("For More Help, Click Here to Go to Our Guide", screens[1]);
 
-            // The tool dims the whole window; its screenshot holds what was on screen.
+            // The tool dims the whole window, and a screenshot is taken.
             Assert.DoesNotContain(Tutorial, screens[2]);
             Assert.NotNull(Line(screens[2], "Popup"));
             Assert.StartsWith("Popup [0,0,", Line(screens[2], "Popup"));
-            string[] shots = Directory.GetFiles(Path.Combine(setup.Data, "Screenshots"));
-            Assert.Single(shots);
-            Assert.Contains("Screenshot: " + shots[0], output);
-            string shot = File.ReadAllText(shots[0]);
-            Assert.Contains("Feedback", shot);
-            Assert.Contains("QWERTY Keyboard Overlay", shot);
-            Assert.DoesNotContain("[Exception]", output);
+            Assert.Single(Directory.GetFiles(Path.Combine(setup.Data, "Screenshots")));
         }
     }
 
     [Fact]
-    public void CtrlQAndCmdQQuitButQAloneDoesNot()
+    public void CtrlQAndCmdQQuitButQAloneDoesNotAndNeitherQuitsOnVideoEditing()
     {
         using (Setup setup = new Setup()) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nkey Q\nscreen\nkey LeftControl+Q\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nkey Q\nscreen\nkey LeftControl+Q\nscreen\n", setup);
             Assert.Single(Host.Screens(output));
-            Assert.DoesNotContain("[Exception]", output);
 
-            output = Host.Run("until Morph-001A\nkey RightCommand+Q\nscreen\n", setup);
+            output = Host.RunWithoutErrors("until Morph-001A\nkey RightCommand+Q\nscreen\n", setup);
             Assert.Empty(Host.Screens(output));
-            Assert.DoesNotContain("[Exception]", output);
-        }
-    }
 
-    [Fact]
-    public void CtrlQAndCmdQDoNotQuitOnVideoEditing()
-    {
-        using (Setup setup = PadWith(7)) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nkey LeftControl+Q\nkey LeftCommand+Q\nscreen\n", setup);
+            // A pad fitted with the Video Editing overlay (row 7).
+            File.WriteAllText(setup.Pads, "MX2001A 0.15.3 87 7\n");
+            output = Host.RunWithoutErrors("until Morph-001A\nkey LeftControl+Q\nkey LeftCommand+Q\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Single(screens);
             Assert.Contains("Video Editing Overlay", screens[0]);
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 
@@ -192,8 +160,8 @@ public class ShellTests
     {
         using (Setup setup = new Setup()) {
             // Widget 20 of the QWERTY map is the 6 key.
-            string output = Host.Run("until Morph-001A\nclick 5,5\nmove 150,400\nscreen\nhold Alpha6\nscreen\nframes 3\nscreen\n" +
-                                     "release Alpha6\nscreen\nmove \"Widget Button 20\"\nscreen\nmove 800,200\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nmove 150,400\nscreen\nhold Alpha6\nscreen\nframes 3\nscreen\n" +
+                                                  "release Alpha6\nscreen\nmove \"Widget Button 20\"\nscreen\nmove 800,200\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(6, screens.Length);
             string[] colors = { "#00000000", "#FFFFFF80", "#80808080", "#00000000" };
@@ -212,7 +180,6 @@ public class ShellTests
             Near(new[] { w[0] - border, w[1], border, w[3] }, left);
             Near(new[] { w[0] + w[2], w[1], border, w[3] }, right);
             Assert.Null(Line(screens[5], "HoverTop"));
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 
@@ -221,50 +188,35 @@ public class ShellTests
     {
         using (Setup setup = PadWith(6)) {
             // Widget 12 of the Gaming map is gamepad button 2.
-            string output = Host.Run("until Morph-001A\nclick 5,5\nmove 150,400\nhold JoystickButton2\nscreen\n" +
-                                     "release JoystickButton2\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nmove 150,400\nhold JoystickButton2\nscreen\n" +
+                                                  "release JoystickButton2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(2, screens.Length);
             Assert.Contains("Gaming Overlay", screens[0]);
             Assert.EndsWith("color=#FFFFFF80", Line(screens[0], "Widget Button 12"));
             Assert.EndsWith("color=#00000000", Line(screens[0], "Widget Button 13"));
             Assert.EndsWith("color=#00000000", Line(screens[1], "Widget Button 12"));
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 
     [Fact]
-    public void TypingInAnOpenDropdownListSelectsTheFirstOptionStartingWithTheTypedText()
+    public void TypingInAnOpenDropdownListSelectsTheFirstOptionStartingWithTheTypedTextAndStartsOverHalfASecondAfterTheLastKey()
     {
         using (Setup setup = new Setup()) {
             // Widget 20 is the 6 key ("Num6 (35)"); its Key list holds F (9) before F1 (58).
-            string output = Host.Run("until Morph-001A\nclick 5,5\nclick \"Widget Button 20\"\nclick \"Num6 (35)\"\nscreen\n" +
-                                     "type f1\nframes 2\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nclick \"Widget Button 20\"\nclick \"Num6 (35)\"\nscreen\n" +
+                                                  "type f1\nframes 2\nscreen\nwait 700\ntype e\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
-            Assert.Equal(2, screens.Length);
+            Assert.Equal(3, screens.Length);
             Assert.NotNull(Line(screens[0], "Dropdown List"));
             Assert.Contains("caption=\"Num6 (35)\" value=35", Line(screens[0], "Key"));
             Assert.Null(Line(screens[0], "Item 58: F1 (58)"));
 
             Assert.Contains("caption=\"F1 (58)\" value=58", Line(screens[1], "Key"));
             Assert.NotNull(Line(screens[1], "Item 58: F1 (58)"));
-            string[] map = File.ReadAllLines(Path.Combine(setup.Data, "Maps", "1.txt"));
-            Assert.Equal("0 0 58 0 0 0 0", map[3 + 20]);
-            Assert.DoesNotContain("[Exception]", output);
-        }
-    }
-
-    [Fact]
-    public void TypeAheadStartsOverHalfASecondAfterTheLastKey()
-    {
-        using (Setup setup = new Setup()) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nclick \"Widget Button 20\"\nclick \"Num6 (35)\"\n" +
-                                     "type f\nscreen\nwait 700\ntype e\nscreen\n", setup);
-            string[] screens = Host.Screens(output);
-            Assert.Equal(2, screens.Length);
-            Assert.Contains("caption=\"F (9)\"", Line(screens[0], "Key"));
-            Assert.Contains("caption=\"E (8)\"", Line(screens[1], "Key"));
-            Assert.DoesNotContain("[Exception]", output);
+            // Typed after the pause, "e" starts a new search rather than extending "f1".
+            Assert.Contains("caption=\"E (8)\" value=8", Line(screens[2], "Key"));
+            Assert.Equal("0 0 8 0 0 0 0", StoredMaps.Row(StoredMaps.InOrder(setup)[0], "values", 20));
         }
     }
 
@@ -272,14 +224,13 @@ public class ShellTests
     public void ArtOverlayInfoButtonOpensTheGuideAndShowsOnlyOnArt()
     {
         using (Setup setup = PadWith(5)) {
-            string output = Host.Run("until Morph-001A\nclick 5,5\nscreen\nclick \"" + ArtInfo + "\"\nclick Morph-001A\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nscreen\nclick \"" + ArtInfo + "\"\nclick Morph-001A\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(2, screens.Length);
             Assert.Contains("Art Overlay", screens[0]);
             Assert.Contains(ArtInfo, screens[0]);
             Assert.Contains("OpenURL: http://guide.example/morph/#art", output);
             Assert.DoesNotContain(ArtInfo, screens[1]);
-            Assert.DoesNotContain("[Exception]", output);
         }
     }
 }

@@ -10,7 +10,7 @@ public class StartTests
     public void FirstLaunchShowsThePanelsAndTheTutorialUntilAMouseUpOutsideItsGuideButton()
     {
         using (Setup setup = new Setup()) {
-            string output = Host.Run("until Morph-001A\nscreen\nclick Guide\nscreen\nclick 5,5\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until Morph-001A\nscreen\nclick Guide\nscreen\nclick 5,5\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(3, screens.Length);
             foreach (string shown in new[] { "TopPanel [", "norsanex", "LeftPanel [", "Morph-001A", "QWERTY Win", "Add Overlay",
@@ -23,7 +23,7 @@ public class StartTests
             Assert.DoesNotContain(Tutorial, screens[2]);
             Assert.Contains("OverlayPanel [", screens[2]);
 
-            string again = Host.Run("until Morph-001A\nscreen\n", setup);
+            string again = Host.RunWithoutErrors("until Morph-001A\nscreen\n", setup);
             Assert.DoesNotContain(Tutorial, again);
             Assert.Contains("OverlayPanel [", again);
         }

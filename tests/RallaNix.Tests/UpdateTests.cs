@@ -15,11 +15,10 @@ public class UpdateTests
         using (Setup setup = new Setup()) {
             // Sample server: firmware 0.15.16, app 1.0.0 (the app's own); pads 0.15.3 and 0.15.16.
             setup.Server = true;
-            string output = Host.Run("until \"Morph-001A Update\"\nclick 5,5\nframes 2\nscreen\nclick Morph-001A\nframes 2\nscreen\n" +
-                                     "click Morph-002B\nframes 2\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until \"Morph-001A Update\"\nclick 5,5\nframes 2\nscreen\nclick Morph-001A\nframes 2\nscreen\n" +
+                                                  "click Morph-002B\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(3, screens.Length);
-            Assert.DoesNotContain("[Exception]", output);
             Assert.Contains("Morph-001A Update [", screens[0]);
             Assert.DoesNotContain("Morph-002B Update", screens[0]);
             Assert.DoesNotContain(AppDialog, screens[0]);
@@ -39,7 +38,7 @@ public class UpdateTests
 
             // A newer app: the dialog; Dismiss closes it, Update App opens the vendor's page and quits.
             File.WriteAllText(Path.Combine(setup.Www, "release", "app_version.txt"), "Version: 1.0.1\nPriority: 0\n");
-            output = Host.Run("until \"Update App\"\nscreen\nclick Dismiss\nframes 2\nscreen\n", setup);
+            output = Host.RunWithoutErrors("until \"Update App\"\nscreen\nclick Dismiss\nframes 2\nscreen\n", setup);
             screens = Host.Screens(output);
             Assert.Equal(2, screens.Length);
             Assert.Contains("text=\"" + AppDialog + "\"", screens[0]);
@@ -47,7 +46,7 @@ public class UpdateTests
             Assert.DoesNotContain(AppDialog, screens[1]);
             Assert.DoesNotContain("Update App", screens[1]);
 
-            output = Host.Run("until \"Update App\"\nclick \"Update App\"\nframes 2\nscreen\n", setup);
+            output = Host.RunWithoutErrors("until \"Update App\"\nclick \"Update App\"\nframes 2\nscreen\n", setup);
             Assert.Contains("OpenURL: http://www.device-vendor.example/start/", output);
             Assert.Empty(Host.Screens(output));
         }
@@ -59,12 +58,11 @@ public class UpdateTests
         using (Setup setup = new Setup()) {
             setup.Server = true;
             // Finished when the pad is read again: the app then switches back to the fitted QWERTY overlay.
-            string output = Host.Run("until \"Morph-001A Update\"\nclick 5,5\nclick Morph-001A\nclick \"Update Firmware\"\n" +
-                                     "until \"FW Update Progress\" 5\nscreen\nuntil Restarting... 10\nuntil Verifying... 15\n" +
-                                     "until \"QWERTY Keyboard Overlay\" 15\nclick Morph-001A\nuntil \"(Up To Date)\" 10\nscreen\n", setup);
+            string output = Host.RunWithoutErrors("until \"Morph-001A Update\"\nclick 5,5\nclick Morph-001A\nclick \"Update Firmware\"\n" +
+                                                  "until \"FW Update Progress\" 5\nscreen\nuntil Restarting... 10\nuntil Verifying... 15\n" +
+                                                  "until \"QWERTY Keyboard Overlay\" 15\nclick Morph-001A\nuntil \"(Up To Date)\" 10\nscreen\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(2, screens.Length);
-            Assert.DoesNotContain("[Exception]", output);
             Assert.Contains("Updating Firmware", screens[0]);
             Assert.Matches(new Regex(@"Status: FW Update Progress \d+%"), screens[0]);
             Assert.Contains("until: found Restarting...", output);
@@ -87,13 +85,13 @@ public class UpdateTests
             setup.Server = true;
             // firmware channel 0.15.17, internal 0.16.0; release (0.15.16) would find MX2002B up to date.
             File.WriteAllText(Path.Combine(setup.Data, "Developer.dat"), "");
-            string output = Host.Run("until \"Morph-002B Update\" 6\n", setup);
+            string output = Host.RunWithoutErrors("until \"Morph-002B Update\" 6\n", setup);
             Assert.Contains("until: found Morph-002B Update", output);
 
             // 0.15.20 is newer than the firmware channel's, older than the internal one's.
             File.WriteAllText(Path.Combine(setup.Data, "Internal.dat"), "");
             File.WriteAllText(setup.Pads, "MX2002B 0.15.20 54 4\n");
-            output = Host.Run("until \"Morph-002B Update\" 6\n", setup);
+            output = Host.RunWithoutErrors("until \"Morph-002B Update\" 6\n", setup);
             Assert.Contains("until: found Morph-002B Update", output);
         }
     }

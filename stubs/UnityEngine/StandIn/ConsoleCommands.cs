@@ -67,7 +67,7 @@ namespace UnityEngine.StandIn
             Register("release", a => Hold(a, false));
             Register("type", a => { foreach (char c in a) TypeChar(c); });
             Register("pick", Pick);
-            Register("quit", a => Player.RequestQuit(0));
+            Register("quit", a => Player.RequestQuit());
         }
 
         internal static void Execute(string line)
@@ -147,15 +147,23 @@ namespace UnityEngine.StandIn
             Player.Frame();
         }
 
-        static void Key(string a)
+        // The KeyCodes named K1+K2…; null (said) when a name is none.
+        static List<KeyCode> Keys(string a)
         {
             List<KeyCode> keys = new List<KeyCode>();
             foreach (string k in a.Trim().Split('+'))
             {
                 KeyCode kc;
-                if (!Enum.TryParse(k.Trim(), true, out kc)) { Say("console: no key " + k.Trim()); return; }
+                if (!Enum.TryParse(k.Trim(), true, out kc)) { Say("console: no key " + k.Trim()); return null; }
                 keys.Add(kc);
             }
+            return keys;
+        }
+
+        static void Key(string a)
+        {
+            List<KeyCode> keys = Keys(a);
+            if (keys == null) return;
             bool modified = keys.Exists(k => k == KeyCode.LeftControl || k == KeyCode.RightControl || k == KeyCode.LeftCommand || k == KeyCode.RightCommand || k == KeyCode.LeftAlt || k == KeyCode.RightAlt);
             StringBuilder typed = new StringBuilder();
             bool shift = keys.Contains(KeyCode.LeftShift) || keys.Contains(KeyCode.RightShift);
@@ -176,11 +184,11 @@ namespace UnityEngine.StandIn
 
         static void Hold(string a, bool press)
         {
-            foreach (string k in a.Trim().Split('+'))
+            List<KeyCode> keys = Keys(a);
+            if (keys == null) return;
+            foreach (KeyCode k in keys)
             {
-                KeyCode kc;
-                if (!Enum.TryParse(k.Trim(), true, out kc)) { Say("console: no key " + k.Trim()); return; }
-                if (press) Input.Press(kc); else Input.Release(kc);
+                if (press) Input.Press(k); else Input.Release(k);
             }
             Player.Frame();
         }

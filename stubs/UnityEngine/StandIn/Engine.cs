@@ -13,9 +13,8 @@ namespace UnityEngine.StandIn
         internal static List<Transform> roots = new List<Transform>();
         internal static List<MonoBehaviour> scripts = new List<MonoBehaviour>();
         static List<Object> pending = new List<Object>();
-        static List<KeyValuePair<Object, float>> timed = new List<KeyValuePair<Object, float>>();
         static Dictionary<Type, Dictionary<string, MethodInfo>> messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-        static readonly string[] LoopMessages = { "Start", "Update", "LateUpdate", "OnGUI", "OnApplicationQuit" };
+        static readonly string[] LoopMessages = { "Start", "Update", "OnGUI" };
 
         internal static void Report(Exception e)
         {
@@ -96,31 +95,28 @@ namespace UnityEngine.StandIn
                 if (b == null) continue;
                 DisableBehaviour(b);
                 MonoBehaviour mb = b as MonoBehaviour;
-                if (mb != null) Coroutines.Stop(mb, null, null);
+                if (mb != null) Coroutines.Stop(mb);
             }
             foreach (Transform ch in go.m_Transform.m_Children.ToArray())
                 if (ch.m_GameObject.m_ActiveSelf) Deactivate(ch.m_GameObject);
         }
 
-        internal static IEnumerable<GameObject> AllObjects(bool activeOnly)
+        internal static IEnumerable<GameObject> AllActiveObjects()
         {
             foreach (Transform r in roots.ToArray())
-                foreach (GameObject go in Tree(r, activeOnly)) yield return go;
+                foreach (GameObject go in ActiveTree(r)) yield return go;
         }
-        internal static IEnumerable<GameObject> AllActiveObjects() { return AllObjects(true); }
-        static IEnumerable<GameObject> Tree(Transform t, bool activeOnly)
+        static IEnumerable<GameObject> ActiveTree(Transform t)
         {
-            if (activeOnly && !t.m_GameObject.m_ActiveSelf) yield break;
+            if (!t.m_GameObject.m_ActiveSelf) yield break;
             yield return t.m_GameObject;
             foreach (Transform c in t.m_Children.ToArray())
-                foreach (GameObject go in Tree(c, activeOnly)) yield return go;
+                foreach (GameObject go in ActiveTree(c)) yield return go;
         }
 
-        internal static void ScheduleDestroy(Object o, float t)
+        internal static void ScheduleDestroy(Object o)
         {
-            if ((object)o == null || o.m_Destroyed) return;
-            if (t > 0) { timed.Add(new KeyValuePair<Object, float>(o, Time.time + t)); return; }
-            if (o.m_PendingDestroy) return;
+            if ((object)o == null || o.m_Destroyed || o.m_PendingDestroy) return;
             o.m_PendingDestroy = true;
             pending.Add(o);
         }
@@ -128,8 +124,6 @@ namespace UnityEngine.StandIn
         // Runs at the end of every frame.
         internal static void EndOfFrame()
         {
-            for (int i = timed.Count - 1; i >= 0; i--)
-                if (Time.time >= timed[i].Value) { ScheduleDestroy(timed[i].Key, 0); timed.RemoveAt(i); }
             while (pending.Count > 0)
             {
                 Object[] batch = pending.ToArray();
@@ -158,7 +152,7 @@ namespace UnityEngine.StandIn
                 if (b != null)
                 {
                     DisableBehaviour(b);
-                    if (b is MonoBehaviour) Coroutines.Stop((MonoBehaviour)b, null, null);
+                    if (b is MonoBehaviour) Coroutines.Stop((MonoBehaviour)b);
                     if (b.m_Awoken) Send(b, "OnDestroy");
                 }
                 c.m_GameObject.m_Components.Remove(c);
@@ -173,7 +167,7 @@ namespace UnityEngine.StandIn
             {
                 Behaviour b = c as Behaviour;
                 if (b != null && b.m_Awoken && !b.m_Destroyed) Send(b, "OnDestroy");
-                if (c is MonoBehaviour) Coroutines.Stop((MonoBehaviour)c, null, null);
+                if (c is MonoBehaviour) Coroutines.Stop((MonoBehaviour)c);
                 c.m_Destroyed = true;
             }
             go.m_Destroyed = true;
@@ -183,49 +177,27 @@ namespace UnityEngine.StandIn
     internal static class Coroutines
     {
         static List<Coroutine> all = new List<Coroutine>();
-        class Waiting { public float until; }
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             Coroutine c = new Coroutine();
             c.owner = owner;
-            c.stack.Push(routine);
+            c.routine = routine;
             Step(c);
             if (!c.done) all.Add(c);
             return c;
         }
 
+        // Runs the routine to its next yield. The scripts yield only a WWW, which it then waits for;
+        // anything else resumes on the next frame.
         static void Step(Coroutine c)
         {
-            while (true)
-            {
-                IEnumerator top = c.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Engine.Report(e); c.done = true; return; }
-                if (!more)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count == 0) { c.done = true; return; }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator && !(y is CustomYieldInstruction)) { c.stack.Push((IEnumerator)y); continue; }
-                WaitForSeconds ws = y as WaitForSeconds;
-                c.waiting = ws != null ? new Waiting { until = Time.time + ws.seconds } : y;
-                c.frame = Time.frameCount;
-                return;
-            }
-        }
-
-        static bool Ready(Coroutine c)
-        {
-            object w = c.waiting;
-            if (w is Waiting) return Time.time >= ((Waiting)w).until;
-            if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
-            if (w is Coroutine) return ((Coroutine)w).done;
-            return Time.frameCount > c.frame;
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Engine.Report(e); more = false; }
+            c.done = !more;
+            c.waiting = more ? c.routine.Current as CustomYieldInstruction : null;
         }
 
         // Runs once a frame, after Update.
@@ -235,56 +207,37 @@ namespace UnityEngine.StandIn
             {
                 if (c.done) continue;
                 if (c.owner == null) { c.done = true; continue; }
-                if (Ready(c)) Step(c);
+                if (c.waiting == null || !c.waiting.keepWaiting) Step(c);
             }
             all.RemoveAll(c => c.done);
         }
 
-        internal static void Stop(MonoBehaviour owner, Coroutine co, IEnumerator routine)
+        internal static void Stop(MonoBehaviour owner)
         {
             foreach (Coroutine c in all)
-                if (c.owner == owner && (co == null && routine == null || c == co || c.stack.Contains(routine))) c.done = true;
+                if (c.owner == owner) c.done = true;
         }
     }
 
-    // Object.Instantiate: a deep copy of a hierarchy with its components. Serialized state is copied as
-    // Unity copies it: fields not marked [NonSerialized]; references to objects inside the copied hierarchy
-    // point to their copies; lists, arrays, [Serializable] classes and UnityEvents (with their listeners)
-    // are copied; references to outside objects and other classes are shared.
+    // Object.Instantiate of a GameObject under a parent (the scripts instantiate prefabs only): a deep copy of
+    // the hierarchy with its components. Serialized state is copied as Unity copies it: fields not marked
+    // [NonSerialized]; references to objects inside the copied hierarchy point to their copies; lists, arrays,
+    // [Serializable] classes and UnityEvents (with their listeners) are copied; references to outside objects
+    // and other classes are shared.
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        internal static GameObject Instantiate(GameObject original, Transform parent)
         {
-            if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject srcGo = original as GameObject;
-            if (srcGo == null && original is Component) srcGo = ((Component)original).m_GameObject;
-            if (srcGo == null)
-            {
-                Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-                copy.m_Destroyed = false;
-                copy.m_PendingDestroy = false;
-                copy.m_Name = original.name + "(Clone)";
-                return copy;
-            }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject root = CloneTree(srcGo, map);
-            root.m_Name = srcGo.m_Name + "(Clone)";
+            GameObject root = CloneTree(original, map);
+            root.m_Name = original.m_Name + "(Clone)";
             foreach (KeyValuePair<object, object> kv in new List<KeyValuePair<object, object>>(map))
                 if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map, 0);
-            Transform rt = root.m_Transform;
-            Transform st = srcGo.m_Transform;
-            Engine.roots.Add(rt);
-            if (worldPositionStays || (object)parent == null)
-            {
-                rt.m_LocalScale = st.lossyScale;
-                rt.position = st.position;
-            }
-            if ((object)parent != null) rt.SetParent(parent, worldPositionStays);
+            Engine.roots.Add(root.m_Transform);
+            root.m_Transform.SetParent(parent, false);
             foreach (object o in map.Values) if (o is Component) Engine.ComponentAddedQuiet((Component)o);
             if (root.activeInHierarchy) Engine.Activate(root);
-            object result;
-            map.TryGetValue(original, out result);
-            return (Object)result;
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
@@ -292,8 +245,6 @@ namespace UnityEngine.StandIn
             GameObject go = new GameObject(true);
             go.m_Name = src.m_Name;
             go.m_ActiveSelf = src.m_ActiveSelf;
-            go.tag = src.tag;
-            go.layer = src.layer;
             map[src] = go;
             foreach (Component c in src.m_Components)
             {

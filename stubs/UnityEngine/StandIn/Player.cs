@@ -1,6 +1,6 @@
 // Stand-in for Unity's player: the host builds the scene (GameObjects, components), then calls
 // Player.Run(args). The loop runs frames paced by Application.targetFrameRate (real time, 60 when unset):
-// UI input, Start for new scripts, Update, coroutines, LateUpdate, OnGUI (Event.current), destruction.
+// UI input, Start for new scripts, Update, coroutines, OnGUI (Event.current), destruction.
 // Commands (StandIn/ConsoleCommands.cs) come from the script file named by args[0], else stdin, and run
 // between frames. At the end of input the player quits unless the args hold --stay.
 // An exception thrown by a script or a UI callback is printed to stderr and the loop goes on.
@@ -18,13 +18,11 @@ namespace UnityEngine.StandIn
     public static class Player
     {
         // Unity's player settings; persistentDataPath is built from the first two.
-        public static string companyName = "DefaultCompany";
-        public static string productName = Assembly.GetEntryAssembly() != null ? Assembly.GetEntryAssembly().GetName().Name : "Player";
-        public static string version = "1.0";
+        internal const string companyName = "DefaultCompany";
+        internal static readonly string productName = Assembly.GetEntryAssembly() != null ? Assembly.GetEntryAssembly().GetName().Name : "Player";
 
         internal static readonly Stopwatch clock = Stopwatch.StartNew();
         static volatile bool quitRequested;
-        static int exitCode;
         static double nextFrame;
         static readonly BlockingCollection<string> lines = new BlockingCollection<string>();
 
@@ -75,9 +73,7 @@ namespace UnityEngine.StandIn
             if (nextFrame > now) Thread.Sleep(TimeSpan.FromSeconds(nextFrame - now));
             now = clock.Elapsed.TotalSeconds;
             nextFrame = Math.Max(nextFrame + 1.0 / fps, now);
-            Time.s_DeltaTime = Time.s_FrameCount == 0 ? 0 : (float)now - Time.s_Time;
             Time.s_Time = (float)now;
-            Time.s_FrameCount++;
 
             UIInput.Process();
             MonoBehaviour[] scripts = Engine.scripts.ToArray();
@@ -85,18 +81,17 @@ namespace UnityEngine.StandIn
                 if (!s.m_Started && Runs(s)) { s.m_Started = true; Engine.Send(s, "Start"); }
             foreach (MonoBehaviour s in scripts) if (s.m_Started && Runs(s)) Engine.Send(s, "Update");
             Coroutines.Resume();
-            foreach (MonoBehaviour s in scripts) if (s.m_Started && Runs(s)) Engine.Send(s, "LateUpdate");
 
             List<Event> events = new List<Event>();
             Vector2 scroll = Input.mouseScrollDelta;
             // Unity's wheel event: 3 lines per notch, positive when scrolling down (mouseScrollDelta is positive up).
-            if (scroll.x != 0 || scroll.y != 0) events.Add(new Event { type = EventType.ScrollWheel, delta = new Vector2(-3 * scroll.x, -3 * scroll.y), mousePosition = GuiPoint() });
-            events.Add(new Event { type = EventType.Repaint, mousePosition = GuiPoint() });
+            if (scroll.x != 0 || scroll.y != 0) events.Add(new Event { type = EventType.ScrollWheel, delta = new Vector2(-3 * scroll.x, -3 * scroll.y) });
+            events.Add(new Event { type = EventType.Repaint });
             foreach (Event e in events)
             {
                 Event.s_Current = e;
                 foreach (MonoBehaviour s in scripts)
-                    if (s.m_Started && Runs(s) && Engine.Message(s.GetType(), "OnGUI") != null) Engine.Send(s, "OnGUI");
+                    if (s.m_Started && Runs(s)) Engine.Send(s, "OnGUI");
             }
             Event.s_Current = null;
 
@@ -105,21 +100,18 @@ namespace UnityEngine.StandIn
             if (quitRequested) Exit();
         }
 
-        static Vector2 GuiPoint() { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); }
         static bool Runs(MonoBehaviour s) { return !s.m_Destroyed && s.isActiveAndEnabled; }
 
-        internal static void RequestQuit(int code) { exitCode = code; quitRequested = true; }
+        internal static void RequestQuit() { quitRequested = true; }
 
-        // Ends the loop and the process, whatever threads the scripts left running: OnApplicationQuit, then
-        // the scene is torn down (OnDisable, OnDestroy), as Unity does on quitting.
+        // Ends the loop and the process, whatever threads the scripts left running: the scene is torn down
+        // (OnDisable, OnDestroy), as Unity does on quitting.
         internal static void Exit()
         {
-            foreach (MonoBehaviour s in Engine.scripts.ToArray())
-                if (!s.m_Destroyed && s.m_Awoken) Engine.Send(s, "OnApplicationQuit");
             foreach (Transform root in Engine.roots.ToArray()) Engine.DestroyNow(root.m_GameObject);
             Console.Out.Flush();
             Console.Error.Flush();
-            Environment.Exit(exitCode);
+            Environment.Exit(0);
         }
 
         // What the console's `screen` command prints: one line per visible element, in draw order.

@@ -1,8 +1,8 @@
 // Stand-in for Unity's EventSystem and input module: draw order, pointer raycasts and the pointer, scroll,
 // selection and typing events that reach the UI. Runs once a frame before the scripts' Update.
 // Draw order: depth first in sibling order from the root objects (a later sibling is drawn on top), then
-// sorted (stably) by the sortingOrder of the nearest Canvas that is a root or has overrideSorting. A Mask, RectMask2D or a ScrollRect's viewport clips
-// what lies below it. The topmost enabled Graphic with raycastTarget under the pointer is hit; its
+// sorted (stably) by the sortingOrder of the nearest Canvas that is a root or has overrideSorting. A ScrollRect's
+// viewport clips what lies below it. The topmost enabled Graphic with raycastTarget under the pointer is hit; its
 // event goes to the nearest object up the hierarchy that handles it.
 using System;
 using System.Collections.Generic;
@@ -66,7 +66,6 @@ namespace UnityEngine.StandIn
 
         static bool Clips(GameObject go)
         {
-            if (go.GetComponent<Mask>() != null || go.GetComponent<RectMask2D>() != null) return true;
             ScrollRect sr = go.GetComponent<ScrollRect>();
             if (sr != null && (sr.viewport == null || (object)sr.viewport == go.m_Transform)) return true;
             Transform p = go.m_Transform.m_Parent;
@@ -149,7 +148,7 @@ namespace UnityEngine.StandIn
             if ((object)hit != (object)hovered)
             {
                 List<GameObject> oldChain = Chain(hovered), newChain = Chain(hit);
-                PointerEventData e = new PointerEventData { position = pos, pointerEnter = hit };
+                PointerEventData e = new PointerEventData();
                 foreach (GameObject g in oldChain) if (!newChain.Contains(g)) Execute<IPointerExitHandler>(g, h => h.OnPointerExit(e));
                 foreach (GameObject g in newChain) if (!oldChain.Contains(g)) Execute<IPointerEnterHandler>(g, h => h.OnPointerEnter(e));
                 hovered = hit;
@@ -160,33 +159,18 @@ namespace UnityEngine.StandIn
                 PointerEventData e = pointers[b];
                 if (Input.mouseDown[b])
                 {
-                    e = pointers[b] = new PointerEventData { button = (PointerEventData.InputButton)b, position = pos, pressPosition = pos, clickCount = 1, rawPointerPress = hit };
+                    e = pointers[b] = new PointerEventData { button = (PointerEventData.InputButton)b };
                     if (b == 0 && Handler<ISelectHandler>(hit) != selected) Select(null);
                     GameObject press = ExecuteHierarchy<IPointerDownHandler>(hit, h => h.OnPointerDown(e));
                     if (press == null) press = Handler<IPointerClickHandler>(hit);
                     e.pointerPress = press;
-                    e.pointerDrag = Handler<IDragHandler>(hit);
-                }
-                else if (e != null && Input.mouseHeld[b])
-                {
-                    Vector2 delta = pos - e.position;
-                    e.delta = delta;
-                    e.position = pos;
-                    if (e.pointerDrag != null && (delta.x != 0 || delta.y != 0))
-                    {
-                        if (!e.dragging) { e.dragging = true; Execute<IBeginDragHandler>(e.pointerDrag, h => h.OnBeginDrag(e)); }
-                        Execute<IDragHandler>(e.pointerDrag, h => h.OnDrag(e));
-                    }
                 }
                 if (e != null && Input.mouseUp[b])
                 {
-                    e.position = pos;
                     if (e.pointerPress != null) Execute<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
                     GameObject click = Handler<IPointerClickHandler>(hit);
-                    bool dragAway = e.dragging && (object)e.pointerDrag != (object)e.pointerPress;
-                    if (e.pointerPress != null && (object)click == (object)e.pointerPress && !dragAway)
+                    if (e.pointerPress != null && (object)click == (object)e.pointerPress)
                         Execute<IPointerClickHandler>(click, h => h.OnPointerClick(e));
-                    if (e.dragging) Execute<IEndDragHandler>(e.pointerDrag, h => h.OnEndDrag(e));
                     pointers[b] = null;
                 }
             }
@@ -194,7 +178,7 @@ namespace UnityEngine.StandIn
             Vector2 scroll = Input.mouseScrollDelta;
             if ((scroll.x != 0 || scroll.y != 0) && hit != null)
             {
-                PointerEventData e = new PointerEventData { position = pos, scrollDelta = scroll };
+                PointerEventData e = new PointerEventData { scrollDelta = scroll };
                 ExecuteHierarchy<IScrollHandler>(hit, h => h.OnScroll(e));
             }
 

@@ -1,11 +1,8 @@
-// Stand-in for AudioSynthesis' PatchBank: the sound bank a Synthesizer loads, named by its resource.
-// No bank data ships here; the stand-in's voices are plain sine tones.
+// Stand-in for AudioSynthesis' PatchBank: the sound bank a Synthesizer loads from a resource. No bank
+// data ships here, and the stand-in synthesizer plays no note.
 namespace AudioSynthesis.Bank {
     public class PatchBank {
-        public readonly string Name;
-
         public PatchBank(IResource bankFile) {
-            Name = bankFile.GetName();
         }
     }
 }
