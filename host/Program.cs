@@ -1,5 +1,5 @@
 // The scene Unity starts RallaNixMapper from, with the prefabs and scene objects its public fields were
-// given, built in code (prefab structure: /work/coord/prefabs.md); then the player runs.
+// given, built in code; then the player runs.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.StandIn;

@@ -520,7 +520,9 @@ namespace RallaNix
                         mapper.RefreshLayout();
                         mapper.SwitchOverlay(mapper.GetOverlayList().GetCurrentOverlayIndex(), mapper.GetOverlayList().GetCurrentMapIndex());
 
+                        RallaNixOverlayPanel.moving = true;
                         mapper.SelectWidgets(selections);
+                        RallaNixOverlayPanel.moving = false;
                     }
                     
                 }

@@ -708,6 +708,7 @@ namespace RallaNix {
 				map.ClearSelect();
 				UpdateButtons();
 				mapper.RefreshLayout();
+				mapper.Save();
 			}
 		}
 
@@ -782,6 +783,7 @@ namespace RallaNix {
 				map.ClearSelect();
 				UpdateButtons();
 				mapper.RefreshLayout();
+				mapper.Save();
 			}
 		}
 

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 using static ScreenListing;
 
-// Jobs 18-30: each event editor of the inspector, one field edited, stored in the map and shown on the widget;
+// Each event editor of the inspector, one field edited, stored in the map and shown on the widget;
 // LED on/off and threshold on each.
 public class EditorTests
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using Xunit;
 
-// Jobs 37-39: Send Map To Morph, Clear Morph Maps, Send Settings to Morph (the pad's overlay flash).
+// Send Map To Morph, Clear Morph Maps, Send Settings to Morph (the pad's overlay flash).
 public class FlashTests
 {
     // Slot table addresses of the overlay flash header (FlashMap); a slot's block starts at (address - 8) << 8.

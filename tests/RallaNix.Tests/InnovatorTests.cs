@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 using static ScreenListing;
 
-// Jobs 40-43, the Innovator's overlay: layout mode and the area buttons, moving and resizing areas, Export 2D/3D
+// The Innovator's overlay: layout mode and the area buttons, moving and resizing areas, Export 2D/3D
 // File, Import Background.
 public class InnovatorTests
 {
@@ -39,7 +39,8 @@ public class InnovatorTests
                 + "click Duplicate\nframes 2\nscreen\nclick \"To Back\"\nframes 2\nscreen\n"
                 + "click \"Widget Button 47\"\nframes 2\nclick \"To Front\"\nframes 2\nscreen\n"
                 + "pick Grid 4mm\nclick \"Widget Button 46\"\nkey RightArrow\nframes 2\nscreen\n"
-                + "click \"Widget Button 0\"\nframes 2\nclick \"Delete Area\"\nframes 2\nscreen\n", setup);
+                + "click \"Widget Button 0\"\nframes 2\nclick \"Delete Area\"\nframes 2\nscreen\n"
+                + "click \"Widget Button 46\"\nframes 2\nclick \"To Back\"\nframes 2\n", setup);
             string[] screens = Host.Screens(output);
             Assert.Equal(10, screens.Length);
 
@@ -81,14 +82,28 @@ public class InnovatorTests
             Assert.Empty(Lines(screens[8], "Grid0"));
             Assert.Equal("196 96 20 12", Fields(screens[8]));
 
-            // Delete Area removes the copy; the first area stays where the grid put it.
+            // Delete Area removes the copy; the first area stays where the grid put it. To Back, the last edit, is stored:
+            // the area is in the last slot.
             images = Lines(screens[9], "Image");
             Assert.Single(images);
             Assert.DoesNotContain("Image [358,314,77,46]", screens[9]);
             string[] map = StoredMaps.OfOverlay(setup, "Innovator's");
-            Assert.Equal("196 96 20 12", StoredMaps.Row(map, "positions", 46));
-            Assert.Equal("0 76 76 76 0", StoredMaps.Row(map, "settings", 46));
+            Assert.Equal("196 96 20 12", StoredMaps.Row(map, "positions", 47));
+            Assert.Equal("0 76 76 76 0", StoredMaps.Row(map, "settings", 47));
             Assert.Equal("0 0 0 0", StoredMaps.Row(map, "positions", 0));
+            Assert.Equal("0 0 0 0", StoredMaps.Row(map, "positions", 46));
+        }
+
+        // Duplicate of two areas, the second at 192 80 and 16 mm high (Ctrl+click adds the first): each copy starts a row
+        // below its own source with its own size. To Front, the last edit, is stored: the first area moves to slot 0.
+        using (Setup setup = new Setup()) {
+            Host.RunWithoutErrors(NewMap + AddArea + AddArea + "click Height\nkey Backspace\ntype 6\nkey Return\n"
+                + "hold LeftControl\nclick \"Widget Button 47\"\nrelease LeftControl\nclick Duplicate\nframes 2\n"
+                + "click \"Widget Button 47\"\nframes 2\nclick \"To Front\"\nframes 2\n", setup);
+            string[] map = StoredMaps.OfOverlay(setup, "Innovator's");
+            Assert.Equal("0 97 20 16", StoredMaps.Row(map, "positions", 45));
+            Assert.Equal("0 109 20 12", StoredMaps.Row(map, "positions", 44));
+            Assert.Equal("192 96 20 12", StoredMaps.Row(map, "positions", 0));
             Assert.Equal("0 0 0 0", StoredMaps.Row(map, "positions", 47));
         }
     }

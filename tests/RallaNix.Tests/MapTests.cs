@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 using static ScreenListing;
 
-// Jobs 14-17 and 31-36: Add Overlay, switching overlay and map, selecting widgets, the event type, saving every
+// Add Overlay, switching overlay and map, selecting widgets, the event type, saving every
 // edit, Rename, Duplicate/Delete, Set Save State/Revert to Saved, Mute MIDI, Export/Import Map.
 public class MapTests
 {

@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Jobs 2, 5 and 6: pad discovery, a pad below firmware 0.15, the visualizer.
+// Pad discovery, a pad below firmware 0.15, the visualizer.
 public class PadTests
 {
     const string OutOfDate = "Norsanex Morph Out of Date";

@@ -3,7 +3,7 @@ using System.IO;
 using Xunit;
 using static ScreenListing;
 
-// Jobs 7-13: left menu, options menu, tutorial and feedback tool, Ctrl/Cmd+Q, live feedback, dropdown type-ahead,
+// Left menu, options menu, tutorial and feedback tool, Ctrl/Cmd+Q, live feedback, dropdown type-ahead,
 // Art overlay info.
 public class ShellTests
 {
@@ -121,9 +121,10 @@ public class ShellTests
     {
         using (Setup setup = new Setup()) {
             string output = Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nscreen\nclick \"Edit Button\"\nclick Tutorial\nscreen\n" +
-                                                  "click 800,200\nclick Feedback\nframes 2\nscreen\n", setup);
+                                                  "click 800,200\nclick Feedback\nframes 2\nscreen\n" +
+                                                  "click Close\nframes 2\nclick \"Widget Button 0\"\nframes 2\nscreen\n", setup);
             string[] screens = Host.Screens(output);
-            Assert.Equal(3, screens.Length);
+            Assert.Equal(4, screens.Length);
             Assert.DoesNotContain(Tutorial, screens[0]);
             Assert.Contains(Tutorial, screens[1]);
             Assert.Contains("For More Help, Click Here to Go to Our Guide", screens[1]);
@@ -133,6 +134,9 @@ public class ShellTests
             Assert.NotNull(Line(screens[2], "Popup"));
             Assert.StartsWith("Popup [0,0,", Line(screens[2], "Popup"));
             Assert.Single(Directory.GetFiles(Path.Combine(setup.Data, "Screenshots")));
+            // The tool's Close hides it and the dim: a click selects a widget again.
+            Assert.Null(Line(screens[3], "Popup"));
+            Assert.NotNull(Line(screens[3], "HighlightTop"));
         }
     }
 

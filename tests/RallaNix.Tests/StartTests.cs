@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 1: the start.
+// The start.
 public class StartTests
 {
     const string Tutorial = "Morphs and Overlays";

@@ -4,7 +4,7 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 3 and 4: the version check with its analytics report, and the firmware update.
+// The version check with its analytics report, and the firmware update.
 public class UpdateTests
 {
     const string AppDialog = "Update RallaNix";
