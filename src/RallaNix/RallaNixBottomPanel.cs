@@ -389,9 +389,9 @@ namespace RallaNix
                 }
                 else if (index == 6)
                 {
-                    // The modifier accepts any MIDI sub type except those owned by the Note, CC
-                    // and MMC choices. Areas already on another modifier sub type keep it.
-                    if (values[ind, 0] != 1 || (values[ind, 0] == 1 && (values[ind, 1] == 1 || values[ind, 1] == 0 || values[ind, 1] == 5 || values[ind, 1] == 19 || values[ind, 1] == 2 || values[ind, 1] == 6 || values[ind, 1] == 14)))
+                    // The modifier accepts any MIDI sub type except those owned by the Note, CC,
+                    // CC slider and MMC choices. Areas already on another modifier sub type keep it.
+                    if (values[ind, 0] != 1 || (values[ind, 0] == 1 && (values[ind, 1] == 1 || values[ind, 1] == 0 || values[ind, 1] == 5 || values[ind, 1] == 19 || values[ind, 1] == 2 || values[ind, 1] == 6 || values[ind, 1] == 14 || values[ind, 1] == 3 || values[ind, 1] == 4 || values[ind, 1] == 20)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI);
                         values[ind, 1] = ((byte)RallaNixMap.UIMidiControlType.CC_MODIFIER);
@@ -656,7 +656,7 @@ namespace RallaNix
             }
             else
             {
-                bottom_padding = (panel_height - (panel_width - top_padding) / aspect_ratio) / 2;
+                bottom_padding = (panel_height - (panel_width - 2 * top_padding) / aspect_ratio) / 2;
             }
             
             RallaNixUtil.SetTransform(inspector, (int)side_padding, (int)bottom_padding, (int)(panel_width - (side_padding * 2)), (int)(panel_height - bottom_padding));

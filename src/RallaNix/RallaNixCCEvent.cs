@@ -22,6 +22,8 @@ namespace RallaNix
         NorsanexButton radio_led;
         NorsanexText text_led;
         bool radio_led_toggle;
+        // Set while SetValues fills in the controls, so their listeners leave the map alone.
+        bool changing;
 
         /// <summary>
         /// Maps a dropdown index to the stored button type: Toggle is 0 and Momentary is 1.
@@ -51,6 +53,8 @@ namespace RallaNix
 
             slider_type.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
 
                 // Applies the choice to every selected button, in map column 1. SwitchButtonEvent
                 // runs first when more than one is selected. Save runs even with an empty
@@ -79,6 +83,8 @@ namespace RallaNix
 
             channel.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
 
                 List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (list != null && list.Count > 0)
@@ -109,6 +115,8 @@ namespace RallaNix
 
             cc.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
 
                 List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (list != null && list.Count > 0)
@@ -145,6 +153,8 @@ namespace RallaNix
 
             aftertouch.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
 
                 List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (list != null && list.Count > 0)
@@ -174,6 +184,8 @@ namespace RallaNix
 
             threshold.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
 
                 List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (list != null && list.Count > 0)
@@ -219,7 +231,7 @@ namespace RallaNix
             if ((panel_width - padding * 2) / (panel_height - padding * 2) > 6.66f)
                 inner_padding_x = (panel_width - (panel_height - padding * 2) * 6.66f) / 2;
             else
-                inner_padding_y = (panel_height - ((panel_width - padding) / 6.66f)) / 2;
+                inner_padding_y = (panel_height - ((panel_width - padding * 2) / 6.66f)) / 2;
 
             float inner_width = panel_width - inner_padding_x * 2;
 
@@ -305,12 +317,13 @@ namespace RallaNix
         }
 
         /// <summary>
-        /// Setting a dropdown to a different value raises its onValueChanged, which writes to the
-        /// selected buttons and saves. A type not found in slider_map leaves the type dropdown
-        /// unchanged.
+        /// Setting a dropdown to a different value raises its onValueChanged; changing keeps those
+        /// listeners from writing to the selected buttons and saving. A type not found in
+        /// slider_map leaves the type dropdown unchanged.
         /// </summary>
         public void SetValues(int type, int channel_val, int cc_val, int aftertouch_val, int thres, int led)
         {
+            changing = true;
             for (int i = 0; i < slider_map.Length; i++)
                 if (slider_map[i] == type)
                     slider_type.dropdown.value = i;
@@ -340,6 +353,7 @@ namespace RallaNix
                 radio_led.button.image.overrideSprite = mapper.GetCheckOn();
             else
                 radio_led.button.image.overrideSprite = mapper.GetCheckOff();
+            changing = false;
         }
     }
 

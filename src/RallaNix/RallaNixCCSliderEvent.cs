@@ -36,6 +36,8 @@ public class RallaNixCCSliderEvent {
 
     //toggle between radio mode or positional
     private bool radio_led_toggle = false;
+    // Set while SetValues fills in the controls, so their listeners leave the map alone.
+    private bool changing;
 
     //lookup table of slider outputs
     private byte[] slider_map = new byte[]
@@ -71,6 +73,8 @@ public class RallaNixCCSliderEvent {
         slider_type.dropdown.value = 1;
         slider_type.dropdown.value = 0;
         slider_type.dropdown.onValueChanged.AddListener(delegate {
+            if (changing)
+                return;
             // With nothing selected the loop is skipped but the map is still saved.
             List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (select_list!=null && select_list.Count>0) {
@@ -108,6 +112,8 @@ public class RallaNixCCSliderEvent {
         channel.dropdown.value = 1;
         channel.dropdown.value = 0;
         channel.dropdown.onValueChanged.AddListener(delegate {
+            if (changing)
+                return;
             List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (select_list != null && select_list.Count > 0) {
                 if (select_list.Count > 1) {
@@ -142,6 +148,8 @@ public class RallaNixCCSliderEvent {
         cc.dropdown.value = 1;
         cc.dropdown.value = 0;
         cc.dropdown.onValueChanged.AddListener(delegate {
+            if (changing)
+                return;
             List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (select_list != null && select_list.Count > 0) {
                 if (select_list.Count > 1) {
@@ -183,6 +191,8 @@ public class RallaNixCCSliderEvent {
         aftertouch.dropdown.value = 1;
         aftertouch.dropdown.value = 0;
         aftertouch.dropdown.onValueChanged.AddListener(delegate {
+            if (changing)
+                return;
             List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (select_list != null && select_list.Count > 0) {
                 if (select_list.Count > 1) {
@@ -217,6 +227,8 @@ public class RallaNixCCSliderEvent {
         threshold.dropdown.value = 1;
         threshold.dropdown.value = 0;
         threshold.dropdown.onValueChanged.AddListener(delegate {
+            if (changing)
+                return;
             List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (select_list != null && select_list.Count > 0) {
                 if (select_list.Count > 1) {
@@ -266,8 +278,7 @@ public class RallaNixCCSliderEvent {
         if (ratio > 6.66f) {
             wmargins = (panel_width - (panel_height - 2 * hmargins) * 6.66f) / 2;
         } else {
-            // Subtracts only one wmargins here, unlike the two used elsewhere.
-            hmargins = (panel_height - (panel_width - wmargins) / 6.66f) / 2;
+            hmargins = (panel_height - (panel_width - 2 * wmargins) / 6.66f) / 2;
         }
 
         // Font sizes and item heights are fractions of this content width.
@@ -387,9 +398,10 @@ public class RallaNixCCSliderEvent {
     }
     /// <summary>
     /// Loads a stored area into the controls. Setting dropdown values here fires their listeners,
-    /// which write the same values back and save.
+    /// which changing keeps from writing back and saving.
     /// </summary>
     public void SetValues(int type, int channel_val, int cc_val, int aftertouch_val, int thres, int led) {
+        changing = true;
         // Type codes not in slider_map leave the type dropdown unchanged.
         for (int i=0;i<slider_map.Length;i++) {
             if (slider_map[i]==type) {
@@ -415,6 +427,7 @@ public class RallaNixCCSliderEvent {
         } else {
             radio_led.button.image.overrideSprite = mapper.GetCheckOff();
         }
+        changing = false;
     }
 }
 }

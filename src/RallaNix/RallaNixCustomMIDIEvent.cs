@@ -23,6 +23,8 @@ public class RallaNixCustomMIDIEvent
     private NorsanexButton radio_led;
     private NorsanexText text_led;
     private bool radio_led_toggle;
+    // Set while SetValues fills in the controls, so their listeners leave the map alone.
+    private bool changing;
 
 
     public RallaNixCustomMIDIEvent (RallaNixMapper map, GameObject inspector)
@@ -44,6 +46,8 @@ public class RallaNixCustomMIDIEvent
         custom_midi.dropdown.value=1;
         custom_midi.dropdown.value=0;
         custom_midi.dropdown.onValueChanged.AddListener(delegate{
+            if (changing)
+                return;
             // Writes go to every zone selected on the current map; with nothing selected the
             // listener still saves but changes no zone.
             List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
@@ -87,6 +91,8 @@ public class RallaNixCustomMIDIEvent
         aftertouch.dropdown.value=1;
         aftertouch.dropdown.value=0;
         aftertouch.dropdown.onValueChanged.AddListener(delegate{
+            if (changing)
+                return;
             List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (selected!=null && selected.Count>0) {
                 if (selected.Count>1)
@@ -116,6 +122,8 @@ public class RallaNixCustomMIDIEvent
         threshold.dropdown.value=1;
         threshold.dropdown.value=0;
         threshold.dropdown.onValueChanged.AddListener(delegate{
+            if (changing)
+                return;
             List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (selected!=null && selected.Count>0) {
                 if (selected.Count>1)
@@ -161,7 +169,7 @@ public class RallaNixCustomMIDIEvent
             offset_x = (panel_width-(panel_height-2*border)*6.66f)/2.0f;
         }
         else {
-            offset_y = (panel_height-(panel_width-border)/6.66f)/2.0f;
+            offset_y = (panel_height-(panel_width-2*border)/6.66f)/2.0f;
         }
 
         // Calculate new insepctor pos
@@ -232,9 +240,10 @@ public class RallaNixCustomMIDIEvent
 
     /// <summary>
     /// Each assignment below that changes a dropdown value fires its onValueChanged listener, which
-    /// writes to the selected zones and saves.
+    /// changing keeps from writing to the selected zones and saving.
     /// </summary>
     public void SetValues(int custom_val, int aftertouch_val, int thres, int led) {
+        changing = true;
         // Map value to index
         if (custom_val<15)
             custom_midi.dropdown.value = custom_val-7;
@@ -258,6 +267,7 @@ public class RallaNixCustomMIDIEvent
         else {
             this.radio_led.button.image.overrideSprite = mapper.GetCheckOff();
         }
+        changing = false;
     }
 }
 }

@@ -71,6 +71,15 @@ namespace RallaNix
         }
 
         /// <summary>
+        /// Ends the worker loop. The running thread keeps this object alive, so the owner calls
+        /// this when it is destroyed.
+        /// </summary>
+        public void Stop()
+        {
+            stop_thread = true;
+        }
+
+        /// <summary>
         /// Uses Unity's Input API, so it must be called from the main thread. It only refreshes
         /// after the worker has consumed the previous request by clearing new_joysticks. Only names
         /// exactly equal to joystick_name are counted.
@@ -413,6 +422,7 @@ namespace RallaNix
                 string output = outputReader.ReadToEnd();
 
                 num_joysticks = Regex.Matches(output, "2c2f:").Count;
+                proc.Dispose();
                 
             }
             catch (TimeoutException)

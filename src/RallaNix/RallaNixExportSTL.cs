@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.IO;
 using UnityEngine;
@@ -18,6 +19,9 @@ namespace RallaNix
         public RallaNixExportSTL(RallaNixMap map, string path)
     	{
             FileStream fs = File.Create(path);
+            // Numbers are written with a point as the decimal separator, whatever the user's culture.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
             Byte[] content = Encoding.ASCII.GetBytes(header);
 
@@ -205,8 +209,7 @@ namespace RallaNix
             while(index1 < normal.Count-1)
             {
                 string facet = string.Empty;
-                // Floats are concatenated with the current culture's formatting, which may use a
-                // comma as the decimal separator.
+                // Floats are concatenated with the invariant culture set above.
                 facet += ("facet normal " + normal[index1++] + " " + normal[index1++] + " " + normal[index1++] + " \n");
                 facet += ("outer loop \n");
                 facet += ("vertex " + position[index2++] + " " + position[index2++] + " " + position[index2++] + " \n");
@@ -223,6 +226,7 @@ namespace RallaNix
             fs.Write(content, 0, content.Length);
 
             fs.Close();
+            CultureInfo.CurrentCulture = culture;
     	}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.IO;
 using UnityEngine;
@@ -16,6 +17,9 @@ namespace RallaNix
 		public RallaNixExportSVG(RallaNixMap map, string path)
     	{
             FileStream fs = File.Create(path);
+            // Numbers are written with a point as the decimal separator, whatever the user's culture.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
             Byte[] content = Encoding.ASCII.GetBytes(header);
 
@@ -101,6 +105,7 @@ namespace RallaNix
    			fs.Write(content, 0, content.Length);
 
             fs.Close();
+            CultureInfo.CurrentCulture = culture;
 		}
 	}
 }

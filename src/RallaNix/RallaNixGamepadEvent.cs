@@ -24,6 +24,8 @@ public class RallaNixGamepadEvent
     private NorsanexButton radio_led;
     private NorsanexText text_led;
     private bool radio_led_toggle;
+    // Set while SetValues fills in the controls, so their listeners leave the map alone.
+    private bool changing;
 
 
     public RallaNixGamepadEvent (RallaNixMapper map, GameObject inspector)
@@ -45,6 +47,8 @@ public class RallaNixGamepadEvent
         custom_midi.dropdown.value=1;
         custom_midi.dropdown.value=0;
         custom_midi.dropdown.onValueChanged.AddListener(delegate{
+            if (changing)
+                return;
             List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (selected!=null && selected.Count>0) {
                 if (selected.Count>1)
@@ -67,11 +71,13 @@ public class RallaNixGamepadEvent
         }
         button.dropdown.value=1;
         button.dropdown.value=0;
-        // Unlike the type dropdown, this listener writes to every selected zone without calling
-        // SwitchButtonEvent.
         button.dropdown.onValueChanged.AddListener(delegate{
+            if (changing)
+                return;
             List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (selected!=null && selected.Count>0) {
+                if (selected.Count>1)
+                    mapper.SwitchButtonEvent();
                 for (int i=0; i<selected.Count; i++) {
                     // Column 2 of the values table holds the button number.
                     mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i],2]=(byte)button.dropdown.value;
@@ -96,8 +102,12 @@ public class RallaNixGamepadEvent
         threshold.dropdown.value=1;
         threshold.dropdown.value=0;
         threshold.dropdown.onValueChanged.AddListener(delegate{
+            if (changing)
+                return;
             List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
             if (selected!=null && selected.Count>0) {
+                if (selected.Count>1)
+                    mapper.SwitchButtonEvent();
                 for (int i=0; i<selected.Count; i++) {
                     // Column 2 of the LED table holds the threshold, as the mapped value.
                     mapper.GetOverlayList().GetCurrentMap().GetMapLED()[selected[i],2]=RallaNixMapper.threshold_vals[threshold.dropdown.value];
@@ -127,10 +137,11 @@ public class RallaNixGamepadEvent
 
     /// <summary>
     /// The button value comes before the type value here, unlike the order of the dropdowns on
-    /// screen; each assignment that changes a value fires its listener, which writes to the
-    /// selected zones and saves.
+    /// screen; each assignment that changes a value fires its listener, which changing keeps from
+    /// writing to the selected zones and saving.
     /// </summary>
     public void SetValues(int button_val, int custom_val, int thres, int led) {
+        changing = true;
         custom_midi.dropdown.value = custom_val;
         button.dropdown.value = button_val;
         // Picks the first step whose table value is not below thres; if none matches, the
@@ -149,6 +160,7 @@ public class RallaNixGamepadEvent
         else {
             this.radio_led.button.image.overrideSprite = mapper.GetCheckOff();
         }
+        changing = false;
     }    
 
     /// <summary>
@@ -163,7 +175,7 @@ public class RallaNixGamepadEvent
             offset_x = (panel_width-(panel_height-2*border)*6.66f)/2.0f;
         }
         else {
-            offset_y = (panel_height-(panel_width-border)/6.66f)/2.0f;
+            offset_y = (panel_height-(panel_width-2*border)/6.66f)/2.0f;
         }
 
         // Calculate new insepctor pos

@@ -339,11 +339,12 @@ namespace RallaNix
             // Default everything to the 0 index
             threshold.dropdown.value = 1;
             threshold.dropdown.value = 0;
-            // This listener has no changing guard. Any assignment to threshold.dropdown.value from
-            // SetValues that changes the index writes the threshold to the selected keys and
-            // saves.
+            // Skips the write while changing is set, so SetValues moving the index does not rewrite
+            // the selected keys' thresholds.
             threshold.dropdown.onValueChanged.AddListener(delegate (int foo)
             {
+                if (changing)
+                    return;
                 // Currently selected keys
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 // Only do anything if there is a key selection active
@@ -406,7 +407,7 @@ namespace RallaNix
             } else
             {
                 // adjust for height
-                rect_calc = (panel_height - ((panel_width - am_pad) / 6.66f)) / 2f;
+                rect_calc = (panel_height - ((panel_width - (2 * am_pad)) / 6.66f)) / 2f;
             }
             // rati is the width of the content box, and every font size and dropdown row height
             // below is scaled by it. In the 1280 by 200 example it is 1280 - 214.4 = 1065.6. The

@@ -376,7 +376,7 @@ public class RallaNixKeyboardSliderEvent
         }
         else
         {
-            margin_y = (panel_height - (panel_width - pixel_l) / 6.66f) / 2f;
+            margin_y = (panel_height - (panel_width - 2 * pixel_l) / 6.66f) / 2f;
         }
 
         // Font sizes and dropdown row heights scale with the content width w, so text keeps its

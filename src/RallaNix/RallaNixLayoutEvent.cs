@@ -610,9 +610,9 @@ namespace RallaNix
             else
             {
                 // A narrow panel keeps the horizontal margin and centres the box vertically. For
-                // example, a 640 by 400 panel gives rel_x = (400 - 630 / 4.48) / 2, about 129.7,
+                // example, a 640 by 400 panel gives rel_x = (400 - 620 / 4.48) / 2, about 130.8,
                 // and the content is 620 wide.
-                rel_x = ((panel_height) - ((panel_width) - rel_x) / 4.48f) / 2;
+                rel_x = ((panel_height) - ((panel_width) - (2 * rel_x)) / 4.48f) / 2;
             }
 
             // The content width is the unit for every font size. A font scale of s gives a size of

@@ -50,6 +50,8 @@ namespace RallaNix
         NorsanexText text_led;
 
         bool radio_led_toggle;
+        // Set while SetValues fills in the controls, so their listeners leave the map alone.
+        bool changing;
 
         public RallaNixMMCEvent(RallaNixMapper map, GameObject inspector)
         {
@@ -83,6 +85,8 @@ namespace RallaNix
             // every pad.
             custom_midi.dropdown.onValueChanged.AddListener(delegate (int val)
             {
+                if (changing)
+                    return;
                 List<int> select = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select != null)
                 {
@@ -155,6 +159,8 @@ namespace RallaNix
             aftertouch.dropdown.value = 0;
             aftertouch.dropdown.onValueChanged.AddListener(delegate (int val)
             {
+                if (changing)
+                    return;
                 List<int> select = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select != null)
                 {
@@ -207,6 +213,8 @@ namespace RallaNix
             threshold.dropdown.value = 0;
             threshold.dropdown.onValueChanged.AddListener(delegate (int val)
             {
+                if (changing)
+                    return;
                 List <int> select = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select != null)
                 {
@@ -281,7 +289,7 @@ namespace RallaNix
             }
             else
             {
-                edge_y = (panel_height - ((panel_width - edge_f) / 6.66f)) / 2;
+                edge_y = (panel_height - ((panel_width - edge_f * 2) / 6.66f)) / 2;
             }
 
             // Every font size and item height is a scale factor times this fitted width. In the
@@ -355,11 +363,12 @@ namespace RallaNix
 
         /// <summary>
         /// Loads the given pad values into the controls. A value that differs from the current one
-        /// fires onValueChanged, which runs the listeners above. Those listeners write to the
-        /// selected pads and save.
+        /// fires onValueChanged, which runs the listeners above. changing keeps them from writing
+        /// to the selected pads and saving.
         /// </summary>
         public void SetValues(int custom_val, int aftertouch_val, int thres, int led)
         {
+            changing = true;
             custom_midi.dropdown.value = custom_val;
             aftertouch.dropdown.value = aftertouch_val;
 
@@ -385,6 +394,7 @@ namespace RallaNix
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOff();
             }
+            changing = false;
         }
     }
 }

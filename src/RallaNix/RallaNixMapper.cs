@@ -261,10 +261,10 @@ namespace RallaNix {
 				} else {
 					if(GetOverlayList().GetCurrentMap() != null) {
 						var list = GetOverlayList().GetCurrentMap().GetSelectList();
-						if(list != null && list.Count > 0) {
+						if(list == null || list.Count == 0) {
 							bottom_panel.SetActive(false);
 						} else {
-							SelectWidgets(GetOverlayList().GetCurrentMap().GetSelectList());
+							SelectWidgets(new List<int>(list));
 						}
 					}
 				}
@@ -603,6 +603,7 @@ namespace RallaNix {
 		}
 
 	    public void OnDestroy() {
+	    	norsanex_devices.Stop();
 	    	if(show_visualizer) {
 	    		show_visualizer = false;
 	    		visualizer.Close();
@@ -1161,11 +1162,11 @@ namespace RallaNix {
 		}
 		
 		public void SelectWidgets(List<int> selected) {
-			save_stop = true;
 			RallaNixMap map = overlays.GetCurrentMap();
 			if(map == null) {
 				return;
 			}
+			save_stop = true;
 
 			map.ClearSelect();
 			
@@ -1489,6 +1490,12 @@ namespace RallaNix {
 			norsanex_devices.SetLocked(true);
 
 			Norsanex.NorsanexDevice device = Norsanex.NorsanexDevice.GetDeviceByID((byte)current_morph);
+			if(device == null || !device.IsOpen) {
+				top_panel.flashState = 0;
+				refresh = true;
+				norsanex_devices.SetLocked(false);
+				return;
+			}
 			Norsanex.NorsanexFirmwareInfo fw = device.GetFirmwareInfo();
 			
 			int fw_version_major = fw.fw_version_major;

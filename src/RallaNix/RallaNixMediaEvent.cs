@@ -49,8 +49,8 @@ namespace RallaNix
         private bool radio_led_toggle;
 
         /// <summary>
-        /// Set while the panel itself rewrites dropdown values; only the FN key listener checks it,
-        /// so programmatic changes to the other dropdowns still write to the map and save.
+        /// Set while the panel itself rewrites dropdown values; the media, FN key and threshold
+        /// listeners check it, so programmatic changes do not write to the map or save.
         /// </summary>
         private bool changing;
 
@@ -98,6 +98,8 @@ namespace RallaNix
             media.dropdown.value = 0;
             media.dropdown.onValueChanged.AddListener(delegate (int index)
             {
+                if (changing)
+                    return;
                 // Every listener reads the selection fresh at click time, so the edit applies to
                 // whatever is selected then; with nothing selected the map is untouched but Save
                 // still runs.
@@ -343,6 +345,8 @@ namespace RallaNix
             threshold.dropdown.value = 0;
             threshold.dropdown.onValueChanged.AddListener(delegate (int index)
             {
+                if (changing)
+                    return;
                 List<int> selected_key = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (selected_key != null && selected_key.Count > 0)
                 {
@@ -401,9 +405,7 @@ namespace RallaNix
             }
             else
             {
-                // This branch subtracts a single border from the width, unlike the test above,
-                // which subtracts two.
-                border_y = (panel_height - ((panel_width - (border)) / 6.66f)) / 2f;
+                border_y = (panel_height - ((panel_width - (2f * border)) / 6.66f)) / 2f;
             }
             // Font sizes and dropdown row heights scale with the usable width, so text grows with
             // the panel's width rather than its height.
@@ -516,8 +518,8 @@ namespace RallaNix
         }
 
         /// <summary>
-        /// Loads one pad's stored values into the controls. changing suppresses the FN key write,
-        /// but the media and threshold listeners can still fire and save here.
+        /// Loads one pad's stored values into the controls. changing suppresses the media, FN key
+        /// and threshold writes.
         /// </summary>
         public void SetValues(int val, int fn, int modifiers, int thres, int led)
         {

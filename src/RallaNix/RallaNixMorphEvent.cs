@@ -394,7 +394,7 @@ namespace RallaNix
             }
             else
             {
-                y_space = (panel_height - (panel_width - x_offset) / 4.48f) / 2.0f;
+                y_space = (panel_height - (panel_width - 2 * x_offset) / 4.48f) / 2.0f;
             }
             float new_width = panel_width - x_space * 2;
             RallaNixUtil.SetRectTransform(os.dropdown.GetComponent<RectTransform>(), os.rect, panel_width - x_space * 2, panel_height - y_space * 2);

@@ -81,7 +81,7 @@ namespace RallaNix {
 			if((panel_width - position_modifier * 2) / (panel_height - position_modifier * 2) > 6.66f) {
 				margin_horizontal = (panel_width - ((panel_height - position_modifier * 2) * 6.66f)) / 2;
 			} else {
-				margin_vertical = (panel_height - ((panel_width - position_modifier) / 6.66f)) / 2;
+				margin_vertical = (panel_height - ((panel_width - position_modifier * 2) / 6.66f)) / 2;
 			}
 			float only_width = panel_width - margin_horizontal * 2;
 

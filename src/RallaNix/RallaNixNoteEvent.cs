@@ -24,6 +24,8 @@ namespace RallaNix {
 		private NorsanexButton radio_led;
 		private NorsanexText text_led;
 		private bool radio_led_toggle;
+		// Set while SetValues fills in the controls, so their listeners leave the map alone.
+		private bool changing;
 
 		private NorsanexButton pitchbend;
 		private NorsanexText text_pitchbend;
@@ -51,6 +53,8 @@ namespace RallaNix {
 			// control selected, SwitchButtonEvent runs before the writes. Save is called even when
 			// nothing is selected.
 			channel.dropdown.onValueChanged.AddListener(delegate {
+				if (changing)
+					return;
 				List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(list != null && list.Count > 0) {
 					if(list.Count > 1) {
@@ -78,6 +82,8 @@ namespace RallaNix {
 			// Writes the note number into column 3 of every selected control, following the same
 			// multi-select and save rules as the channel dropdown.
 			note.dropdown.onValueChanged.AddListener(delegate {
+				if (changing)
+					return;
 				List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(list != null && list.Count > 0) {
 					if(list.Count > 1) {
@@ -115,6 +121,8 @@ namespace RallaNix {
 			// Stores the raw option index in column 4. Reordering the options above would change
 			// what the saved values mean.
 			aftertouch.dropdown.onValueChanged.AddListener(delegate {
+				if (changing)
+					return;
 				List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(list != null && list.Count > 0) {
 					if(list.Count > 1) {
@@ -145,6 +153,8 @@ namespace RallaNix {
 			// Unlike the other dropdowns, this stores the looked-up threshold value, not the
 			// index, and writes it into column 2 of the LED map.
 			threshold.dropdown.onValueChanged.AddListener(delegate {
+				if (changing)
+					return;
 				List<int> list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(list != null && list.Count > 0) {
 					if(list.Count > 1) {
@@ -212,6 +222,7 @@ namespace RallaNix {
 
 		/* Sets values shown in the panel and the corresponding LED colors based on values given. */
 		public void SetValues(int channel_val, int note_val, int aftertouch_val, int thres, int led, int pitch) {
+			changing = true;
 			channel.dropdown.value = channel_val;
 			note.dropdown.value = note_val;
 			aftertouch.dropdown.value = aftertouch_val;
@@ -238,6 +249,7 @@ namespace RallaNix {
 			} else {
 				radio_led.button.image.overrideSprite = mapper.GetCheckOff();
 			}
+			changing = false;
 		}
 
 		/* ============================================================
@@ -252,7 +264,7 @@ namespace RallaNix {
 			if ((panel_width - position_modifier * 2) / (panel_height - position_modifier * 2) > 6.66f) {
 				margin_horizontal = (panel_width - ((panel_height - position_modifier * 2) * 6.66f)) / 2;
 			} else {
-				margin_vertical = (panel_height - ((panel_width - position_modifier) / 6.66f)) / 2;
+				margin_vertical = (panel_height - ((panel_width - position_modifier * 2) / 6.66f)) / 2;
 			}
 			float only_width = panel_width - margin_horizontal * 2;
 

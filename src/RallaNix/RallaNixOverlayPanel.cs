@@ -885,12 +885,19 @@ namespace RallaNix {
 		}
 
 		/// <summary>
-		/// Keeps a widget inside the 230 x 130 layout area, in layout units. The origin is clamped
-		/// first, then the far edge. For example, x = 220 with width 20 becomes x = 210. It also
-		/// sets widget_moved, so the click that ends a drag keeps the current selection.
+		/// Keeps a widget inside the 230 x 130 layout area, in layout units. Width and height are
+		/// capped first, then the origin is clamped, then the far edge. For example, x = 220 with
+		/// width 20 becomes x = 210. It also sets widget_moved, so the click that ends a drag keeps
+		/// the current selection.
 		/// </summary>
 		public void CheckLimits(RallaNixMap map, int i) {
 			widget_moved = true;
+			if (map.GetMapValues().positions[i, 2] > 230) {
+				map.GetMapValues().positions[i, 2] = 230;
+			}
+			if (map.GetMapValues().positions[i, 3] > 130) {
+				map.GetMapValues().positions[i, 3] = 130;
+			}
 			if (map.GetMapValues().positions[i, 0] < 0) {
 				map.GetMapValues().positions[i, 0] = 0;
 			}
@@ -902,14 +909,6 @@ namespace RallaNix {
 			}
 			if ((map.GetMapValues().positions[i, 1] + map.GetMapValues().positions[i, 3]) > 130) {
 				map.GetMapValues().positions[i, 1] = 130 - map.GetMapValues().positions[i, 3];
-			}
-			// Width and height are capped after the position clamps. A widget wider than 230 can
-			// therefore keep a negative x from the line above.
-			if (map.GetMapValues().positions[i, 2] > 230) {
-				map.GetMapValues().positions[i, 2] = 230;
-			}
-			if (map.GetMapValues().positions[i, 3] > 130) {
-				map.GetMapValues().positions[i, 3] = 130;
 			}
 		}
 
@@ -932,7 +931,7 @@ namespace RallaNix {
 
 							CheckLimits(map, selected[s]);
 						}
-						if (Input.GetKeyDown(KeyCode.RightArrow) && (map.GetMapValues().positions[selected[s], 0] + map.GetMapValues().positions[selected[s], 2] + grid < 330)) {
+						if (Input.GetKeyDown(KeyCode.RightArrow) && (map.GetMapValues().positions[selected[s], 0] + map.GetMapValues().positions[selected[s], 2] + grid <= 230)) {
 							map.GetMapValues().positions[selected[s], 0] = (int)((map.GetMapValues().positions[selected[s], 0] + grid) / grid) * grid;
 							changed = true;
 
@@ -944,7 +943,7 @@ namespace RallaNix {
 
 							CheckLimits(map, selected[s]);
 						}
-						if (Input.GetKeyDown(KeyCode.DownArrow) && (map.GetMapValues().positions[selected[s], 1] + map.GetMapValues().positions[selected[s], 3] + grid < 230)) {
+						if (Input.GetKeyDown(KeyCode.DownArrow) && (map.GetMapValues().positions[selected[s], 1] + map.GetMapValues().positions[selected[s], 3] + grid <= 130)) {
 							map.GetMapValues().positions[selected[s], 1] = (int)((map.GetMapValues().positions[selected[s], 1] + grid) / grid) * grid;
 							changed = true;
 

@@ -21,6 +21,8 @@ namespace RallaNix
         private NorsanexButton radio_led;
         private NorsanexText text_led;
         private bool radio_led_toggle;
+        // Set while SetValues fills in the controls, so their listeners leave the map alone.
+        private bool changing;
 
         public static string[] custom_choices = {
             "Set Threshold", "Reset"
@@ -51,6 +53,8 @@ namespace RallaNix
             // The setting type is stored as the option index in column 1 of the map values. With
             // the two choices here, that is 0 or 1.
             custom_midi.dropdown.onValueChanged.AddListener(delegate {
+                if (changing)
+                    return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 // With nothing selected, nothing is written, but Save still runs.
                 if (selected != null && selected.Count > 0)
@@ -84,6 +88,8 @@ namespace RallaNix
             aftertouch.dropdown.value = 0;
             // Stores the chosen value in column 2 of the map values for each selected region.
             aftertouch.dropdown.onValueChanged.AddListener(delegate {
+                if (changing)
+                    return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (selected != null && selected.Count > 0)
                 {
@@ -116,6 +122,8 @@ namespace RallaNix
             threshold.dropdown.value = 0;
             // The hover threshold goes into column 2 of the LED map, not the values map.
             threshold.dropdown.onValueChanged.AddListener(delegate {
+                if (changing)
+                    return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (selected != null && selected.Count > 0)
                 {
@@ -165,7 +173,7 @@ namespace RallaNix
             }
             else
             {
-                yoff = (panel_height - (panel_width - offset) * 1.0f / 6.66f) / 2;
+                yoff = (panel_height - (panel_width - 2 * offset) * 1.0f / 6.66f) / 2;
             }
             // Font sizes and item heights scale with this fitted width and are truncated to int. A
             // font_scale of 0.02 at width 1054.8 gives size 21.
@@ -238,11 +246,12 @@ namespace RallaNix
         }
 
         /// <summary>
-        /// Assigning dropdown.value fires onValueChanged when the value actually changes. Loading
-        /// values here can therefore rewrite the selected regions and call Save.
+        /// Assigning dropdown.value fires onValueChanged when the value actually changes. changing
+        /// keeps those listeners from rewriting the selected regions and calling Save.
         /// </summary>
         public void SetValues(int custom_val, int aftertouch_val, int thres, int led)
         {
+            changing = true;
             custom_midi.dropdown.value = custom_val;
             aftertouch.dropdown.value = aftertouch_val;
             // Picks the first level whose stored threshold is at or above thres. If thres exceeds
@@ -265,6 +274,7 @@ namespace RallaNix
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOff();
             }
+            changing = false;
         }
 
         /// <summary>

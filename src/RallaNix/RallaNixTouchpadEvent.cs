@@ -20,6 +20,8 @@ namespace RallaNix
         private NorsanexButton radio_led;
         private NorsanexText text_led;
         private bool radio_led_toggle;
+        // Set while SetValues fills in the controls, so their listeners leave the map alone.
+        private bool changing;
         private RallaNixMapper mapper;
 
         public static string[] custom_choices = {
@@ -58,6 +60,8 @@ namespace RallaNix
             // column 5 for each selected region. The 11 options index that array, so it needs at
             // least 11 entries.
             pen_dropdown.dropdown.onValueChanged.AddListener(delegate {
+                if (changing)
+                    return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 // With nothing selected, nothing is written, but Save still runs.
                 if (selected != null && selected.Count > 0)
@@ -98,6 +102,8 @@ namespace RallaNix
             threshold.dropdown.value = 0;
             // The hover threshold goes into column 2 of the LED map, as in RallaNixSettingEvent.
             threshold.dropdown.onValueChanged.AddListener(delegate {
+                if (changing)
+                    return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (selected != null && selected.Count > 0)
                 {
@@ -142,6 +148,8 @@ namespace RallaNix
             // matching areas, and 6 for the extra Windows 10 entry. The index is stored in column
             // 1.
             custom_midi.dropdown.onValueChanged.AddListener(delegate {
+                if (changing)
+                    return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (selected != null && selected.Count > 0)
                 {
@@ -179,14 +187,13 @@ namespace RallaNix
             });
         }
         /// <summary>
-        /// Every dropdown assignment here can fire its listener, so loading may write back to the
-        /// selected regions and save. The material argument is not read. A click_value or thres
+        /// Every dropdown assignment here can fire its listener, which changing keeps from writing
+        /// back to the selected regions and saving. The material argument is not read. A click_value or thres
         /// above every table entry leaves that dropdown unchanged.
         /// </summary>
         public void SetValues(int custom_val, int material, int click_value, int thres, int led)
         {
-            // Setting the mode first may trigger the mode listener and its defaults. The loaded
-            // click and threshold values assigned below then take effect.
+            changing = true;
             custom_midi.dropdown.value = custom_val;
             for (int i = 0; i < RallaNixMapper.click_vals.Length; ++i)
             {
@@ -223,6 +230,7 @@ namespace RallaNix
             {
                 touchpad_event.SetActive(false);
             }
+            changing = false;
         }
 
         /// <summary>
@@ -241,7 +249,7 @@ namespace RallaNix
             }
             else
             {
-                yoff = (panel_height - (panel_width - offset) * 1.0f / 6.66f) / 2;
+                yoff = (panel_height - (panel_width - 2 * offset) * 1.0f / 6.66f) / 2;
             }
             float actual_width = panel_width - xoff * 2;
             RallaNixUtil.SetRectTransform(custom_midi.dropdown.GetComponent<RectTransform>(), custom_midi.rect,

@@ -36,6 +36,8 @@ namespace RallaNix
 		NorsanexButton radio_led;
 		NorsanexText text_led;
 		bool radio_led_toggle;
+		// Set while SetValues fills in the controls, so their listeners leave the map alone.
+		bool changing;
 
 		public RallaNixXYZEvent(RallaNixMapper map, GameObject inspector)
 		{
@@ -55,6 +57,7 @@ namespace RallaNix
 			note.dropdown.value = 1;
 			note.dropdown.value = 0;
 			note.dropdown.onValueChanged.AddListener(delegate {
+				if(changing) { return; }
 				// The same pattern repeats in every listener. Empty or null selection writes
 				// nothing but still saves. mapper.SwitchButtonEvent is called only when more than
 				// one region is selected.
@@ -83,6 +86,7 @@ namespace RallaNix
 			x_dropdown.dropdown.value = 1;
 			x_dropdown.dropdown.value = 0;
 			x_dropdown.dropdown.onValueChanged.AddListener(delegate {
+				if(changing) { return; }
 				List<int> sel_map = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(sel_map != null && sel_map.Count>0)
 				{
@@ -104,6 +108,7 @@ namespace RallaNix
 			y_dropdown.dropdown.value = 1;
 			y_dropdown.dropdown.value = 0;
 			y_dropdown.dropdown.onValueChanged.AddListener(delegate {
+				if(changing) { return; }
 				List<int> sel_map = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(sel_map != null && sel_map.Count>0)
 				{
@@ -128,6 +133,7 @@ namespace RallaNix
 			aftertouch.dropdown.value = 1;
 			aftertouch.dropdown.value = 0;
 			aftertouch.dropdown.onValueChanged.AddListener(delegate {
+				if(changing) { return; }
 				List<int> sel_map = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(sel_map != null && sel_map.Count>0)
 				{
@@ -145,6 +151,7 @@ namespace RallaNix
 			range.dropdown.value = 1;
 			range.dropdown.value = 0;
 			range.dropdown.onValueChanged.AddListener(delegate {
+				if(changing) { return; }
 				List<int> sel_map = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(sel_map != null && sel_map.Count>0)
 				{
@@ -167,6 +174,7 @@ namespace RallaNix
 			threshold.dropdown.value = 1;
 			threshold.dropdown.value = 0;
 			threshold.dropdown.onValueChanged.AddListener(delegate {
+				if(changing) { return; }
 				List<int> sel_map = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(sel_map != null && sel_map.Count>0)
 				{
@@ -228,6 +236,7 @@ namespace RallaNix
 				List<int> sel_map = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(sel_map != null && sel_map.Count>0)
 				{
+					if(sel_map.Count > 1) { mapper.SwitchButtonEvent(); }
 					// Bit 2 of column 6 holds absolute Y: 0x04 sets it and 0xfb clears it.
 					for(int i=0; i<sel_map.Count; i++) { byte b = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[sel_map[i],6]; if(radio_absolute_toggle_y) { mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[sel_map[i],6] = (byte)(b|0x04); } else { mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[sel_map[i],6] = (byte)(b&0xfb); } }
 				}
@@ -284,10 +293,11 @@ namespace RallaNix
 		/// the listeners write into column 6: bit 0 is 14-bit, bit 1 is absolute X, bit 2 is
 		/// absolute Y, and the high nibble is the channel index 0–15. Assigning dropdown.value
 		/// fires onValueChanged when the value differs, so those assignments run the listeners
-		/// above, including their writes to the selected regions and mapper.Save().
+		/// above, which changing keeps from writing to the selected regions and saving.
 		/// </summary>
 		public void SetValues(int note_val, int x_val, int y_val, int aftertouch_val, int settings, int led, int thres)
 		{
+			changing = true;
 			note.dropdown.value = note_val;
 			x_dropdown.dropdown.value = x_val;
 			y_dropdown.dropdown.value = y_val;
@@ -316,6 +326,7 @@ namespace RallaNix
 			if(radio_led_toggle) { radio_led.button.image.overrideSprite = mapper.GetCheckOn(); }
 			else { radio_led.button.image.overrideSprite = mapper.GetCheckOff(); }								
 
+			changing = false;
 		}
 
 		/// <summary>
@@ -333,7 +344,7 @@ namespace RallaNix
 			// For example, 1280x200 has a margin of 20, and 1240/160 = 7.75 > 4.48. So
 			// displaySideMarginX = (1280 - 160*4.48)/2 = 281.6, and the display width is 716.8.
 			if((panel_width-2*displayMargin)/(panel_height-2*displayMargin) > 4.48f) { displaySideMarginX = (panel_width - (panel_height-2*displayMargin)*4.48f)/2f; }
-			else { displaySideMarginY = (panel_height - ((panel_width-displayMargin)/4.48f))/2f; }
+			else { displaySideMarginY = (panel_height - ((panel_width-2*displayMargin)/4.48f))/2f; }
 			float displayActualWidth = panel_width - displaySideMarginX*2;
 
 			RallaNixUtil.SetRectTransform(note.dropdown.GetComponent<RectTransform>(), note.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);

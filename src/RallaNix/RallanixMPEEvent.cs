@@ -47,6 +47,8 @@ namespace RallaNix
         private NorsanexButton radio_led;
         private NorsanexText text_led;
         private bool radio_led_toggle;
+        // Set while SetValues fills in the controls, so their listeners leave the map alone.
+        private bool changing;
 
         public RallaNixMPEEvent(RallaNixMapper map, GameObject inspector)
         {
@@ -68,10 +70,12 @@ namespace RallaNix
             // option. No listener is attached yet, so nothing is saved here.
             note.dropdown.value = 1;
             note.dropdown.value = 0;
-            // Listeners run whenever the value changes, including changes made by SetValues.
-            // Loading a zone therefore also writes the loaded values back and saves them.
+            // Listeners run whenever the value changes, including changes made by SetValues, which
+            // sets changing so that loading a zone writes nothing back.
             note.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
                 List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 // With nothing selected the map is left alone, but Save still runs.
                 if (select_list != null && select_list.Count > 0)
@@ -116,6 +120,8 @@ namespace RallaNix
             x_dropdown.dropdown.value = 0;
             x_dropdown.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
                 List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select_list != null && select_list.Count > 0)
                 {
@@ -155,6 +161,8 @@ namespace RallaNix
             y_dropdown.dropdown.value = 0;
             y_dropdown.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
                 List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select_list != null && select_list.Count > 0)
                 {
@@ -196,6 +204,8 @@ namespace RallaNix
             aftertouch.dropdown.value = 0;
             aftertouch.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
                 List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select_list != null && select_list.Count > 0)
                 {
@@ -229,6 +239,8 @@ namespace RallaNix
             range.dropdown.value = 0;
             range.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
                 List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select_list != null && select_list.Count > 0)
                 {
@@ -277,6 +289,8 @@ namespace RallaNix
             threshold.dropdown.value = 0;
             threshold.dropdown.onValueChanged.AddListener(delegate
             {
+                if (changing)
+                    return;
                 List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select_list != null && select_list.Count > 0)
                 {
@@ -379,6 +393,10 @@ namespace RallaNix
                 List<int> select_list = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                 if (select_list != null && select_list.Count > 0)
                 {
+                    if (select_list.Count > 1)
+                    {
+                        mapper.SwitchButtonEvent();
+                    }
                     for (int i = 0; i < select_list.Count; i++)
                     {
                         byte val = (byte)mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
@@ -480,6 +498,7 @@ namespace RallaNix
         /// </summary>
         public void SetValues(int note_val, int x_val, int y_val, int aftertouch_val, int settings, int led, int thres)
         {
+            changing = true;
             note.dropdown.value = note_val;
             x_dropdown.dropdown.value = x_val;
             y_dropdown.dropdown.value = y_val;
@@ -543,6 +562,7 @@ namespace RallaNix
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOff();
             }
+            changing = false;
         }
 
         /// <summary>
@@ -567,7 +587,7 @@ namespace RallaNix
             {
                 // A narrower panel keeps the margin at the sides and pads the top and bottom
                 // instead.
-                adjust_y = (panel_height - (panel_width - margin) / 4.48f) / 2;
+                adjust_y = (panel_height - (panel_width - 2 * margin) / 4.48f) / 2;
             }
             float unit = panel_width - 2 * adjust_x;
 

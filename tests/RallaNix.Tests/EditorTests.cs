@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 using static ScreenListing;
@@ -117,6 +119,12 @@ public class EditorTests
             Assert.Equal(new byte[] { 0, 4, 12, 0, 0, 0, 0 }, Stored(setup, "values", 34));
             Assert.Contains(Changed("Vol Up"), screen);
             AssertLEDOnAndThreshold5(screen, Stored(setup, "led", 34));
+
+            // The key 35 and the media key 34 selected together and made Media: 35 takes the defaults, 34 keeps its key.
+            Host.RunWithoutErrors("until Morph-001A\nclick \"Widget Button 34\"\nclick \"Widget Button 35\"\nhold LeftControl\n" +
+                                  "click \"Widget Button 34\"\nrelease LeftControl\n" + Type("Media") + "frames 2\n", setup);
+            Assert.Equal(new byte[] { 0, 4, 12, 0, 0, 0, 0 }, Stored(setup, "values", 34));
+            Assert.Equal(new byte[] { 0, 4, 0, 0, 0, 0, 0 }, Stored(setup, "values", 35));
         }
     }
 
@@ -146,7 +154,8 @@ public class EditorTests
     public void MIDIModifierEditorStoresTheModifier()
     {
         using (Setup setup = new Setup()) {
-            string screen = Edit(setup, 37, Type("Morph MIDI Modifier") + "pick CC Sustain\n" + LEDOnThreshold5);
+            // From a CC slider, which the modifier choice turns into a modifier too.
+            string screen = Edit(setup, 37, Type("MIDI CC Slider") + Type("Morph MIDI Modifier") + "pick CC Sustain\n" + LEDOnThreshold5);
             Assert.Equal(new byte[] { 1, 15, 0, 0, 0, 0, 0 }, Stored(setup, "values", 37));
             Assert.Contains(Changed("Sustain"), screen);
             AssertLEDOnAndThreshold5(screen, Stored(setup, "led", 37));
@@ -198,6 +207,28 @@ public class EditorTests
             Assert.Equal(new byte[] { 0, 0, 60 }, Stored(setup, "led", 41));
             Assert.Contains(Changed("Reset"), screens[1]);
             Assert.Equal("check-off", Value(screens[1], "Morph Radio LED", "sprite"));
+        }
+    }
+
+    [Fact]
+    public void SelectingAKeyAMediaKeyOrASettingKeepsAStoredThresholdThatLiesBetweenTheSteps()
+    {
+        using (Setup setup = new Setup()) {
+            // Widget 1 is the media key Home, 31 the key E; 41 is made a Setting. Each gets threshold 30 (steps 20 and 40).
+            Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nframes 2\n", setup);
+            string file = Directory.GetFiles(Path.Combine(setup.Data, "Maps")).Single(f => File.ReadLines(f).First() == "QWERTY Keyboard");
+            string[] map = File.ReadAllLines(file);
+            int values = Array.FindIndex(map, line => line.StartsWith("values ")) + 1, led = Array.FindIndex(map, line => line.StartsWith("led ")) + 1;
+            map[values + 41] = "5 0 0 0 0 0 0";
+            foreach (int widget in new[] { 1, 31, 41 })
+                map[led + widget] = "0 0 30";
+            File.WriteAllLines(file, map);
+
+            // Each is selected and its LED turned on, which saves the map.
+            Host.RunWithoutErrors("until Morph-001A\nclick \"Widget Button 1\"\nclick \"Morph Radio LED\"\nclick \"Widget Button 31\"\n" +
+                                  "click \"Morph Radio LED\"\nclick \"Widget Button 41\"\nclick \"Morph Radio LED\"\nframes 2\n", setup);
+            foreach (int widget in new[] { 1, 31, 41 })
+                Assert.Equal(30, Stored(setup, "led", widget)[2]);
         }
     }
 

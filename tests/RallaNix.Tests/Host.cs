@@ -18,6 +18,7 @@ public sealed class Setup : IDisposable
     public bool Server;         // start the update server stand-in on Www for each run
     public int Seconds = 60;    // time limit of a run
     public string ServerLog;    // what the update server printed in the last run
+    public string Culture;      // the program's culture (LC_ALL) for each run; null: the test's own
 
     public Setup()
     {
@@ -97,6 +98,8 @@ public static class Host
             info.Environment["UNITY_PERSISTENT_DATA_PATH"] = setup.Data;
             info.Environment["NORSANEX_PADS"] = setup.Pads;
             info.Environment["NORSANEX_STATE"] = setup.State;
+            if (setup.Culture != null)
+                info.Environment["LC_ALL"] = setup.Culture;
             info.Environment["PATH"] = Path.Combine(Root, "stubs/bin") + ":" + info.Environment["PATH"];
             // Without a server nothing listens on the port: the update host is unreachable, and nothing leaves loopback.
             info.Environment["http_proxy"] = "http://127.0.0.1:" + port;

@@ -151,6 +151,8 @@ public class InnovatorTests
     {
         using (Setup setup = new Setup()) {
             string svg = Path.Combine(setup.Dir, "layout.svg"), stl = Path.Combine(setup.Dir, "layout.stl");
+            // A culture whose decimal separator is a comma: the files still take a point.
+            setup.Culture = "de_DE.UTF-8";
             Host.RunWithoutErrors(NewMap + AddArea + Menu + "click \"Export 2D/3D File\"\nframes 2\nchoose " + svg + "\nframes 2\n"
                 + "click \"Export 2D/3D File\"\nframes 2\nchoose " + stl + "\nframes 2\n", setup);
 
