@@ -57,6 +57,11 @@ public class UpdateTests
     {
         using (Setup setup = new Setup()) {
             setup.Server = true;
+            // The sample image grown to 64 KiB, so that its progress shows for more than a frame on a loaded machine.
+            string bin = Path.Combine(setup.Www, "release", "firmware.bin");
+            byte[] grown = File.ReadAllBytes(bin);
+            System.Array.Resize(ref grown, 64 * 1024);
+            File.WriteAllBytes(bin, grown);
             // Finished when the pad is read again: the app then switches back to the fitted QWERTY overlay.
             string output = Host.RunWithoutErrors("until \"Morph-001A Update\"\nclick 5,5\nclick Morph-001A\nclick \"Update Firmware\"\n" +
                                                   "until \"FW Update Progress\" 5\nscreen\nuntil Restarting... 10\nuntil Verifying... 15\n" +
