@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -216,12 +215,11 @@ public class EditorTests
         using (Setup setup = new Setup()) {
             // Widget 1 is the media key Home, 31 the key E; 41 is made a Setting. Each gets threshold 30 (steps 20 and 40).
             Host.RunWithoutErrors("until Morph-001A\nclick 5,5\nframes 2\n", setup);
-            string file = Directory.GetFiles(Path.Combine(setup.Data, "Maps")).Single(f => File.ReadLines(f).First() == "QWERTY Keyboard");
+            string file = StoredMaps.FileOfOverlay(setup, "QWERTY Keyboard");
             string[] map = File.ReadAllLines(file);
-            int values = Array.FindIndex(map, line => line.StartsWith("values ")) + 1, led = Array.FindIndex(map, line => line.StartsWith("led ")) + 1;
-            map[values + 41] = "5 0 0 0 0 0 0";
+            map[StoredMaps.RowIndex(map, "values", 41)] = "5 0 0 0 0 0 0";
             foreach (int widget in new[] { 1, 31, 41 })
-                map[led + widget] = "0 0 30";
+                map[StoredMaps.RowIndex(map, "led", widget)] = "0 0 30";
             File.WriteAllLines(file, map);
 
             // Each is selected and its LED turned on, which saves the map.
