@@ -7,7 +7,7 @@ namespace RallaNix
         /// and 0x48 is 'H'; compare against bytes read big-endian.
         /// </summary>
         IHDR = 0x49484452,  // "IHDR" header info
-        sRBG = 0x73524742,  // "sRBG" standard color flag
+        sRGB = 0x73524742,  // "sRGB" standard color flag
         gAMA = 0x67414D41,  // "gAMA" image gamma value
         cHRM = 0x6348524D,  // "cHRM" image chromaticity value
         pHYs = 0x70485973,  // "pHYs" image DPI value

@@ -56,7 +56,7 @@ namespace RallaNix
                                                                                                           
 		{KeyCode.Alpha1, (int)KeyCode.Alpha1,    "1", "Num1",   KeyCode.Ampersand,  (int)KeyCode.Ampersand, "&", "&",   KeyCode.Alpha1,  (int)KeyCode.Alpha1, "1", "Num1"	},// 1E
 		{KeyCode.Alpha2, (int)KeyCode.Alpha2,    "2", "Num2",   KeyCode.None,  255, "é", "é",   KeyCode.Alpha2,  (int)KeyCode.Alpha2, "2", "Num2"	},
-		{KeyCode.Alpha3, (int)KeyCode.Alpha3,    "3", "Num3",   KeyCode.Quotedbl,  (int)KeyCode.Quotedbl, "\"", "Quotes",   KeyCode.Alpha3,  (int)KeyCode.Alpha3, "3", "Num3"	},
+		{KeyCode.Alpha3, (int)KeyCode.Alpha3,    "3", "Num3",   KeyCode.DoubleQuote,  (int)KeyCode.DoubleQuote, "\"", "Quotes",   KeyCode.Alpha3,  (int)KeyCode.Alpha3, "3", "Num3"	},
 		{KeyCode.Alpha4, (int)KeyCode.Alpha4,    "4", "Num4",   KeyCode.Quote,  (int)KeyCode.Quote, "'", "Quote",   KeyCode.Alpha4,  (int)KeyCode.Alpha4, "4", "Num4"	},
 		{KeyCode.Alpha5, (int)KeyCode.Alpha5,    "5", "Num5",   KeyCode.LeftParen,  (int)KeyCode.LeftParen, "(", "(",   KeyCode.Alpha5,  (int)KeyCode.Alpha5, "5", "Num5"	},
 		{KeyCode.Alpha6, (int)KeyCode.Alpha6,    "6", "Num6",   KeyCode.Minus,  (int)KeyCode.Minus, "-", "Minus",   KeyCode.Alpha6,  (int)KeyCode.Alpha6, "6", "Num6"	},
@@ -409,7 +409,7 @@ namespace RallaNix
                                                                                                           
 		{KeyCode.Alpha1, (int)KeyCode.Alpha1,    "1", "Num1",   KeyCode.Ampersand,  (int)KeyCode.Ampersand, "&", "&",   KeyCode.Alpha1,  (int)KeyCode.Alpha1, "1", "Num1"	},// 1E
 		{KeyCode.Alpha2, (int)KeyCode.Alpha2,    "2", "Num2",   KeyCode.None,  255, "é", "é",   KeyCode.Alpha2,  (int)KeyCode.Alpha2, "2", "Num2"	},
-		{KeyCode.Alpha3, (int)KeyCode.Alpha3,    "3", "Num3",   KeyCode.Quotedbl,  (int)KeyCode.Quotedbl, "\"", "Quotes",   KeyCode.Alpha3,  (int)KeyCode.Alpha3, "3", "Num3"	},
+		{KeyCode.Alpha3, (int)KeyCode.Alpha3,    "3", "Num3",   KeyCode.DoubleQuote,  (int)KeyCode.DoubleQuote, "\"", "Quotes",   KeyCode.Alpha3,  (int)KeyCode.Alpha3, "3", "Num3"	},
 		{KeyCode.Alpha4, (int)KeyCode.Alpha4,    "4", "Num4",   KeyCode.Quote,  (int)KeyCode.Quote, "'", "Quote",   KeyCode.Alpha4,  (int)KeyCode.Alpha4, "4", "Num4"	},
 		{KeyCode.Alpha5, (int)KeyCode.Alpha5,    "5", "Num5",   KeyCode.LeftParen,  (int)KeyCode.LeftParen, "(", "(",   KeyCode.Alpha5,  (int)KeyCode.Alpha5, "5", "Num5"	},
 		{KeyCode.Alpha6, (int)KeyCode.Alpha6,    "6", "Num6",   KeyCode.Minus,  (int)KeyCode.Minus, "-", "Minus",   KeyCode.Alpha6,  (int)KeyCode.Alpha6, "6", "Num6"	},

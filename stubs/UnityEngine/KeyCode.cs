@@ -1,5 +1,4 @@
 // Stand-in for Unity: KeyCode with Unity's numeric values (the scripts cast ints to keys and add offsets).
-// Quotedbl is the name src/RallaNix/RallaNixKeyMap.cs uses for the double quote key (34).
 namespace UnityEngine
 {
     public enum KeyCode
@@ -14,7 +13,6 @@ namespace UnityEngine
         Space = 32,
         Exclaim = 33,
         DoubleQuote = 34,
-        Quotedbl = 34,
         Hash = 35,
         Dollar = 36,
         Percent = 37,
