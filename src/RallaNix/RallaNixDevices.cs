@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Norsanex;
@@ -27,10 +26,9 @@ namespace RallaNix
         /// </summary>
         public byte[,] OVERLAY_REGS = { { 0x00, 0x00 }, { 0x01, 0x38 }, { 0x02, 0x34 }, { 0x04, 0x38 }, { 0x04, 0x34 }, { 0x02, 0x38 }, { 0x01, 0x32 }, { 0x02, 0x32 }, { 0x01, 0x34 } };
         /// <summary>
-        /// Eight bytes, one per settings column. The fill loop in CheckRallaNixDevices hard-codes
-        /// 8, so both lengths must stay equal.
+        /// Eight bytes, one per settings column.
         /// </summary>
-        byte[] default_settings = { 0x00, 0x00, 0x01, 0x0F, 0x01, 0x01, 0x01, 0x00 };//active area, volume, pitch, channel, mod, note div, transpose    
+        byte[] default_settings = { 0x00, 0x00, 0x01, 0x0F, 0x01, 0x01, 0x01, 0x00 };// OS, keyboard layout, MPE start and end channels, pressure, X/Y, round, range and flags
 
         string[] joystick_names;
         string joystick_name = "Norsanex Trackpad";
@@ -193,7 +191,7 @@ namespace RallaNix
                             {
                                 // The settings start from default_settings and are overwritten
                                 // only if the device holds a valid settings block.
-                                for (int j = 0; j < 8; j++)
+                                for (int j = 0; j < default_settings.Length; j++)
                                     morph_settings[i,j] = default_settings[j];
 
                                 NorsanexDevice device = NorsanexDevice.GetDeviceByID(device_list.devices[i].idx);
@@ -252,13 +250,12 @@ namespace RallaNix
 
         /// <summary>
         /// headerPos is a header byte index from 12 to 48. The block starts at (headerPos - 8) *
-        /// 256. For example, header 20 gives 12 &lt;&lt; 8 = 3072. The first byte is the version,
-        /// and the following 4 header bytes are skipped.
+        /// 256. For example, header 20 gives 12 &lt;&lt; 8 = 3072. The block opens with a 4-byte
+        /// header whose first byte is the version.
         /// </summary>
         void ReadMap(byte[] data, int headerPos, RallaNixMapData overlay)
         {
-            int offsetBytes = headerPos - 8;
-            int pos = offsetBytes << 8;
+            int pos = (headerPos - 8) << 8;
 
             byte[,] map_data = overlay.values[0];
             byte[,] led_data = overlay.led;
@@ -266,7 +263,7 @@ namespace RallaNix
             byte version = data[pos];
             pos += 4;
             // A version outside the MAP_VERSION range leaves the overlay's arrays untouched.
-            if (version >= (byte)RallaNixOverlay.MAP_VERSION_START && version <= (byte)RallaNixOverlay.MAP_VERSION_END)
+            if (version >= RallaNixOverlay.MAP_VERSION_START && version <= RallaNixOverlay.MAP_VERSION_END)
             {
                 // Each row holds the map columns, then the LED columns. For "Innovator's", 8 extra
                 // bytes follow each row and are skipped.
@@ -279,8 +276,7 @@ namespace RallaNix
                         led_data[i,j] = data[pos++];
 
                     if (overlay.overlay.Equals("Innovator's"))
-                        for (int j = 0; j < 8; j++)
-                            pos++;
+                        pos += 8;
 
                 }
             }
@@ -340,7 +336,7 @@ namespace RallaNix
                     int pos = (36 - 8) << 8;
                     byte version = overlayData[pos];
                     pos += 4;
-                    if (version >= (byte)RallaNixOverlay.MAP_VERSION_START && version <= (byte)RallaNixOverlay.MAP_VERSION_END)
+                    if (version >= RallaNixOverlay.MAP_VERSION_START && version <= RallaNixOverlay.MAP_VERSION_END)
                         for (int j = 0; j < default_settings.Length; j++)
                             morph_settings[morph,j] = overlayData[pos++];
                 }
@@ -415,11 +411,8 @@ namespace RallaNix
                 proc.Start();
                 proc.WaitForExit();
 
-                TextReader errorReader = proc.StandardError;
-                TextReader outputReader = proc.StandardOutput;
-
-                string error = errorReader.ReadToEnd();
-                string output = outputReader.ReadToEnd();
+                string error = proc.StandardError.ReadToEnd();
+                string output = proc.StandardOutput.ReadToEnd();
 
                 num_joysticks = Regex.Matches(output, "2c2f:").Count;
                 proc.Dispose();

@@ -660,11 +660,11 @@ namespace RallaNix {
 				return;
 			}
 			
-			string overlay_id = RallaNixOverlayList.overlays_list[ids[0]];
+			string overlay_label = RallaNixOverlayList.overlays_list[ids[0]];
 			List<RallaNixOverlay> overlays = GetOverlayList().GetOverlays();
 			
 			for(int i = 0; i < overlays.Count; i++) {
-				if(overlays[i].GetOverlayLabel().Equals(overlay_id)) {
+				if(overlays[i].GetOverlayLabel().Equals(overlay_label)) {
 					SwitchOverlay(i, 0);
 					return;
 				}
@@ -672,7 +672,7 @@ namespace RallaNix {
 			
 			RallaNixMapData[] data = RallaNixOverlayList.overlay_data;
 			for(int i = 0; i < data.Length; i++) {
-				if(data[i].overlay.Equals(overlay_id)) {
+				if(data[i].overlay.Equals(overlay_label)) {
 					RallaNixOverlay overlay = new RallaNixOverlay(this, data[i].overlay, data[i], 0, data[i].overlay_maps[0]);
 					CreateNewOverlay(overlay, null, null);
 					return;
@@ -804,10 +804,10 @@ namespace RallaNix {
 	      	byte[,] original = overlays.GetCurrentMap().GetMapOriginal();
 
 	      	byte[,] led = overlays.GetCurrentMap().GetMapLED();
-	      	byte[,] ledd = overlays.GetCurrentMap().GetMapLEDOriginal();
+	      	byte[,] led_original = overlays.GetCurrentMap().GetMapLEDOriginal();
 
 	      	float[,] pos = overlays.GetCurrentMap().GetMapPositions();
-	      	float[,] posd = overlays.GetCurrentMap().GetMapPositionsOriginal();
+	      	float[,] positions_original = overlays.GetCurrentMap().GetMapPositionsOriginal();
 
 
 	      	for(int i = 0; i < values.GetLength(0); i++) {
@@ -818,14 +818,14 @@ namespace RallaNix {
 
 	      	for(int i = 0; i < led.GetLength(0); i++) {
 	      		for(int j = 0; j < led.GetLength(1); j++) {
-	      			ledd[i, j] = led[i, j];
+	      			led_original[i, j] = led[i, j];
 	      		}
 	      	}
 
 	      	if(overlays.GetCurrentMap().GetMapOverlay().Equals("Innovator's")) {
 		      	for(int i = 0; i < pos.GetLength(0); i++) {
 		      		for(int j = 0; j < pos.GetLength(1); j++) {
-		      			posd[i, j] = pos[i, j];
+		      			positions_original[i, j] = pos[i, j];
 		      		}
 		      	}
 	      	}
@@ -854,10 +854,10 @@ namespace RallaNix {
 	      	byte[,] original = overlays.GetCurrentMap().GetMapOriginal();
 
 	      	byte[,] led = overlays.GetCurrentMap().GetMapLED();
-	      	byte[,] ledd = overlays.GetCurrentMap().GetMapLEDOriginal();
+	      	byte[,] led_original = overlays.GetCurrentMap().GetMapLEDOriginal();
 
 	      	float[,] pos = overlays.GetCurrentMap().GetMapPositions();
-	      	float[,] posd = overlays.GetCurrentMap().GetMapPositionsOriginal();
+	      	float[,] positions_original = overlays.GetCurrentMap().GetMapPositionsOriginal();
 
 
 	      	for(int i = 0; i < values.GetLength(0); i++) {
@@ -868,14 +868,14 @@ namespace RallaNix {
 
 	      	for(int i = 0; i < led.GetLength(0); i++) {
 	      		for(int j = 0; j < led.GetLength(1); j++) {
-	      			led[i, j] = ledd[i, j];
+	      			led[i, j] = led_original[i, j];
 	      		}
 	      	}
 
 	      	if(overlays.GetCurrentMap().GetMapOverlay().Equals("Innovator's")) {
 		      	for(int i = 0; i < pos.GetLength(0); i++) {
 		      		for(int j = 0; j < pos.GetLength(1); j++) {
-		      			pos[i, j] = posd[i, j];
+		      			pos[i, j] = positions_original[i, j];
 		      		}
 		      	}
 		      	UpdateButtons();
@@ -1274,16 +1274,13 @@ namespace RallaNix {
 
 		IEnumerator ReadVersion() {
 
-			string ks = string.Empty;
-			string kt = string.Empty;
-
-			ks = Application.persistentDataPath + "/Developer.dat";
-			kt = Application.persistentDataPath + "/Internal.dat";
+			string developer_path = Application.persistentDataPath + "/Developer.dat";
+			string internal_path = Application.persistentDataPath + "/Internal.dat";
 
 			WWW www;
-			if(System.IO.File.Exists(kt)) {
+			if(System.IO.File.Exists(internal_path)) {
 				www = new WWW("http://updates.example/internal/app_version.txt");
-			} else if(System.IO.File.Exists(ks)) {
+			} else if(System.IO.File.Exists(developer_path)) {
 				www = new WWW("http://updates.example/firmware/app_version.txt");
 			} else {
 				www = new WWW("http://updates.example/release/app_version.txt");
@@ -1294,24 +1291,24 @@ namespace RallaNix {
 			if(www.error == null) {
 				string version = www.text;
 			
-				string[] total = version.Split('\n');
+				string[] lines = version.Split('\n');
 				
-				if(total.Length > 1 && total[0].Length >= app_version.VERSION_STRING.Length && total[1].Length >= app_version.PRIORITY_STRING.Length) {
-					total[0] = total[0].Remove(0,app_version.VERSION_STRING.Length);
-					total[1] = total[1].Remove(0,app_version.PRIORITY_STRING.Length);
+				if(lines.Length > 1 && lines[0].Length >= app_version.VERSION_STRING.Length && lines[1].Length >= app_version.PRIORITY_STRING.Length) {
+					lines[0] = lines[0].Remove(0,app_version.VERSION_STRING.Length);
+					lines[1] = lines[1].Remove(0,app_version.PRIORITY_STRING.Length);
 
 				
-					string[] total2 = total[0].Split('.');
+					string[] version_parts = lines[0].Split('.');
                         
-					int[] versInts = new int[total2.Length];
-					bool parsed = total2.Length >= 3;
+					int[] versInts = new int[version_parts.Length];
+					bool parsed = version_parts.Length >= 3;
 				
-					for(int i = 0; parsed && i < total2.Length; i++) {
-						parsed = int.TryParse(total2[i], out versInts[i]);
+					for(int i = 0; parsed && i < version_parts.Length; i++) {
+						parsed = int.TryParse(version_parts[i], out versInts[i]);
 					}
 
 					int priority;
-					if(parsed && int.TryParse(total[1], out priority)) {
+					if(parsed && int.TryParse(lines[1], out priority)) {
 						app_version.updatePriority = priority;
 
 						if(versionInfo.MajorVersionNumber < versInts[0]) {
@@ -1329,14 +1326,9 @@ namespace RallaNix {
 
 			}
 
-			ks = string.Empty;
-			kt = string.Empty;
-			ks = Application.persistentDataPath + "/Developer.dat";
-			kt = Application.persistentDataPath + "/Internal.dat";
-			
-			if(System.IO.File.Exists(kt)) {
+			if(System.IO.File.Exists(internal_path)) {
 				www = new WWW("http://updates.example/internal/version.h");
-			} else if(System.IO.File.Exists(ks)) {
+			} else if(System.IO.File.Exists(developer_path)) {
 				www = new WWW("http://updates.example/firmware/version.h");
 			} else {
 				www = new WWW("http://updates.example/release/version.h");
@@ -1376,7 +1368,7 @@ namespace RallaNix {
 			}
 			int first = index + key.Length;
 			int length = 0;
-			while(first + length < text.Length && text[first + length] > '/' && text[first + length] < ':') {
+			while(first + length < text.Length && text[first + length] >= '0' && text[first + length] <= '9') {
 				length++;
 			}
 			return length > 0 && int.TryParse(text.Substring(first, length), out value);
@@ -1457,10 +1449,8 @@ namespace RallaNix {
 
 
 			if (device != null && device.IsOpen) {
-				device.WriteRegisterVS(197, buf, 0);
-				byte[] command2 = new byte[1];
-				command2[0] = 1;
-				device.WriteRegister(200, command2);
+				device.WriteRegisterVS(Norsanex.NorsanexRegisterMap.FLASH_OVERLAYS, buf, 0);
+				device.WriteRegister(Norsanex.NorsanexRegisterMap.FLASH_APP_RESET, new byte[] { 1 });
 				device.Close(false);
 			}
 
@@ -1514,10 +1504,10 @@ namespace RallaNix {
 			}
 
 			top_panel.flashState = 1;
-			int success = 0;
+			int num_read = 0;
 			
 			if (device != null && device.IsOpen) {
-				success = (int) device.ReadRegisterVS(197, buf);
+				num_read = (int) device.ReadRegisterVS(Norsanex.NorsanexRegisterMap.FLASH_OVERLAYS, buf);
 			}
 
 			byte[] header = {0xCA, 0xFE, 0xFE, 0xED, 0x00, 0x32, 0x00, 0x00, 0x01, 0x00, 0x00, 0x00, 0xFF, 0xFF,
@@ -1555,7 +1545,7 @@ namespace RallaNix {
 
 			int pos = 0;
 
-			if(success == 0) {
+			if(num_read == 0) {
 				for(int i = 0; i < header.Length; i++) {
 					buf[pos++] = header[i];
 				}
@@ -1665,10 +1655,8 @@ namespace RallaNix {
 			}
 
 			if (device != null && device.IsOpen) {
-				success = (int)device.WriteRegisterVS(197, buf, 0);
-				byte[] command2 = new byte[1];
-				command2[0] = 1;
-				device.WriteRegister(200, command2);
+				device.WriteRegisterVS(Norsanex.NorsanexRegisterMap.FLASH_OVERLAYS, buf, 0);
+				device.WriteRegister(Norsanex.NorsanexRegisterMap.FLASH_APP_RESET, new byte[] { 1 });
 				device.Close(false);
 			}
 			

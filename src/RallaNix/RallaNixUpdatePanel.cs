@@ -106,14 +106,12 @@ namespace RallaNix {
 
 			update_app_text.text.fontSize = (int)(update_app_text.font_scale *width);
 			RallaNixUtil.SetRectTransform ( update_app_text.text.rectTransform, update_app_text.rect, (int)width, 0, 0 );
-			// Uses status_text's scale; the app and error bodies were built with the same
-			// FONT_HEIGHT_SMALL, so the result is the same.
-			status_app_text.text.fontSize = (int)(status_text.font_scale *width);
+			status_app_text.text.fontSize = (int)(status_app_text.font_scale *width);
 			RallaNixUtil.SetRectTransform ( status_app_text.text.rectTransform, status_app_text.rect, (int)width, 0, 0 );
 
 			update_error_text.text.fontSize = (int)(update_error_text.font_scale *width);
 			RallaNixUtil.SetRectTransform ( update_error_text.text.rectTransform, update_error_text.rect, (int)width, 0, 0 );
-			status_error_text.text.fontSize = (int)(status_text.font_scale *width);
+			status_error_text.text.fontSize = (int)(status_error_text.font_scale *width);
 			RallaNixUtil.SetRectTransform ( status_error_text.text.rectTransform, status_error_text.rect, (int)width, 0, 0 );
 
 			update_button.button.GetComponent<RectTransform> ().sizeDelta = new Vector2( (int)(width * update_button.rect.width), (int)(width * update_button.rect.height) );
