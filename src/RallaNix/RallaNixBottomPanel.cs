@@ -285,7 +285,7 @@ namespace RallaNix
                 {
                     // Keyboard values with sub type 0, 1 or 3 are kept as they are. Any other
                     // keyboard sub type, and any non-keyboard type, is reset to a plain keystroke.
-                    if (values[ind, 0] != 0 || (values[ind, 0] == 0 && values[ind, 1] != 0 && values[ind, 1] != 1 && values[ind, 1] != 3))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) && values[ind, 1] != ((byte)RallaNixMap.UIKeyboardType.KEYSTROKE) && values[ind, 1] != 1 && values[ind, 1] != 3))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD);
                         values[ind, 1] = ((byte)RallaNixMap.UIKeyboardType.KEYSTROKE);
@@ -302,7 +302,7 @@ namespace RallaNix
                 }
                 else if (index == 1)
                 {
-                    if (values[ind, 0] != 1 || (values[ind, 0] == 1 && values[ind, 1] != 5 && values[ind, 1] != 19 && values[ind, 1] != 2 && values[ind, 1] != 6))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) && values[ind, 1] != ((byte)RallaNixMap.UIMidiControlType.CONTROL_NOTE) && values[ind, 1] != ((byte)RallaNixMap.UIMidiControlType.CC_TOUCH_VALUE) && values[ind, 1] != 2 && values[ind, 1] != ((byte)RallaNixMap.UIMidiControlType.CC_TOUCH_BUTTON)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI);
                         values[ind, 1] = ((byte)RallaNixMap.UIMidiControlType.CONTROL_NOTE);
@@ -321,7 +321,7 @@ namespace RallaNix
                 {
                     // Only MIDI sub types 0 and 1 count as MIDI CC here. SetValues sends
                     // CONTROL_CC and CONTROL_RELATIVE to the same editor.
-                    if (values[ind, 0] != 1 || (values[ind, 0] == 1 && values[ind, 1] != 1 && values[ind, 1] != 0))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) && values[ind, 1] != ((byte)RallaNixMap.UIMidiControlType.CONTROL_RELATIVE) && values[ind, 1] != ((byte)RallaNixMap.UIMidiControlType.CONTROL_CC)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI);
                         values[ind, 1] = ((byte)RallaNixMap.UIMidiControlType.CONTROL_RELATIVE);
@@ -338,7 +338,7 @@ namespace RallaNix
                 }
                 else if(index == 3)
                 {
-                    if (values[ind, 0] != 0 || (values[ind, 0] == 0 && values[ind, 1] != 4))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) && values[ind, 1] != ((byte)RallaNixMap.UIKeyboardType.MEDIA)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD);
                         values[ind, 1] = ((byte)RallaNixMap.UIKeyboardType.MEDIA);
@@ -355,7 +355,7 @@ namespace RallaNix
                 }
                 else if(index == 4)
                 {
-                    if (values[ind, 0] != 2)
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.GAMEPAD))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.GAMEPAD);
                         values[ind, 1] = ((byte)RallaNixMap.UIGamepadType.GAMEPAD);
@@ -372,7 +372,7 @@ namespace RallaNix
                 }
                 else if(index == 5)
                 {
-                    if (values[ind, 0] != 1 || (values[ind, 0] == 1 && values[ind, 1] != 14))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) && values[ind, 1] != ((byte)RallaNixMap.UIMidiControlType.CONTROL_MMC)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI);
                         values[ind, 1] = ((byte)RallaNixMap.UIMidiControlType.CONTROL_MMC);
@@ -391,7 +391,7 @@ namespace RallaNix
                 {
                     // The modifier accepts any MIDI sub type except those owned by the Note, CC,
                     // CC slider and MMC choices. Areas already on another modifier sub type keep it.
-                    if (values[ind, 0] != 1 || (values[ind, 0] == 1 && (values[ind, 1] == 1 || values[ind, 1] == 0 || values[ind, 1] == 5 || values[ind, 1] == 19 || values[ind, 1] == 2 || values[ind, 1] == 6 || values[ind, 1] == 14 || values[ind, 1] == 3 || values[ind, 1] == 4 || values[ind, 1] == 20)))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) && (values[ind, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_RELATIVE) || values[ind, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_CC) || values[ind, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_NOTE) || values[ind, 1] == ((byte)RallaNixMap.UIMidiControlType.CC_TOUCH_VALUE) || values[ind, 1] == 2 || values[ind, 1] == ((byte)RallaNixMap.UIMidiControlType.CC_TOUCH_BUTTON) || values[ind, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_MMC) || values[ind, 1] == 3 || values[ind, 1] == 4 || values[ind, 1] == 20)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI);
                         values[ind, 1] = ((byte)RallaNixMap.UIMidiControlType.CC_MODIFIER);
@@ -408,7 +408,7 @@ namespace RallaNix
                 }
                 else if (index == 7)
                 {
-                    if (values[ind, 0] != 3 || (values[ind, 0] == 3 && values[ind, 1] != 0))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE) && values[ind, 1] != ((byte)RallaNixMap.UIProgramChangeType.MPE)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE);
                         values[ind, 1] = ((byte)RallaNixMap.UIProgramChangeType.MPE);
@@ -429,7 +429,7 @@ namespace RallaNix
                 {
                     // An area that is already sensing keeps its values unless its sub type is 7,
                     // so a touchpad area already set up is not overwritten.
-                    if (values[ind, 0] != 4 || (values[ind, 0] == 4 && values[ind, 1] == 7))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.SENSING) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.SENSING) && values[ind, 1] == ((byte)RallaNixMap.UISensingType.SENSING_NO_LED)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.SENSING);
                         values[ind, 1] = 5;
@@ -451,7 +451,7 @@ namespace RallaNix
                 {
                     // Setting leaves the light bytes unchanged when it resets the values, unlike
                     // every other type.
-                    if (values[ind, 0] != 5)
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.SYSTEM))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.SYSTEM);
                         values[ind, 1] = ((byte)RallaNixMap.UISystemType.SYSTEM);
@@ -465,7 +465,7 @@ namespace RallaNix
                 }
                 else if(index == 10)
                 {
-                    if (values[ind, 0] != 0 || (values[ind, 0] == 0 && values[ind, 1] != 7 && values[ind, 1] != 6 && values[ind, 1] != 2))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) && values[ind, 1] != ((byte)RallaNixMap.UIKeyboardType.CCW) && values[ind, 1] != ((byte)RallaNixMap.UIKeyboardType.RIGHT) && values[ind, 1] != ((byte)RallaNixMap.UIKeyboardType.DOWN)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD);
                         // The slider direction comes from the overlay's control kind, not from the
@@ -473,15 +473,15 @@ namespace RallaNix
                         // shape.
                         if (mapper.GetOverlayList().GetCurrentOverlay().GetOverlayValues().values[ind,1] == 3)
                         {
-                            values[ind, 1] = 7;
+                            values[ind, 1] = ((byte)RallaNixMap.UIKeyboardType.CCW);
                         }
                         else if(mapper.GetOverlayList().GetCurrentOverlay().GetOverlayValues().values[ind, 1] == 4)
                         {
-                            values[ind, 1] = 6;
+                            values[ind, 1] = ((byte)RallaNixMap.UIKeyboardType.RIGHT);
                         }
                         else
                         {
-                            values[ind, 1] = 2;
+                            values[ind, 1] = ((byte)RallaNixMap.UIKeyboardType.DOWN);
                         }
                         values[ind, 2] = 0;
                         values[ind, 3] = 0;
@@ -496,12 +496,12 @@ namespace RallaNix
                 }
                 else if (index == 11)
                 {
-                    if (values[ind, 0] != 1 || (values[ind, 0] == 1 && values[ind, 1] != 3 && values[ind, 1] != 4 && values[ind, 1] != 20))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI) && values[ind, 1] != 3 && values[ind, 1] != 4 && values[ind, 1] != 20))
                     {
                         
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI);
-                        // This picks the MIDI sub type from the overlay's control kind, the same
-                        // way the keyboard slider does with 3, 4 and 20.
+                        // This picks the MIDI sub type (3, 4 or 20) from the overlay's control kind,
+                        // the same way the keyboard slider choice picks CCW, RIGHT or DOWN.
                         if (mapper.GetOverlayList().GetCurrentOverlay().GetOverlayValues().values[ind, 1] == 7)
                         {
                             values[ind, 1] = 3;
@@ -528,7 +528,7 @@ namespace RallaNix
                 }
                 else if (index == 12)
                 {
-                    if (values[ind, 0] != 0 || (values[ind, 0] == 0 && values[ind, 1] != 9))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) && values[ind, 1] != 9))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD);
                         values[ind, 1] = 9;
@@ -545,7 +545,7 @@ namespace RallaNix
                 }
                 else if(index == 13)
                 {
-                    if (values[ind, 0] != 0 || (values[ind, 0] == 0 && values[ind, 1] != 8))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD) && values[ind, 1] != 8))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD);
                         values[ind, 1] = 8;
@@ -576,7 +576,7 @@ namespace RallaNix
                 }
                 else if (index == 14)
                 {
-                    if (values[ind, 0] != 3 || (values[ind, 0] == 3 && values[ind, 1] != 1))
+                    if (values[ind, 0] != ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE) || (values[ind, 0] == ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE) && values[ind, 1] != ((byte)RallaNixMap.UIProgramChangeType.XYZ_MIDI_PAD)))
                     {
                         values[ind, 0] = ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE);
                         values[ind, 1] = ((byte)RallaNixMap.UIProgramChangeType.XYZ_MIDI_PAD);
@@ -638,9 +638,9 @@ namespace RallaNix
             app_version.text.fontSize = (int)(app_version.font_scale * panel_width);
 
             // The padding is 1/64 of the width. For a 1280 px panel that gives 20 px.
-            float top_padding = panel_width / 64f;
-            float side_padding = top_padding;
-            float bottom_padding = top_padding;
+            float padding = panel_width / 64f;
+            float side_padding = padding;
+            float bottom_padding = padding;
             float aspect_ratio = 6.66f;
 
             if (inspector_large)
@@ -650,13 +650,13 @@ namespace RallaNix
 
             // Example: a 1280 by 200 panel has 20 px padding, so the ratio is 1240 / 160, about
             // 7.75. That is above 6.66, so side_padding is (1280 - 160 * 6.66) / 2, about 107 px.
-            if (((panel_width - 2 * top_padding) / (panel_height - 2 * top_padding)) > aspect_ratio)
+            if (((panel_width - 2 * padding) / (panel_height - 2 * padding)) > aspect_ratio)
             {
-                side_padding = (panel_width - (panel_height - 2 * top_padding) * aspect_ratio) / 2;
+                side_padding = (panel_width - (panel_height - 2 * padding) * aspect_ratio) / 2;
             }
             else
             {
-                bottom_padding = (panel_height - (panel_width - 2 * top_padding) / aspect_ratio) / 2;
+                bottom_padding = (panel_height - (panel_width - 2 * padding) / aspect_ratio) / 2;
             }
             
             RallaNixUtil.SetTransform(inspector, (int)side_padding, (int)bottom_padding, (int)(panel_width - (side_padding * 2)), (int)(panel_height - bottom_padding));
@@ -781,7 +781,7 @@ namespace RallaNix
             button_dropdown.dropdown.onValueChanged.RemoveAllListeners();
             // The bounds check only protects this test. The reads below still index values[i, ...]
             // directly, so i must be a valid row.
-            if ((i < values.GetLength(0) && values[i, 0] == 3) || mapper.IsLayoutMode())
+            if ((i < values.GetLength(0) && values[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE)) || mapper.IsLayoutMode())
             {
                 if (!inspector_large)
                 {

@@ -15,48 +15,48 @@ namespace RallaNix
 			mapper = map;
 			panel_image = RallaNixUtil.CreateImage(mapper.gameObject, "Popup", new Color(0.5f, 0.5f, 0.5f, 0.5f));
 			panel_image.gameObject.SetActive(true);
-			Font scala_sans = map.GetBookFont();
+			Font book_font = map.GetBookFont();
 			// The update text starts empty and nothing in this class fills it, but IsActive reads
 			// its state, so it must stay a child of the panel.
-			update_text = new NorsanexText(panel_image.gameObject, string.Empty, scala_sans, FONT_HEIGHT_MEDIUM);
+			update_text = new NorsanexText(panel_image.gameObject, string.Empty, book_font, FONT_HEIGHT_MEDIUM);
 			RallaNixUtil.SetRect(update_text.rect, 0.3f, 0.07f, 0.4f, 0.1f);
 			update_text.text.alignment = TextAnchor.MiddleCenter;
 			info_bg = new NorsanexImage(panel_image.gameObject, "Info", new Color(0.45f, 0.45f, 0.62f));
 			// Rect values are fractions of the panel size that SetTransform turns into pixels.
 			// Each background sits just below and left of its caption, so move them as pairs.
 			RallaNixUtil.SetRect(info_bg.rect, 0.02f, 0.258f, 0.16f, 0.07f);
-			info_text = new NorsanexText(panel_image.gameObject, "Morphs and Overlays\nare listed in the left\nnavigation panel.", scala_sans, FONT_HEIGHT_SMALL);
+			info_text = new NorsanexText(panel_image.gameObject, "Morphs and Overlays\nare listed in the left\nnavigation panel.", book_font, FONT_HEIGHT_SMALL);
 			RallaNixUtil.SetRect(info_text.rect, 0.035f, 0.4f, 0.2f, 0.2f);
 			info_bg2 = new NorsanexImage(panel_image.gameObject, "Info2", new Color(0.45f, 0.45f, 0.62f));
 			RallaNixUtil.SetRect(info_bg2.rect, 0.22f, -0.045f, 0.16f, 0.07f);
-			info_text2 = new NorsanexText(panel_image.gameObject, "Add new Overlay\nMaps by pressing the\nAdd Overlay button.", scala_sans, FONT_HEIGHT_SMALL);
+			info_text2 = new NorsanexText(panel_image.gameObject, "Add new Overlay\nMaps by pressing the\nAdd Overlay button.", book_font, FONT_HEIGHT_SMALL);
 			RallaNixUtil.SetRect(info_text2.rect, 0.235f, 0.095f, 0.2f, 0.2f);
 			info_bg3 = new NorsanexImage(panel_image.gameObject, "Info3", new Color(0.45f, 0.45f, 0.62f));
 			RallaNixUtil.SetRect(info_bg3.rect, 0.32f, 0.16f, 0.16f, 0.07f);
-			info_text3 = new NorsanexText(panel_image.gameObject, "The Overlay Control\nAreas will be shown\nin the center panel.", scala_sans, FONT_HEIGHT_SMALL);
+			info_text3 = new NorsanexText(panel_image.gameObject, "The Overlay Control\nAreas will be shown\nin the center panel.", book_font, FONT_HEIGHT_SMALL);
 			RallaNixUtil.SetRect(info_text3.rect, 0.335f, 0.3f, 0.2f, 0.2f);
 			info_bg4 = new NorsanexImage(panel_image.gameObject, "Info4", new Color(0.45f, 0.45f, 0.62f));
 			RallaNixUtil.SetRect(info_bg4.rect, 0.52f, -0.19f, 0.16f, 0.07f);
-			info_text4 = new NorsanexText(panel_image.gameObject, "The Overlay Control\nAreas can be edited\nin the bottom panel.", scala_sans, FONT_HEIGHT_SMALL);
+			info_text4 = new NorsanexText(panel_image.gameObject, "The Overlay Control\nAreas can be edited\nin the bottom panel.", book_font, FONT_HEIGHT_SMALL);
 			RallaNixUtil.SetRect(info_text4.rect, 0.535f, -0.05f, 0.2f, 0.2f);
 			info_bg5 = new NorsanexImage(panel_image.gameObject, "Info5", new Color(0.45f, 0.45f, 0.62f));
 			RallaNixUtil.SetRect(info_bg5.rect, 0.72f, 0.12f, 0.17f, 0.07f);
-			info_text5 = new NorsanexText(panel_image.gameObject, "To save, click the Send\nMap to Morph button\nthat will appear above.", scala_sans, FONT_HEIGHT_SMALL);
+			info_text5 = new NorsanexText(panel_image.gameObject, "To save, click the Send\nMap to Morph button\nthat will appear above.", book_font, FONT_HEIGHT_SMALL);
 			RallaNixUtil.SetRect(info_text5.rect, 0.735f, 0.26f, 0.2f, 0.2f);
 			info_bg6 = new NorsanexImage(panel_image.gameObject, "Info6", new Color(0.45f, 0.45f, 0.62f));
 			RallaNixUtil.SetRect(info_bg6.rect, 0.77f, -0.09f, 0.16f, 0.07f);
-			info_text6 = new NorsanexText(panel_image.gameObject, "Maps sent to Morph\nwill be indicated to\nthe left of the Map.", scala_sans, FONT_HEIGHT_SMALL);
+			info_text6 = new NorsanexText(panel_image.gameObject, "Maps sent to Morph\nwill be indicated to\nthe left of the Map.", book_font, FONT_HEIGHT_SMALL);
 			RallaNixUtil.SetRect(info_text6.rect, 0.785f, 0.05f, 0.2f, 0.2f);
-			update_button = new NorsanexButton(panel_image.gameObject, "Guide", mapper.button_update_prefab);
-			update_button.button.onClick.AddListener(delegate () 
+			guide_button = new NorsanexButton(panel_image.gameObject, "Guide", mapper.button_update_prefab);
+			guide_button.button.onClick.AddListener(delegate () 
 			{
 				Application.OpenURL("http://guide.example/morph/");
 			});
-			RallaNixUtil.SetRect(update_button.rect, 0.64f, 0.01f, 0.35f, 0.03f);
-			ColorBlock cb = update_button.button.colors;
+			RallaNixUtil.SetRect(guide_button.rect, 0.64f, 0.01f, 0.35f, 0.03f);
+			ColorBlock cb = guide_button.button.colors;
 			cb.normalColor = new Color(0.05f, 0.31f, 0.7f);
 			cb.highlightedColor = new Color(0.02f, 0.15f, 0.35f);
-			update_button.button.colors = cb;
+			guide_button.button.colors = cb;
 			// The Help folder is the only first-launch marker: its absence shows the overlay and
 			// creates the folder, so every later launch finds it and hides the panel. Deleting the
 			// folder brings the overlay back.
@@ -102,13 +102,13 @@ namespace RallaNix
 			RallaNixUtil.SetRectTransform(info_bg4.image.rectTransform, info_bg4.rect, (int)width, 0, 0);
 			RallaNixUtil.SetRectTransform(info_bg5.image.rectTransform, info_bg5.rect, (int)width, (int)height, 0);
 			RallaNixUtil.SetRectTransform(info_bg6.image.rectTransform, info_bg6.rect, (int)width, 0, 0);
-			//Update notice's button
-			update_button.button.GetComponent<RectTransform>().sizeDelta = new Vector2((int)(width * update_button.rect.width), (int)(width * update_button.rect.height));
-			update_button.button.GetComponent<RectTransform>().localPosition = new Vector3((int)(width * update_button.rect.x), (int)(width * update_button.rect.y), 0);
-			update_button.button.GetComponentInChildren<Text>().fontSize = (int)(FONT_HEIGHT_SMALL * width);
+			//Guide button
+			guide_button.button.GetComponent<RectTransform>().sizeDelta = new Vector2((int)(width * guide_button.rect.width), (int)(width * guide_button.rect.height));
+			guide_button.button.GetComponent<RectTransform>().localPosition = new Vector3((int)(width * guide_button.rect.x), (int)(width * guide_button.rect.y), 0);
+			guide_button.button.GetComponentInChildren<Text>().fontSize = (int)(FONT_HEIGHT_SMALL * width);
 			// The caption is set here rather than in the constructor, so it is written again on
 			// every layout pass.
-			update_button.button.GetComponentInChildren<Text>().text = "For More Help, Click Here to Go to Our Guide";
+			guide_button.button.GetComponentInChildren<Text>().text = "For More Help, Click Here to Go to Our Guide";
 		}
 
 		public RectTransform GetRect() { return panel_image.rectTransform; }
@@ -128,7 +128,7 @@ namespace RallaNix
 		private NorsanexImage info_bg5;
 		private NorsanexText info_text6;
 		private NorsanexImage info_bg6;
-		public NorsanexButton update_button;
+		public NorsanexButton guide_button;
 		private static float FONT_HEIGHT_MEDIUM = 0.025f;
 		private static float FONT_HEIGHT_SMALL = 0.014f;
 

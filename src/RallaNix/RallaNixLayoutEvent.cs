@@ -32,14 +32,14 @@ namespace RallaNix
         private NorsanexText text_y;
         private NorsanexText text_w;
         private NorsanexText text_h;
-        private NorsanexText text_note;
+        private NorsanexText text_shape;
         private NorsanexText text_color;
         private NorsanexInputField x_input;
         private NorsanexInputField y_input;
         private NorsanexInputField w_input;
         private NorsanexInputField h_input;
         private NorsanexInputField color_input;
-        private NorsanexDropdown note;
+        private NorsanexDropdown shape_dropdown;
 
         public RallaNixLayoutEvent(RallaNixMapper map, GameObject inspector)
         {
@@ -80,9 +80,9 @@ namespace RallaNix
                             mapper.Save();
                             mapper.RefreshLayout();
                             mapper.SwitchOverlay(mapper.GetOverlayList().GetCurrentOverlayIndex(), mapper.GetOverlayList().GetCurrentMapIndex());
-                            List<int> temporary1 = new List<int>();
-                            temporary1.Add(i);
-                            mapper.SelectWidgets(temporary1);
+                            List<int> new_selection = new List<int>();
+                            new_selection.Add(i);
+                            mapper.SelectWidgets(new_selection);
                             break;
                         }
                     }
@@ -97,15 +97,15 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if(temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if(selected != null && selected.Count > 0)
                     {
-                        for (int i = 0; i < temporary.Count; i++)
+                        for (int i = 0; i < selected.Count; i++)
                         {
-                            current.GetMapValues().positions[temporary[i], 0] = 0;
-                            current.GetMapValues().positions[temporary[i], 1] = 0;
-                            current.GetMapValues().positions[temporary[i], 2] = 0;
-                            current.GetMapValues().positions[temporary[i], 3] = 0;
+                            current.GetMapValues().positions[selected[i], 0] = 0;
+                            current.GetMapValues().positions[selected[i], 1] = 0;
+                            current.GetMapValues().positions[selected[i], 2] = 0;
+                            current.GetMapValues().positions[selected[i], 3] = 0;
                         }
                         mapper.Save();
                         mapper.RefreshLayout();
@@ -131,14 +131,14 @@ namespace RallaNix
             {
                 if(mapper.GetOverlayList().GetCurrentMap() != null) {
                 RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                if (temporary != null && temporary.Count > 0)
+                List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                if (selected != null && selected.Count > 0)
                 {
                     // While an area is being dragged on the overlay, the typed value is not
                     // written. The map is still saved and refreshed.
                     if (!RallaNixOverlayPanel.moving)
                     {
-                        for (int i = 0; i < temporary.Count; i++)
+                        for (int i = 0; i < selected.Count; i++)
                         {
                             float result = 0;
                             // Text that does not parse is replaced with "0" before parsing.
@@ -147,7 +147,7 @@ namespace RallaNix
                             {
                                 x_input.input_field.text = "0";
                             }
-                            current.GetMapValues().positions[temporary[i], 0] = float.Parse(x_input.input_field.text);
+                            current.GetMapValues().positions[selected[i], 0] = float.Parse(x_input.input_field.text);
                         }
                     }
                     mapper.UpdateButtons();
@@ -164,25 +164,25 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
                         if (!RallaNixOverlayPanel.moving)
                         {
-                            for (int i = 0; i < temporary.Count; i++)
+                            for (int i = 0; i < selected.Count; i++)
                             {
-                                if (current.GetMapValues().positions[temporary[i], 0] + current.GetMapValues().positions[temporary[i], 2] > 230)
+                                if (current.GetMapValues().positions[selected[i], 0] + current.GetMapValues().positions[selected[i], 2] > 230)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 0] = 230 - current.GetMapValues().positions[temporary[i], 2];
+                                    current.GetMapValues().positions[selected[i], 0] = 230 - current.GetMapValues().positions[selected[i], 2];
                                 }
-                                else if (current.GetMapValues().positions[temporary[i], 0] < 0)
+                                else if (current.GetMapValues().positions[selected[i], 0] < 0)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 0] = 0;
+                                    current.GetMapValues().positions[selected[i], 0] = 0;
                                 }
                                 // The field is rewritten inside the loop, so with several areas
                                 // selected it shows the value of the last one in the selection
                                 // list.
-                                x_input.input_field.text = "" + current.GetMapValues().positions[temporary[i], 0];
+                                x_input.input_field.text = "" + current.GetMapValues().positions[selected[i], 0];
                             }
                         }
                         mapper.UpdateButtons();
@@ -203,19 +203,19 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
                         if (!RallaNixOverlayPanel.moving)
                         {
-                            for (int i = 0; i < temporary.Count; i++)
+                            for (int i = 0; i < selected.Count; i++)
                             {
                                 float result = 0;
                                 if (!float.TryParse(y_input.input_field.text, out result))
                                 {
                                     y_input.input_field.text = "0";
                                 }
-                                current.GetMapValues().positions[temporary[i], 1] = float.Parse(y_input.input_field.text);
+                                current.GetMapValues().positions[selected[i], 1] = float.Parse(y_input.input_field.text);
                             }
                         }
                         mapper.UpdateButtons();
@@ -230,22 +230,22 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
                         if (!RallaNixOverlayPanel.moving)
                         {
-                            for (int i = 0; i < temporary.Count; i++)
+                            for (int i = 0; i < selected.Count; i++)
                             {
-                                if (current.GetMapValues().positions[temporary[i], 1] + current.GetMapValues().positions[temporary[i], 3] > 130)
+                                if (current.GetMapValues().positions[selected[i], 1] + current.GetMapValues().positions[selected[i], 3] > 130)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 1] = 130 - current.GetMapValues().positions[temporary[i], 3];
+                                    current.GetMapValues().positions[selected[i], 1] = 130 - current.GetMapValues().positions[selected[i], 3];
                                 }
-                                else if (current.GetMapValues().positions[temporary[i], 1] < 0)
+                                else if (current.GetMapValues().positions[selected[i], 1] < 0)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 1] = 0;
+                                    current.GetMapValues().positions[selected[i], 1] = 0;
                                 }
-                                y_input.input_field.text = "" + current.GetMapValues().positions[temporary[i], 1];
+                                y_input.input_field.text = "" + current.GetMapValues().positions[selected[i], 1];
                             }
                         }
                         mapper.UpdateButtons();
@@ -267,19 +267,19 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
                         if (!RallaNixOverlayPanel.moving)
                         {
-                            for (int i = 0; i < temporary.Count; i++)
+                            for (int i = 0; i < selected.Count; i++)
                             {
                                 float result = 0;
                                 if (!float.TryParse(w_input.input_field.text, out result))
                                 {
                                     w_input.input_field.text = "8";
                                 }
-                                current.GetMapValues().positions[temporary[i], 2] = float.Parse(w_input.input_field.text);
+                                current.GetMapValues().positions[selected[i], 2] = float.Parse(w_input.input_field.text);
                             }
                         }
                         mapper.UpdateButtons();
@@ -296,22 +296,22 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
                         if (!RallaNixOverlayPanel.moving)
                         {
-                            for (int i = 0; i < temporary.Count; i++)
+                            for (int i = 0; i < selected.Count; i++)
                             {
-                                if (current.GetMapValues().positions[temporary[i], 0] + current.GetMapValues().positions[temporary[i], 2] > 230)
+                                if (current.GetMapValues().positions[selected[i], 0] + current.GetMapValues().positions[selected[i], 2] > 230)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 2] = 230 - current.GetMapValues().positions[temporary[i], 0];
+                                    current.GetMapValues().positions[selected[i], 2] = 230 - current.GetMapValues().positions[selected[i], 0];
                                 }
-                                if (current.GetMapValues().positions[temporary[i], 2] < 8)
+                                if (current.GetMapValues().positions[selected[i], 2] < 8)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 2] = 8;
+                                    current.GetMapValues().positions[selected[i], 2] = 8;
                                 }
-                                w_input.input_field.text = "" + current.GetMapValues().positions[temporary[i], 2];
+                                w_input.input_field.text = "" + current.GetMapValues().positions[selected[i], 2];
                             }
                         }
                         mapper.UpdateButtons();
@@ -332,19 +332,19 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
                         if (!RallaNixOverlayPanel.moving)
                         {
-                            for (int i = 0; i < temporary.Count; i++)
+                            for (int i = 0; i < selected.Count; i++)
                             {
                                 float result = 0;
                                 if (!float.TryParse(h_input.input_field.text, out result))
                                 {
                                     h_input.input_field.text = "8";
                                 }
-                                current.GetMapValues().positions[temporary[i], 3] = float.Parse(h_input.input_field.text);
+                                current.GetMapValues().positions[selected[i], 3] = float.Parse(h_input.input_field.text);
                             }
                         }
                         mapper.UpdateButtons();
@@ -359,22 +359,22 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
                         if (!RallaNixOverlayPanel.moving)
                         {
-                            for (int i = 0; i < temporary.Count; i++)
+                            for (int i = 0; i < selected.Count; i++)
                             {
-                                if (current.GetMapValues().positions[temporary[i], 1] + current.GetMapValues().positions[temporary[i], 3] > 130)
+                                if (current.GetMapValues().positions[selected[i], 1] + current.GetMapValues().positions[selected[i], 3] > 130)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 3] = 130 - current.GetMapValues().positions[temporary[i], 1];
+                                    current.GetMapValues().positions[selected[i], 3] = 130 - current.GetMapValues().positions[selected[i], 1];
                                 }
-                                if (current.GetMapValues().positions[temporary[i], 3] < 8)
+                                if (current.GetMapValues().positions[selected[i], 3] < 8)
                                 {
-                                    current.GetMapValues().positions[temporary[i], 3] = 8;
+                                    current.GetMapValues().positions[selected[i], 3] = 8;
                                 }
-                                h_input.input_field.text = "" + current.GetMapValues().positions[temporary[i], 3];
+                                h_input.input_field.text = "" + current.GetMapValues().positions[selected[i], 3];
                             }
                         }
                         mapper.UpdateButtons();
@@ -386,28 +386,28 @@ namespace RallaNix
             });
             h_input.input_field.gameObject.SetActive(true);
 
-            note = new NorsanexDropdown(layout_event, "Note", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(note.rect, 0.83f, 0.11f, 0.12f, 0.045f);
-            note.dropdown.options.Add(new Dropdown.OptionData("Rect"));
-            note.dropdown.options.Add(new Dropdown.OptionData("Oval"));
-            note.dropdown.options.Add(new Dropdown.OptionData("Hex"));
+            shape_dropdown = new NorsanexDropdown(layout_event, "Note", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(shape_dropdown.rect, 0.83f, 0.11f, 0.12f, 0.045f);
+            shape_dropdown.dropdown.options.Add(new Dropdown.OptionData("Rect"));
+            shape_dropdown.dropdown.options.Add(new Dropdown.OptionData("Oval"));
+            shape_dropdown.dropdown.options.Add(new Dropdown.OptionData("Hex"));
             // Moving the value away from 0 and back forces the caption to show the first option.
             // The listener is added afterwards, so these two assignments do not write to or save
             // any map.
-            note.dropdown.value = 1;
-            note.dropdown.value = 0;
+            shape_dropdown.dropdown.value = 1;
+            shape_dropdown.dropdown.value = 0;
             // The shape index is stored in settings column 0 as a byte. It matches the option
             // order Rect, Oval, Hex.
-            note.dropdown.onValueChanged.AddListener((int arg0) =>
+            shape_dropdown.dropdown.onValueChanged.AddListener((int arg0) =>
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
-                        for (int i = 0; i < temporary.Count; i++)
+                        for (int i = 0; i < selected.Count; i++)
                         {
-                            current.GetMapValues().settings[temporary[i], 0] = (byte)note.dropdown.value;
+                            current.GetMapValues().settings[selected[i], 0] = (byte)shape_dropdown.dropdown.value;
                         }
                         mapper.UpdateButtons();
                         mapper.Save();
@@ -416,8 +416,8 @@ namespace RallaNix
                     
                 }
             });
-            text_note = new NorsanexText(layout_event, "Shape", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_note.rect, 0.83f, RallaNixBottomPanel.TEXT_Y - 0.005f, 2 * RallaNixBottomPanel.TEXT_WIDTH, RallaNixBottomPanel.TEXT_HEIGHT);
+            text_shape = new NorsanexText(layout_event, "Shape", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_shape.rect, 0.83f, RallaNixBottomPanel.TEXT_Y - 0.005f, 2 * RallaNixBottomPanel.TEXT_WIDTH, RallaNixBottomPanel.TEXT_HEIGHT);
 
             text_color = new NorsanexText(layout_event, "Hex Color", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
             RallaNixUtil.SetRect(text_color.rect, 0.83f, 7f / 100f + RallaNixBottomPanel.TEXT_Y - 0.005f, 2 * RallaNixBottomPanel.TEXT_WIDTH, RallaNixBottomPanel.TEXT_HEIGHT);
@@ -428,10 +428,10 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
-                    if (temporary != null && temporary.Count > 0)
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    if (selected != null && selected.Count > 0)
                     {
-                        for (int i = 0; i < temporary.Count; i++)
+                        for (int i = 0; i < selected.Count; i++)
                         {
                             Color new_color;
                             // First tries the text with a leading "#", so bare hex like "ff0000"
@@ -448,9 +448,9 @@ namespace RallaNix
                             }
                             // Each channel in 0 to 1 is scaled to a byte by truncation: 1.0
                             // becomes 255 and 0.5 becomes 127.
-                            current.GetMapValues().settings[temporary[i], 1] = (byte)(new_color.r * 255);
-                            current.GetMapValues().settings[temporary[i], 2] = (byte)(new_color.g * 255);
-                            current.GetMapValues().settings[temporary[i], 3] = (byte)(new_color.b * 255);
+                            current.GetMapValues().settings[selected[i], 1] = (byte)(new_color.r * 255);
+                            current.GetMapValues().settings[selected[i], 2] = (byte)(new_color.g * 255);
+                            current.GetMapValues().settings[selected[i], 3] = (byte)(new_color.b * 255);
                         }
                         mapper.UpdateButtons();
                         mapper.Save();
@@ -469,12 +469,12 @@ namespace RallaNix
             {
                 if (mapper.GetOverlayList().GetCurrentMap() != null) {
                     RallaNixMap current = mapper.GetOverlayList().GetCurrentMap();
-                    List<int> temporary = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
+                    List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
                     List<int> selections = new List<int>();
 
-                    if (temporary != null && temporary.Count > 0)
+                    if (selected != null && selected.Count > 0)
                     {
-                        for (int j = 0; j < temporary.Count; j++)
+                        for (int j = 0; j < selected.Count; j++)
                         {
                             for (int i = 47; i >= 0; i--)
                             {
@@ -485,28 +485,28 @@ namespace RallaNix
                                     // a new row at x 0, one grid step below. For example, x 100,
                                     // width 20 and grid 2 gives 142 < 230, so the copy goes to x
                                     // 122.
-                                    if (current.GetMapValues().positions[temporary[j], 0] + current.GetMapValues().positions[temporary[j], 2] * 2 + mapper.GetGrid() < 230)
+                                    if (current.GetMapValues().positions[selected[j], 0] + current.GetMapValues().positions[selected[j], 2] * 2 + mapper.GetGrid() < 230)
                                     {
-                                        current.GetMapValues().positions[i, 0] = current.GetMapValues().positions[temporary[j], 0] + current.GetMapValues().positions[temporary[j], 2] + mapper.GetGrid();
-                                        current.GetMapValues().positions[i, 1] = current.GetMapValues().positions[temporary[j], 1];
+                                        current.GetMapValues().positions[i, 0] = current.GetMapValues().positions[selected[j], 0] + current.GetMapValues().positions[selected[j], 2] + mapper.GetGrid();
+                                        current.GetMapValues().positions[i, 1] = current.GetMapValues().positions[selected[j], 1];
                                     }
                                     else
                                     {
                                         current.GetMapValues().positions[i, 0] = 0;
-                                        current.GetMapValues().positions[i, 1] = current.GetMapValues().positions[temporary[j], 1] + current.GetMapValues().positions[temporary[j], 3] + mapper.GetGrid();
+                                        current.GetMapValues().positions[i, 1] = current.GetMapValues().positions[selected[j], 1] + current.GetMapValues().positions[selected[j], 3] + mapper.GetGrid();
                                     }
                                     // Pulls the copy up so its bottom stays within 130 when the
                                     // next-row placement overflows.
-                                    if (current.GetMapValues().positions[i, 1] + current.GetMapValues().positions[temporary[j], 3] > 130)
+                                    if (current.GetMapValues().positions[i, 1] + current.GetMapValues().positions[selected[j], 3] > 130)
                                     {
-                                        current.GetMapValues().positions[i, 1] = 130 - current.GetMapValues().positions[temporary[j], 3];
+                                        current.GetMapValues().positions[i, 1] = 130 - current.GetMapValues().positions[selected[j], 3];
                                     }
-                                    current.GetMapValues().positions[i, 2] = current.GetMapValues().positions[temporary[j], 2];
-                                    current.GetMapValues().positions[i, 3] = current.GetMapValues().positions[temporary[j], 3];
-                                    current.GetMapValues().settings[i, 0] = current.GetMapValues().settings[temporary[j], 0];
-                                    current.GetMapValues().settings[i, 1] = current.GetMapValues().settings[temporary[j], 1];
-                                    current.GetMapValues().settings[i, 2] = current.GetMapValues().settings[temporary[j], 2];
-                                    current.GetMapValues().settings[i, 3] = current.GetMapValues().settings[temporary[j], 3];
+                                    current.GetMapValues().positions[i, 2] = current.GetMapValues().positions[selected[j], 2];
+                                    current.GetMapValues().positions[i, 3] = current.GetMapValues().positions[selected[j], 3];
+                                    current.GetMapValues().settings[i, 0] = current.GetMapValues().settings[selected[j], 0];
+                                    current.GetMapValues().settings[i, 1] = current.GetMapValues().settings[selected[j], 1];
+                                    current.GetMapValues().settings[i, 2] = current.GetMapValues().settings[selected[j], 2];
+                                    current.GetMapValues().settings[i, 3] = current.GetMapValues().settings[selected[j], 3];
                                     // The new slots are collected so that the copies, not the
                                     // originals, end up selected.
                                     selections.Add(i);
@@ -577,11 +577,11 @@ namespace RallaNix
             y_input.input_field.text = y + "";
             w_input.input_field.text = w + "";
             h_input.input_field.text = h + "";
-            note.dropdown.value = shape;
+            shape_dropdown.dropdown.value = shape;
             color_input.input_field.text = hex + "";
         }
 
-        //clears custom fields when multiselection occurs
+        // Empties the position, size and colour fields, for when no area is selected
         public void Clear()
         {
             x_input.input_field.text = "";
@@ -593,93 +593,92 @@ namespace RallaNix
 
         /// <summary>
         /// Fits the controls into a content box with an aspect ratio of 4.48 inside the panel.
-        /// rel_x is used as the vertical margin and rel_y as the horizontal margin. The starting
-        /// margin is 1/64 of the panel width on each side.
+        /// The starting margin is 1/64 of the panel width on each side.
         /// </summary>
         public void SetTransform(float x, float y, float panel_width, float panel_height)
         {
-            float rel_x = (panel_width) / 64f;
-            float rel_y = rel_x;
+            float margin_y = (panel_width) / 64f;
+            float margin_x = margin_y;
             // A wide panel keeps the vertical margin and centres the box horizontally. For
-            // example, a 1280 by 200 panel gives rel_x = 20 and a ratio of 1240 / 160 = 7.75. That
-            // makes rel_y = (1280 - 160 * 4.48) / 2 = 281.6, so the content is 716.8 wide.
-            if (((panel_width) - (2 * rel_x)) / ((panel_height) - (2 * rel_x)) > 4.48f)
+            // example, a 1280 by 200 panel gives margin_y = 20 and a ratio of 1240 / 160 = 7.75. That
+            // makes margin_x = (1280 - 160 * 4.48) / 2 = 281.6, so the content is 716.8 wide.
+            if (((panel_width) - (2 * margin_y)) / ((panel_height) - (2 * margin_y)) > 4.48f)
             {
-                rel_y = ((panel_width) - ((panel_height) - (2 * rel_x)) * 4.48f) / 2;
+                margin_x = ((panel_width) - ((panel_height) - (2 * margin_y)) * 4.48f) / 2;
             }
             else
             {
                 // A narrow panel keeps the horizontal margin and centres the box vertically. For
-                // example, a 640 by 400 panel gives rel_x = (400 - 620 / 4.48) / 2, about 130.8,
+                // example, a 640 by 400 panel gives margin_y = (400 - 620 / 4.48) / 2, about 130.8,
                 // and the content is 620 wide.
-                rel_x = ((panel_height) - ((panel_width) - (2 * rel_x)) / 4.48f) / 2;
+                margin_y = ((panel_height) - ((panel_width) - (2 * margin_y)) / 4.48f) / 2;
             }
 
             // The content width is the unit for every font size. A font scale of s gives a size of
             // s * rel_unit, truncated to an int.
-            float rel_unit = (panel_width) - (2 * rel_y);
+            float rel_unit = (panel_width) - (2 * margin_x);
 
-            RallaNixUtil.SetRectTransform(add_area.button.GetComponent<RectTransform>(), add_area.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(add_area.button.GetComponent<RectTransform>(), add_area.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             add_area.button.GetComponentInChildren<Text>().fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
 
-            RallaNixUtil.SetRectTransform(delete_area.button.GetComponent<RectTransform>(), delete_area.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(delete_area.button.GetComponent<RectTransform>(), delete_area.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             delete_area.button.GetComponentInChildren<Text>().fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
 
-            RallaNixUtil.SetRectTransform(note.dropdown.GetComponent<RectTransform>(), note.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
-            note.dropdown.itemText.fontSize = (int)(note.font_scale * rel_unit);
-            note.dropdown.captionText.fontSize = (int)(note.font_scale * rel_unit);
-            Toggle toggle = note.dropdown.template.GetComponentInChildren<Toggle>();
+            RallaNixUtil.SetRectTransform(shape_dropdown.dropdown.GetComponent<RectTransform>(), shape_dropdown.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
+            shape_dropdown.dropdown.itemText.fontSize = (int)(shape_dropdown.font_scale * rel_unit);
+            shape_dropdown.dropdown.captionText.fontSize = (int)(shape_dropdown.font_scale * rel_unit);
+            Toggle toggle = shape_dropdown.dropdown.template.GetComponentInChildren<Toggle>();
             // The dropdown list rows and their parent are resized to the control's own height, so
             // the options scale with the caption.
-            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(note.rect.height * rel_unit));
-            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(note.rect.height * rel_unit));
+            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(shape_dropdown.rect.height * rel_unit));
+            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(shape_dropdown.rect.height * rel_unit));
 
-            RallaNixUtil.SetRectTransform(text_grid.text.GetComponent<RectTransform>(), text_grid.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(text_grid.text.GetComponent<RectTransform>(), text_grid.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             text_grid.text.fontSize = (int)(text_grid.font_scale * rel_unit);
 
-            RallaNixUtil.SetRectTransform(grid.dropdown.GetComponent<RectTransform>(), grid.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(grid.dropdown.GetComponent<RectTransform>(), grid.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             grid.dropdown.itemText.fontSize = (int)(grid.font_scale * rel_unit);
             grid.dropdown.captionText.fontSize = (int)(grid.font_scale * rel_unit);
             toggle = grid.dropdown.template.GetComponentInChildren<Toggle>();
             toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(grid.rect.height * rel_unit));
             toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(grid.rect.height * rel_unit));
 
-            RallaNixUtil.SetRectTransform(text_x.text.GetComponent<RectTransform>(), text_x.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(text_x.text.GetComponent<RectTransform>(), text_x.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             text_x.text.fontSize = (int)(text_x.font_scale * rel_unit);
-            RallaNixUtil.SetRectTransform(text_y.text.GetComponent<RectTransform>(), text_y.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(text_y.text.GetComponent<RectTransform>(), text_y.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             text_y.text.fontSize = (int)(text_y.font_scale * rel_unit);
 
-            RallaNixUtil.SetRectTransform(text_w.text.GetComponent<RectTransform>(), text_w.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(text_w.text.GetComponent<RectTransform>(), text_w.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             text_w.text.fontSize = (int)(text_w.font_scale * rel_unit);
-            RallaNixUtil.SetRectTransform(text_h.text.GetComponent<RectTransform>(), text_h.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(text_h.text.GetComponent<RectTransform>(), text_h.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             text_h.text.fontSize = (int)(text_h.font_scale * rel_unit);
 
-            RallaNixUtil.SetRectTransform(text_note.text.GetComponent<RectTransform>(), text_note.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
-            text_note.text.fontSize = (int)(text_note.font_scale * rel_unit);
-            RallaNixUtil.SetRectTransform(text_color.text.GetComponent<RectTransform>(), text_color.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(text_shape.text.GetComponent<RectTransform>(), text_shape.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
+            text_shape.text.fontSize = (int)(text_shape.font_scale * rel_unit);
+            RallaNixUtil.SetRectTransform(text_color.text.GetComponent<RectTransform>(), text_color.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             text_color.text.fontSize = (int)(text_color.font_scale * rel_unit);
 
 
 
-            RallaNixUtil.SetRectTransform(x_input.input_field.GetComponent<RectTransform>(), x_input.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(x_input.input_field.GetComponent<RectTransform>(), x_input.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             x_input.input_field.textComponent.fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
-            RallaNixUtil.SetRectTransform(y_input.input_field.GetComponent<RectTransform>(), y_input.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(y_input.input_field.GetComponent<RectTransform>(), y_input.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             y_input.input_field.textComponent.fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
 
-            RallaNixUtil.SetRectTransform(w_input.input_field.GetComponent<RectTransform>(), w_input.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(w_input.input_field.GetComponent<RectTransform>(), w_input.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             w_input.input_field.textComponent.fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
-            RallaNixUtil.SetRectTransform(h_input.input_field.GetComponent<RectTransform>(), h_input.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(h_input.input_field.GetComponent<RectTransform>(), h_input.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             h_input.input_field.textComponent.fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
 
-            RallaNixUtil.SetRectTransform(color_input.input_field.GetComponent<RectTransform>(), color_input.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(color_input.input_field.GetComponent<RectTransform>(), color_input.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             color_input.input_field.textComponent.fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
 
 
-            RallaNixUtil.SetRectTransform(duplicate.button.GetComponent<RectTransform>(), duplicate.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(duplicate.button.GetComponent<RectTransform>(), duplicate.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             duplicate.button.GetComponentInChildren<Text>().fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
-            RallaNixUtil.SetRectTransform(forward.button.GetComponent<RectTransform>(), forward.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(forward.button.GetComponent<RectTransform>(), forward.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             forward.button.GetComponentInChildren<Text>().fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
-            RallaNixUtil.SetRectTransform(back.button.GetComponent<RectTransform>(), back.rect, panel_width - 2 * rel_y, panel_height - 2 * rel_x);
+            RallaNixUtil.SetRectTransform(back.button.GetComponent<RectTransform>(), back.rect, panel_width - 2 * margin_x, panel_height - 2 * margin_y);
             back.button.GetComponentInChildren<Text>().fontSize = (int)(RallaNixBottomPanel.FONT_SCALE_MED * rel_unit);
         }
 

@@ -542,7 +542,7 @@ namespace RallaNix {
 			help_panel.SetTransform(0,0, mapper_width, mapper_height);
 
 
-			if(help_panel.IsActive() && Input.GetMouseButtonUp(0) && !RectTransformUtility.RectangleContainsScreenPoint(help_panel.update_button.button.GetComponent<RectTransform>(), Input.mousePosition)) { 
+			if(help_panel.IsActive() && Input.GetMouseButtonUp(0) && !RectTransformUtility.RectangleContainsScreenPoint(help_panel.guide_button.button.GetComponent<RectTransform>(), Input.mousePosition)) { 
 				help_panel.SetActive(false);
 			}
 

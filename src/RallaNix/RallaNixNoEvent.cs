@@ -33,22 +33,22 @@ namespace RallaNix {
 		 * ============================================================ */
 		public void SetTransform(float x, float y, float panel_width, float panel_height) {
 			// Margins keep the content area at a 6.66:1 aspect ratio. For a 1280x100 panel,
-			// position_modifier is 20 and 1240/60 is about 20.7, so margin_horizontal = (1280 -
+			// margin is 20 and 1240/60 is about 20.7, so margin_horizontal = (1280 -
 			// 60*6.66)/2 = 440.2.
-			float position_modifier = panel_width / 64;
-			float margin_horizontal = position_modifier;
-			float margin_vertical = position_modifier;
-			if ((panel_width - position_modifier * 2) / (panel_height - position_modifier * 2) > 6.66f) {
-				margin_horizontal = (panel_width - ((panel_height - position_modifier * 2) * 6.66f)) / 2;
+			float margin = panel_width / 64;
+			float margin_horizontal = margin;
+			float margin_vertical = margin;
+			if ((panel_width - margin * 2) / (panel_height - margin * 2) > 6.66f) {
+				margin_horizontal = (panel_width - ((panel_height - margin * 2) * 6.66f)) / 2;
 			} else {
-				margin_vertical = (panel_height - ((panel_width - position_modifier * 2) / 6.66f)) / 2;
+				margin_vertical = (panel_height - ((panel_width - margin * 2) / 6.66f)) / 2;
 			}
-			float only_width = panel_width - margin_horizontal * 2;
+			float content_width = panel_width - margin_horizontal * 2;
 
 			RallaNixUtil.SetRectTransform(text_button.text.GetComponent<RectTransform>(), text_button.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
 			// Font size scales with the content width and is truncated. For example, a scale of
 			// 0.019 and a width of 399.6 give size 7.
-			text_button.text.fontSize = (int)(text_button.font_scale * only_width);
+			text_button.text.fontSize = (int)(text_button.font_scale * content_width);
 		}
 
 		/// <summary>

@@ -75,27 +75,27 @@ namespace RallaNix {
 		public void SetTransform(float x, float y, float panel_width, float panel_height) {
 			// Uses the same 6.66:1 content-area fit as the other panels. Keep them identical so
 			// controls line up when panels are swapped.
-			float position_modifier = panel_width / 64;
-			float margin_horizontal = position_modifier;
-			float margin_vertical = position_modifier;
-			if((panel_width - position_modifier * 2) / (panel_height - position_modifier * 2) > 6.66f) {
-				margin_horizontal = (panel_width - ((panel_height - position_modifier * 2) * 6.66f)) / 2;
+			float margin = panel_width / 64;
+			float margin_horizontal = margin;
+			float margin_vertical = margin;
+			if((panel_width - margin * 2) / (panel_height - margin * 2) > 6.66f) {
+				margin_horizontal = (panel_width - ((panel_height - margin * 2) * 6.66f)) / 2;
 			} else {
-				margin_vertical = (panel_height - ((panel_width - position_modifier * 2) / 6.66f)) / 2;
+				margin_vertical = (panel_height - ((panel_width - margin * 2) / 6.66f)) / 2;
 			}
-			float only_width = panel_width - margin_horizontal * 2;
+			float content_width = panel_width - margin_horizontal * 2;
 
 			RallaNixUtil.SetRectTransform(dropdown1.dropdown.GetComponent<RectTransform>(), dropdown1.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			dropdown1.dropdown.itemText.fontSize = (int)(dropdown1.font_scale * only_width);
-			dropdown1.dropdown.captionText.fontSize = (int)(dropdown1.font_scale * only_width);
+			dropdown1.dropdown.itemText.fontSize = (int)(dropdown1.font_scale * content_width);
+			dropdown1.dropdown.captionText.fontSize = (int)(dropdown1.font_scale * content_width);
 			// The dropdown's item template height follows the control's relative height. Both the
 			// item toggle and its parent are resized so the list rows match the caption.
 			Toggle blank_template = dropdown1.dropdown.template.GetComponentInChildren<Toggle>();
-			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(dropdown1.rect.height * only_width));
-			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(dropdown1.rect.height * only_width));
+			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(dropdown1.rect.height * content_width));
+			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(dropdown1.rect.height * content_width));
 
 			RallaNixUtil.SetRectTransform(text1.text.GetComponent<RectTransform>(), text1.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text1.text.fontSize = (int)(text1.font_scale * only_width);
+			text1.text.fontSize = (int)(text1.font_scale * content_width);
 		}
 
 		/// <summary>

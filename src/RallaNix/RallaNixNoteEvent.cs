@@ -258,67 +258,67 @@ namespace RallaNix {
 		public void SetTransform(float x, float y, float panel_width, float panel_height) {
 			// Uses the same 6.66:1 content-area fit as the other panels, and font sizes are based
 			// on the resulting content width.
-			float position_modifier = panel_width / 64;
-			float margin_horizontal = position_modifier;
-			float margin_vertical = position_modifier;
-			if ((panel_width - position_modifier * 2) / (panel_height - position_modifier * 2) > 6.66f) {
-				margin_horizontal = (panel_width - ((panel_height - position_modifier * 2) * 6.66f)) / 2;
+			float margin = panel_width / 64;
+			float margin_horizontal = margin;
+			float margin_vertical = margin;
+			if ((panel_width - margin * 2) / (panel_height - margin * 2) > 6.66f) {
+				margin_horizontal = (panel_width - ((panel_height - margin * 2) * 6.66f)) / 2;
 			} else {
-				margin_vertical = (panel_height - ((panel_width - position_modifier * 2) / 6.66f)) / 2;
+				margin_vertical = (panel_height - ((panel_width - margin * 2) / 6.66f)) / 2;
 			}
-			float only_width = panel_width - margin_horizontal * 2;
+			float content_width = panel_width - margin_horizontal * 2;
 
 			RallaNixUtil.SetRectTransform(channel.dropdown.GetComponent<RectTransform>(), channel.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			channel.dropdown.itemText.fontSize = (int)(channel.font_scale * only_width);
-			channel.dropdown.captionText.fontSize = (int)(channel.font_scale * only_width);
+			channel.dropdown.itemText.fontSize = (int)(channel.font_scale * content_width);
+			channel.dropdown.captionText.fontSize = (int)(channel.font_scale * content_width);
 			// Each dropdown's list item and its parent get a height from the control's relative
 			// height, so the opened list matches the caption size.
 			Toggle blank_template = channel.dropdown.template.GetComponentInChildren<Toggle>();
-			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(channel.rect.height * only_width));
-			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(channel.rect.height * only_width));
+			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(channel.rect.height * content_width));
+			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(channel.rect.height * content_width));
 
 			RallaNixUtil.SetRectTransform(note.dropdown.GetComponent<RectTransform>(), note.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			note.dropdown.itemText.fontSize = (int)(note.font_scale * only_width);
-			note.dropdown.captionText.fontSize = (int)(note.font_scale * only_width);
+			note.dropdown.itemText.fontSize = (int)(note.font_scale * content_width);
+			note.dropdown.captionText.fontSize = (int)(note.font_scale * content_width);
 			blank_template = note.dropdown.template.GetComponentInChildren<Toggle>();
-			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(note.rect.height * only_width));
-			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(note.rect.height * only_width));
+			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(note.rect.height * content_width));
+			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(note.rect.height * content_width));
 
 			RallaNixUtil.SetRectTransform(aftertouch.dropdown.GetComponent<RectTransform>(), aftertouch.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			aftertouch.dropdown.itemText.fontSize = (int)(aftertouch.font_scale * only_width);
-			aftertouch.dropdown.captionText.fontSize = (int)(aftertouch.font_scale * only_width);
+			aftertouch.dropdown.itemText.fontSize = (int)(aftertouch.font_scale * content_width);
+			aftertouch.dropdown.captionText.fontSize = (int)(aftertouch.font_scale * content_width);
 			blank_template = aftertouch.dropdown.template.GetComponentInChildren<Toggle>();
-			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * only_width));
-			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * only_width));
+			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * content_width));
+			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * content_width));
 
 			RallaNixUtil.SetRectTransform(text_channel.text.GetComponent<RectTransform>(), text_channel.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text_channel.text.fontSize = (int)(text_channel.font_scale * only_width);
+			text_channel.text.fontSize = (int)(text_channel.font_scale * content_width);
 
 			RallaNixUtil.SetRectTransform(text_note.text.GetComponent<RectTransform>(), text_note.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text_note.text.fontSize = (int)(text_note.font_scale * only_width);
+			text_note.text.fontSize = (int)(text_note.font_scale * content_width);
 
 			RallaNixUtil.SetRectTransform(text_aftertouch.text.GetComponent<RectTransform>(), text_aftertouch.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * only_width);
+			text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * content_width);
 
 			RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * only_width);
-			threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * only_width);
+			threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * content_width);
+			threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * content_width);
 			blank_template = threshold.dropdown.template.GetComponentInChildren<Toggle>();
-			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * only_width));
-			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * only_width));
+			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * content_width));
+			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * content_width));
 
 			RallaNixUtil.SetRectTransform(text_threshold.text.GetComponent<RectTransform>(), text_threshold.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text_threshold.text.fontSize = (int)(text_threshold.font_scale * only_width);
+			text_threshold.text.fontSize = (int)(text_threshold.font_scale * content_width);
 
 			RallaNixUtil.SetRectTransform(radio_led.button.GetComponent<RectTransform>(), radio_led.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
 
 			RallaNixUtil.SetRectTransform(text_led.text.GetComponent<RectTransform>(), text_led.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text_led.text.fontSize = (int)(text_led.font_scale * only_width);
+			text_led.text.fontSize = (int)(text_led.font_scale * content_width);
 
 			RallaNixUtil.SetRectTransform(pitchbend.button.GetComponent<RectTransform>(), pitchbend.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
 
 			RallaNixUtil.SetRectTransform(text_pitchbend.text.GetComponent<RectTransform>(), text_pitchbend.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text_pitchbend.text.fontSize = (int)(text_pitchbend.font_scale * only_width);
+			text_pitchbend.text.fontSize = (int)(text_pitchbend.font_scale * content_width);
 		}
 
 		/// <summary>

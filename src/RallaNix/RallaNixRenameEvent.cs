@@ -6,11 +6,11 @@ namespace RallaNix {
 	public class RallaNixRenameEvent {
 		private RallaNixMapper mapper;
 
-		private GameObject game_event;
+		private GameObject rename_event;
 
 		private NorsanexInputField input;
 
-		private NorsanexButton text_button;
+		private NorsanexButton save_button;
 
 		/// <summary>
 		/// These layout fractions are local to the rename panel and are separate from
@@ -28,25 +28,25 @@ namespace RallaNix {
 		public RallaNixRenameEvent(RallaNixMapper map, GameObject inspector) {
 			mapper = map;
 
-			game_event = new GameObject("Keyboard Event");
-			game_event.transform.SetParent(inspector.transform);
+			rename_event = new GameObject("Keyboard Event");
+			rename_event.transform.SetParent(inspector.transform);
 
-			input = new NorsanexInputField(game_event, "Rename", mapper.input_field_prefab, FONT_SCALE_MED);
+			input = new NorsanexInputField(rename_event, "Rename", mapper.input_field_prefab, FONT_SCALE_MED);
 			RallaNixUtil.SetRect(input.rect, 0.3f, INPUT_Y, INPUT_WIDTH, INPUT_HEIGHT);
 
-			text_button = new NorsanexButton(game_event, "Save", mapper.button_update_prefab);
+			save_button = new NorsanexButton(rename_event, "Save", mapper.button_update_prefab);
 			// The button's child Text is set directly, so the label reads "Save" whatever text the
 			// prefab holds.
-			text_button.button.GetComponentInChildren<Text>().text = "Save";
-			text_button.button.onClick.AddListener(() => {
+			save_button.button.GetComponentInChildren<Text>().text = "Save";
+			save_button.button.onClick.AddListener(() => {
 				mapper.RenameClick();
 			});
-			RallaNixUtil.SetRect(text_button.rect, 0.525f, TEXT_Y, TEXT_WIDTH, TEXT_HEIGHT);
+			RallaNixUtil.SetRect(save_button.rect, 0.525f, TEXT_Y, TEXT_WIDTH, TEXT_HEIGHT);
 		}
 
-		/* When user hits the return key, renames the current preset. */
+		/* When user hits the return key, renames the current map. */
 		public void CheckReturn() {
-			if (game_event.activeSelf && input.input_field.gameObject.activeSelf) {
+			if (rename_event.activeSelf && input.input_field.gameObject.activeSelf) {
 				if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)) {
 					mapper.RenameClick();
 					return;
@@ -59,27 +59,27 @@ namespace RallaNix {
 		 * ============================================================ */
 		public void SetTransform(float x, float y, float panel_width, float panel_height) {
 			// Uses the same 6.66:1 content-area fit as the other panels.
-			float position_modifier = panel_width / 64;
-			float margin_horizontal = position_modifier;
-			float margin_vertical = position_modifier;
-			if ((panel_width - position_modifier * 2) / (panel_height - position_modifier * 2) > 6.66f) {
-				margin_horizontal = (panel_width - ((panel_height - position_modifier * 2) * 6.66f)) / 2;
+			float margin = panel_width / 64;
+			float margin_horizontal = margin;
+			float margin_vertical = margin;
+			if ((panel_width - margin * 2) / (panel_height - margin * 2) > 6.66f) {
+				margin_horizontal = (panel_width - ((panel_height - margin * 2) * 6.66f)) / 2;
 			} else {
-				margin_vertical = (panel_height - ((panel_width - position_modifier * 2) / 6.66f)) / 2;
+				margin_vertical = (panel_height - ((panel_width - margin * 2) / 6.66f)) / 2;
 			}
-			float only_width = panel_width - margin_horizontal * 2;
+			float content_width = panel_width - margin_horizontal * 2;
 
 			RallaNixUtil.SetRectTransform(input.input_field.GetComponent<RectTransform>(), input.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
 			// Uses the class constant rather than input.font_scale, so the field and the button
 			// always share one text size.
-			input.input_field.textComponent.fontSize = (int)(FONT_SCALE_MED * only_width);
+			input.input_field.textComponent.fontSize = (int)(FONT_SCALE_MED * content_width);
 
-			RallaNixUtil.SetRectTransform(text_button.button.GetComponent<RectTransform>(), text_button.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text_button.button.GetComponentInChildren<Text>().fontSize = (int)(FONT_SCALE_MED * only_width);
+			RallaNixUtil.SetRectTransform(save_button.button.GetComponent<RectTransform>(), save_button.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
+			save_button.button.GetComponentInChildren<Text>().fontSize = (int)(FONT_SCALE_MED * content_width);
 		}
 
 		public void SetActive(bool active) {
-			game_event.SetActive(active);
+			rename_event.SetActive(active);
 			// Focuses the input field when the panel is shown, so the user can type right away and
 			// confirm with Return.
 			if (active) {

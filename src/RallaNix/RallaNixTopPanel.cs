@@ -7,7 +7,7 @@ namespace RallaNix {
 	/// constructor only builds the objects and stores the layout fractions in each element's rect.
 	/// </summary>
 	public class RallaNixTopPanel {
-		private Image panel_image; // Gray backgorund
+		private Image panel_image; // Gray background
 		private NorsanexText logo_text;
 		private NorsanexButton menu_button;
 		private Image menu;
@@ -67,7 +67,7 @@ namespace RallaNix {
 			} );
 			// The x here is measured from the right edge: SetTransform places it at panel_width
 			// minus x times panel_height.
-			RallaNixUtil.SetRect ( send_map.rect, 4.7f, 0f, 3.8f, 0.6f ); // 3.8
+			RallaNixUtil.SetRect ( send_map.rect, 4.7f, 0f, 3.8f, 0.6f );
 			send_map.button.gameObject.SetActive ( false );
 			ColorBlock colors = send_map.button.colors;
 			colors.normalColor = new Color(0.5f, 0.5f, 0.5f);
@@ -160,7 +160,7 @@ namespace RallaNix {
 			edit_button.button.GetComponent<RectTransform> ().localPosition = new Vector3 ( (int)(panel_width - edit_x), (int)( panel_height / 2f - (edit_height + 2 * bezel) / 2f ), 0 );
 			// The icon takes a quarter of the computed width and is shifted 0.39 of the width
 			// right, which roughly centres it in the button.
-			edit.GetComponent<RectTransform> ().sizeDelta = new Vector2 ( (int)(edit_width/4), edit_height );
+			edit.GetComponent<RectTransform> ().sizeDelta = new Vector2 ( edit_width/4, edit_height );
 			edit.GetComponent<RectTransform> ().localPosition = new Vector3 ( bezel + 0.39f*edit_width, bezel, 0 );
 		
 
@@ -183,7 +183,7 @@ namespace RallaNix {
 				send_map.button.GetComponentInChildren<Text> ().text = "Send Map To Morph";
 			}
 
-			// Map mode 
+			// Layout mode
 			edit_width = (int)(panel_height * layout_map.rect.width);
 			edit_height = (int)(panel_height * layout_map.rect.height);
 			edit_x = (int)(panel_height * layout_map.rect.x);
@@ -205,7 +205,6 @@ namespace RallaNix {
 			edit_map.button.GetComponentInChildren<Text> ().text = "Map";
 
 
-			// set line transform
 			string name = mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel();
 			// The Layout and Map switch only shows for the overlay labelled "Innovator's", and
 			// only while neither the visualizer nor the add-overlay view is open.
@@ -216,6 +215,7 @@ namespace RallaNix {
 				edit_map.button.gameObject.SetActive ( false );
 				layout_map.button.gameObject.SetActive ( false );
 			}
+			// set line transform
 			RallaNixUtil.SetLineTransform ( line_image.image.GetComponent<RectTransform> (), line_image.rect, panel_width, 2f, 0f );
 		}
 
