@@ -56,7 +56,7 @@ public class DropdownAutoScroll : MonoBehaviour
             if (Input.GetKeyUp((KeyCode)(i + 97)))
             {
                 val = val + ((char)(i + 65));
-                startTime = Time.fixedTime; ;
+                startTime = Time.fixedTime;
             }
         }
 

@@ -290,7 +290,7 @@ namespace RallaNix
                     NorsanexButton button = CreateEntry(content, maps[j].GetMapLabel(), out text);
                     button.button.onClick.AddListener(() => { mapper.SwitchOverlay(overlay_index, map_index); });
                     pane.GetMapButtons().Add(button);
-                    pane.GetMaps().Add(text);
+                    pane.GetMapTexts().Add(text);
 
                     // Shown by CheckMapImages while this map is what the current Morph holds.
                     NorsanexImage mark = new NorsanexImage(content, "On Morph", mapper.GetCircle());
@@ -376,7 +376,7 @@ namespace RallaNix
                     float row_y = height - top - row;
                     float mark = MARK_SIZE * width;
                     Place(marks[j].image.rectTransform, MAP_INDENT * width - margin / 2f - mark, row_y + (row - mark) / 2f, mark, mark);
-                    PlaceEntry(buttons[j], overlay_panes[i].GetMaps()[j], MAP_INDENT * width, row_y, width - margin - MAP_INDENT * width, row, width);
+                    PlaceEntry(buttons[j], overlay_panes[i].GetMapTexts()[j], MAP_INDENT * width, row_y, width - margin - MAP_INDENT * width, row, width);
                     top += row;
                 }
                 top += margin / 2f;

@@ -12,7 +12,7 @@ namespace RallaNix
 	{
 		NorsanexText overlay_text = null;
 		NorsanexImage overlay_image = null;
-		List<NorsanexText> maps = new List<NorsanexText> ();
+		List<NorsanexText> map_texts = new List<NorsanexText> ();
 		List<NorsanexButton> map_buttons = new List<NorsanexButton> ();
 		List<NorsanexImage> map_images = new List<NorsanexImage> ();
 
@@ -25,7 +25,7 @@ namespace RallaNix
 			// The label must be set first or this throws; the picture is never destroyed here.
 			UnityEngine.Object.Destroy (overlay_text.text.gameObject);
 
-			// Map labels in maps are not destroyed here.
+			// The map labels in map_texts are not destroyed here.
 			for (int i = 0; i < map_buttons.Count; i++) {
 				UnityEngine.Object.Destroy (map_buttons [i].button.gameObject);
 			}
@@ -58,9 +58,9 @@ namespace RallaNix
 		/// <summary>
 		/// Returns the live list, so callers add entries directly.
 		/// </summary>
-		public List<NorsanexText> GetMaps()
+		public List<NorsanexText> GetMapTexts()
 		{
-			return maps;
+			return map_texts;
 		}
 
 		public List<NorsanexButton> GetMapButtons()

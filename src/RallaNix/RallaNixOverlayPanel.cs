@@ -15,13 +15,13 @@ namespace RallaNix {
 		/// Widgets 48 to 63 map one-to-one to the 16 rows of video_positions, so this range and the
 		/// array length must change together.
 		/// </summary>
-		private static int START_VIDEO = 48; // For placing graphics in the overlay, but ignore drum buttons
-		private static int STOP_VIDEO = 64; // For placing graphics in the overlay, but ignore drum buttons
+		private static int START_VIDEO = 48; // For placing graphics in the overlay, but ignore key buttons
+		private static int STOP_VIDEO = 64; // For placing graphics in the overlay, but ignore key buttons
 		/// <summary>
 		/// Widgets 8 to 20 map one-to-one to the 13 rows of drum_positions.
 		/// </summary>
-		private static int START_DRUMS = 8; // For placing graphics in the overlay, but ignore piano buttons
-		private static int STOP_DRUMS = 21; // For placing graphics in the overlay, but ignore piano buttons
+		private static int START_DRUMS = 8; // For placing graphics in the overlay, but ignore MIDI control buttons
+		private static int STOP_DRUMS = 21; // For placing graphics in the overlay, but ignore MIDI control buttons
 
 		/// <summary>
 		/// Builds the hidden highlight sprites for the Video Editing and Drum Pad overlays, one per
@@ -93,7 +93,7 @@ namespace RallaNix {
 		RallaNixMapper mapper;
 		private Image panel_image;
 		private Image overlay_image;
-		private Image overlay_image2;
+		private Image background_image;
 
 		private GameObject innovator_parent;
 		private GameObject buttons_parent;
@@ -134,7 +134,8 @@ namespace RallaNix {
 		private Image[] hover_bottom = new Image[10 * 8];
 
 		/// <summary>
-		/// This flag is true only while MoveButtons runs inside CheckButtons.
+		/// True while code changes the layout values (MoveButtons in CheckButtons, the mapper's
+		/// SetLayoutMode, the layout editor's reselect), so the layout fields do not write them back.
 		/// </summary>
 		public static bool moving;
 
@@ -151,7 +152,7 @@ namespace RallaNix {
 		public int flashState;
 		private float mouse_x;
 		private float mouse_y;
-		private Font med_font;
+		private Font book_font;
 
 		/// <summary>
 		/// Creation order sets draw order. The overlay comes first, then the clear second overlay,
@@ -159,16 +160,16 @@ namespace RallaNix {
 		/// above the one before.
 		/// </summary>
 		public RallaNixOverlayPanel(RallaNixMapper map) {
-			med_font = map.GetBookFont();
+			book_font = map.GetBookFont();
 			mapper = map;
 			panel_image = RallaNixUtil.CreateImage(mapper.gameObject, "OverlayPanel", Color.white);
 			overlay_image = RallaNixUtil.CreateImage(panel_image.gameObject, mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel(), mapper.GetOverlayList().GetCurrentOverlay().GetOverlaySprite());
-			overlay_image2 = RallaNixUtil.CreateImage(panel_image.gameObject, mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel(), mapper.GetOverlayList().GetCurrentOverlay().GetOverlaySprite());
+			background_image = RallaNixUtil.CreateImage(panel_image.gameObject, mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel(), mapper.GetOverlayList().GetCurrentOverlay().GetOverlaySprite());
 			// The second overlay stays invisible and does not take raycasts, so it never blocks
 			// widget clicks. SetBG shows it at half alpha.
-			overlay_image2.color = Color.clear;
-			overlay_image2.raycastTarget = false;
-			text = new NorsanexText(overlay_image.gameObject, string.Empty, med_font, FONT_SCALE_LARGE);
+			background_image.color = Color.clear;
+			background_image.raycastTarget = false;
+			text = new NorsanexText(overlay_image.gameObject, string.Empty, book_font, FONT_SCALE_LARGE);
 			RallaNixUtil.SetRect(text.rect, 0.02f, 0.514f, 1, 0.5f);
 			for (int i = 0; i < (10 * 8); i++) {
 				highlight_top[i] = RallaNixUtil.CreateImage(overlay_image.gameObject, "HighlightTop", Color.yellow);
@@ -249,65 +250,65 @@ namespace RallaNix {
 
 		/// <summary>
 		/// Fits the overlay into the panel at a 1.72 aspect ratio with a margin of width/64, then
-		/// centres it. For a 1280 x 640 panel the margin is 20, and 1240/600 &gt; 1.72, so exit_x =
+		/// centres it. For a 1280 x 640 panel the margin is 20, and 1240/600 &gt; 1.72, so inset_x =
 		/// (1280 - 600*1.72)/2 = 124. That gives an overlay of 1032 x 600.
 		/// </summary>
 		public void SetTransform(float x, float y, float panel_width, float panel_height) {
 			RallaNixUtil.SetTransform(panel_image, x, y, panel_width, panel_height);
 			float min = panel_width / 64.0f;
-			float exit_x = min;
-			float exit_y = min;
+			float inset_x = min;
+			float inset_y = min;
 			if ((panel_width - 2.0f * min) / (panel_height - 2.0f * min) > 1.72f) {
-				exit_x = (panel_width - (panel_height - 2.0f * min) * (1.72f)) / 2.0f;
+				inset_x = (panel_width - (panel_height - 2.0f * min) * (1.72f)) / 2.0f;
 			} else {
-				exit_y = (panel_height - ((panel_width - 2.0f * min) / 1.72f)) / 2.0f;
+				inset_y = (panel_height - ((panel_width - 2.0f * min) / 1.72f)) / 2.0f;
 			}
-			float overlay_width = panel_width - 2 * exit_x;
-			float overlay_height = panel_height - 2 * exit_y;
-			RallaNixUtil.SetTransform(overlay_image, exit_x, exit_y, overlay_width, overlay_height);
-			RallaNixUtil.SetTransform(overlay_image2, exit_x, exit_y, overlay_width, overlay_height);
+			float overlay_width = panel_width - 2 * inset_x;
+			float overlay_height = panel_height - 2 * inset_y;
+			RallaNixUtil.SetTransform(overlay_image, inset_x, inset_y, overlay_width, overlay_height);
+			RallaNixUtil.SetTransform(background_image, inset_x, inset_y, overlay_width, overlay_height);
 			// Font sizes track the overlay width. With FONT_SCALE_LARGE on a 1032 px overlay the
 			// size is (int)24.8 = 24.
 			text.text.fontSize = (int)(overlay_width * text.font_scale);
-			RallaNixUtil.SetRectTransform(text.text.GetComponent<RectTransform>(), text.rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+			RallaNixUtil.SetRectTransform(text.text.GetComponent<RectTransform>(), text.rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 			RallaNixUtil.SetRectTransform(art_overlay_button.button.GetComponent<RectTransform>(), art_overlay_button.rect, overlay_width, overlay_height, 0);
 			art_overlay_button.button.GetComponentInChildren<Text>().fontSize = (int)(FONT_SCALE_MED * overlay_width);
 			// The child parents exist only after the first SwitchOverlay, so before then only the
 			// panel, the text and the fixed buttons are laid out.
 			if (buttons_parent != null) {
-				buttons_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - exit_x * 2, panel_height - exit_y * 2);
+				buttons_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - inset_x * 2, panel_height - inset_y * 2);
 				buttons_parent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
-				text_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - exit_x * 2, panel_height - exit_y * 2);
+				text_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - inset_x * 2, panel_height - inset_y * 2);
 				text_parent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
-				video_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - exit_x * 2, panel_height - exit_y * 2);
+				video_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - inset_x * 2, panel_height - inset_y * 2);
 				video_parent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
-				drum_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - exit_x * 2, panel_height - exit_y * 2);
+				drum_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - inset_x * 2, panel_height - inset_y * 2);
 				drum_parent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
-				innovator_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - exit_x * 2, panel_height - exit_y * 2);
+				innovator_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - inset_x * 2, panel_height - inset_y * 2);
 				innovator_parent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
-				grid_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - exit_x * 2, panel_height - exit_y * 2);
+				grid_parent.GetComponent<RectTransform>().sizeDelta = new Vector2(panel_width - inset_x * 2, panel_height - inset_y * 2);
 				grid_parent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
 				for (int i = 0; i < button_list.Count; i++) {
-					RallaNixUtil.SetRectTransform(button_list[i].button.GetComponent<RectTransform>(), button_list[i].rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+					RallaNixUtil.SetRectTransform(button_list[i].button.GetComponent<RectTransform>(), button_list[i].rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 				}
 				for (int i = 0; i < button_text_list.Count; i++) {
 					button_text_list[i].text.fontSize = (int)(overlay_width * button_text_list[i].font_scale);
-					RallaNixUtil.SetRectTransform(button_text_list[i].text.GetComponent<RectTransform>(), button_text_list[i].rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+					RallaNixUtil.SetRectTransform(button_text_list[i].text.GetComponent<RectTransform>(), button_text_list[i].rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 				}
 				for (int i = 0; i < video_image_list.Count; i++) {
-					RallaNixUtil.SetRectTransform(video_image_list[i].image.GetComponent<RectTransform>(), video_image_list[i].rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+					RallaNixUtil.SetRectTransform(video_image_list[i].image.GetComponent<RectTransform>(), video_image_list[i].rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 				}
 				for (int i = 0; i < drum_image_list.Count; i++) {
-					RallaNixUtil.SetRectTransform(drum_image_list[i].image.GetComponent<RectTransform>(), drum_image_list[i].rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+					RallaNixUtil.SetRectTransform(drum_image_list[i].image.GetComponent<RectTransform>(), drum_image_list[i].rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 				}
 				for (int i = 0; i < innovator_image_list.Count; i++) {
-					RallaNixUtil.SetRectTransform(innovator_image_list[i].image.GetComponent<RectTransform>(), innovator_image_list[i].rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+					RallaNixUtil.SetRectTransform(innovator_image_list[i].image.GetComponent<RectTransform>(), innovator_image_list[i].rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 				}
 
 				// The alignment grid appears only in Innovator's layout mode once grid is 4 or
@@ -318,7 +319,7 @@ namespace RallaNix {
 					for (int i = 0; i < 114; i++) {
 						if (((i + 1) * 2 % grid) == 0) {
 							grid_images[i].image.gameObject.SetActive(true);
-							RallaNixUtil.SetRectTransform(grid_images[i].image.GetComponent<RectTransform>(), grid_images[i].rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+							RallaNixUtil.SetRectTransform(grid_images[i].image.GetComponent<RectTransform>(), grid_images[i].rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 						} else {
 							grid_images[i].image.gameObject.SetActive(false);
 						}
@@ -326,7 +327,7 @@ namespace RallaNix {
 					for (int i = 0; i < 64; i++) {
 						if (((i + 1) * 2 % grid) == 0) {
 							grid_images[i + 114].image.gameObject.SetActive(true);
-							RallaNixUtil.SetRectTransform(grid_images[i + 114].image.GetComponent<RectTransform>(), grid_images[i + 114].rect, panel_width - exit_x * 2, panel_height - exit_y * 2, 0);
+							RallaNixUtil.SetRectTransform(grid_images[i + 114].image.GetComponent<RectTransform>(), grid_images[i + 114].rect, panel_width - inset_x * 2, panel_height - inset_y * 2, 0);
 						} else {
 							grid_images[i + 114].image.gameObject.SetActive(false);
 						}
@@ -338,9 +339,7 @@ namespace RallaNix {
 				// Highlights are rebuilt after the buttons are resized because they copy each
 				// button's current local rect.
 				if (mapper.GetOverlayList().GetCurrentMap() != null) {
-					RallaNixMap temp_map = mapper.GetOverlayList().GetCurrentMap();
-					List<int> widget_list = temp_map.GetSelectList();
-					SetWidget(widget_list);
+					SetWidget(mapper.GetOverlayList().GetCurrentMap().GetSelectList());
 					SetMapWidgets();
 				}
 			}
@@ -436,17 +435,17 @@ namespace RallaNix {
 					button_text_list[i].text.color = new Color(1, 1, 1);
 				}
 			}
-			if (map.GetMapValuesValues()[i, 0] == 1) {
-				if (map.GetMapValuesValues()[i, 1] == 5 || map.GetMapValuesValues()[i, 1] == 2 || map.GetMapValuesValues()[i, 1] == 19) {
+			if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI)) {
+				if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_NOTE) || map.GetMapValuesValues()[i, 1] == 2 || map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIMidiControlType.CC_TOUCH_VALUE)) {
 					// Subtypes 5, 2 and 19 show column 3 as a note name. Subtypes 1, 3, 4 and 20
 					// show it as a raw number.
 					button_text_list[i].text.text = "" + RallaNixMIDIMap.map[map.GetMapValuesValues()[i, 3]];
-				} else if (map.GetMapValuesValues()[i, 1] == 1) {
+				} else if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_RELATIVE)) {
 					button_text_list[i].text.text = "" + map.GetMapValuesValues()[i, 3];
 				} else if (map.GetMapValuesValues()[i, 1] == 3 || map.GetMapValuesValues()[i, 1] == 4 || map.GetMapValuesValues()[i, 1] == 20) {
 					button_text_list[i].text.text = "" + map.GetMapValuesValues()[i, 3];
 					button_text_list[i].text.alignment = TextAnchor.MiddleCenter;
-				} else if (map.GetMapValuesValues()[i, 1] == 14) {
+				} else if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_MMC)) {
 					button_text_list[i].text.text = RallaNixMMCEvent.mmc_choices[map.GetMapValuesValues()[i, 3]];
 				} else if ((map.GetMapValuesValues()[i, 1] >= 7 && map.GetMapValuesValues()[i, 1] <= 13) || (map.GetMapValuesValues()[i, 1] >= 15 && map.GetMapValuesValues()[i, 1] <= 18)) {
 					// custom_choices has no slot for subtype 14, which is handled above. Subtypes
@@ -455,59 +454,59 @@ namespace RallaNix {
 				} else {
 					button_text_list[i].text.text = string.Empty;
 				}
-			} else if (map.GetMapValuesValues()[i, 0] == 3 && map.GetMapValuesValues()[i, 1] == 0) {
+			} else if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE) && map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIProgramChangeType.MPE)) {
 				button_text_list[i].text.text = "MPE " + RallaNixMIDIMap.map[map.GetMapValuesValues()[i, 2]];
-			} else if (map.GetMapValuesValues()[i, 0] == 3 && map.GetMapValuesValues()[i, 1] == 1) {
+			} else if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE) && map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIProgramChangeType.XYZ_MIDI_PAD)) {
 				button_text_list[i].text.text = "XYZ " + RallaNixMIDIMap.map[map.GetMapValuesValues()[i, 2]];
-			} else if (map.GetMapValuesValues()[i, 0] == 4 && map.GetMapValuesValues()[i, 1] == 7) {
+			} else if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.SENSING) && map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UISensingType.SENSING_NO_LED)) {
 				button_text_list[i].text.text = "Load Innovator's Overlay Map and Layout";
-			} else if (map.GetMapValuesValues()[i, 0] == 4) {
+			} else if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.SENSING)) {
 				button_text_list[i].text.text = "" + RallaNixTouchpadEvent.custom_choices[map.GetMapValuesValues()[i, 1]];
-			} else if (map.GetMapValuesValues()[i, 0] == 5) {
+			} else if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.SYSTEM)) {
 				button_text_list[i].text.text = "" + RallaNixSettingEvent.custom_choices[map.GetMapValuesValues()[i, 1]];
-			} else if (map.GetMapValuesValues()[i, 0] == 2) {
+			} else if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.GAMEPAD)) {
 				button_text_list[i].text.text = "" + map.GetMapValuesValues()[i, 2];
-			} else if (map.GetMapValuesValues()[i, 0] == 0) {
+			} else if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD)) {
 				// Column 4 is a modifier mask. 1 is Ctrl, 2 is Shift, 4 is Alt or Opt, and 8 is
 				// Win or Cmd, labelled for the active keyboard type.
-				byte b1 = map.GetMapValuesValues()[i, 4];
+				byte modifiers = map.GetMapValuesValues()[i, 4];
 				string mods = string.Empty;
-				if ((b1 & 1) != 0) {
+				if ((modifiers & 1) != 0) {
 					mods = mods + " Ctrl";
 				}
-				if ((b1 & 2) != 0) {
+				if ((modifiers & 2) != 0) {
 					mods = mods + " Shift";
 				}
 				if (mapper.WinKeyboard()) {
-					if ((b1 & 4) != 0) {
+					if ((modifiers & 4) != 0) {
 						mods = mods + " Alt";
 					}
-					if ((b1 & 8) != 0) {
+					if ((modifiers & 8) != 0) {
 						mods = mods + " Win";
 					}
 				} else {
-					if ((b1 & 4) != 0) {
+					if ((modifiers & 4) != 0) {
 						mods = mods + " Opt";
 					}
-					if ((b1 & 8) != 0) {
+					if ((modifiers & 8) != 0) {
 						mods = mods + " Cmd";
 					}
 				}
 				// These are label columns of the key table: 2 or 3 for the default layout, 6 or 7
 				// for layout 1, and 10 or 11 for layout 2. The lower column of each pair is used
 				// on the QWERTY Keyboard overlay.
-				byte keyboard_index = 3; //defaults to new
+				byte keyboard_index = 3; //defaults to QWERTY
 				if (map.GetMapOverlay().Equals("QWERTY Keyboard")) {
 					keyboard_index = 2;
 				}
 				if (mapper.KeyboardLayout() == 1) {
-					keyboard_index = 7; //industrial iso
+					keyboard_index = 7; //AZERTY
 					if (map.GetMapOverlay().Equals("QWERTY Keyboard")) {
 						keyboard_index = 6;
 					}
 				}
 				if (mapper.KeyboardLayout() == 2) {
-					keyboard_index = 11; //macbook iso
+					keyboard_index = 11; //Dvorak
 					if (map.GetMapOverlay().Equals("QWERTY Keyboard")) {
 						keyboard_index = 10;
 					}
@@ -516,18 +515,18 @@ namespace RallaNix {
 				if (!mapper.WinKeyboard()) {
 					table = RallaNixKeyMap.map_mac;
 				}
-				if (map.GetMapValuesValues()[i, 1] == 0 || map.GetMapValuesValues()[i, 1] == 3 || map.GetMapValuesValues()[i, 1] == 1 || map.GetMapValuesValues()[i, 1] == 9) { //media key events
+				if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.KEYSTROKE) || map.GetMapValuesValues()[i, 1] == 3 || map.GetMapValuesValues()[i, 1] == 1 || map.GetMapValuesValues()[i, 1] == 9) { //key events
 					button_text_list[i].text.text = "" + table[map.GetMapValuesValues()[i, 2], keyboard_index] + mods;
-				} else if (map.GetMapValuesValues()[i, 1] == 2) { //double key event
+				} else if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.DOWN)) { //double key event
 					button_text_list[i].text.alignment = TextAnchor.MiddleCenter;
 					button_text_list[i].text.text = "" + table[map.GetMapValuesValues()[i, 3], keyboard_index] + mods + "\n\n\n" + table[map.GetMapValuesValues()[i, 2], keyboard_index] + mods;
-				} else if (map.GetMapValuesValues()[i, 1] == 7 || map.GetMapValuesValues()[i, 1] == 8) {
+				} else if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.CCW) || map.GetMapValuesValues()[i, 1] == 8) {
 					button_text_list[i].text.alignment = TextAnchor.MiddleCenter;
 					button_text_list[i].text.text = "" + table[map.GetMapValuesValues()[i, 2], keyboard_index] + mods + "\n\n\n" + table[map.GetMapValuesValues()[i, 3], keyboard_index] + mods;
-				} else if (map.GetMapValuesValues()[i, 1] == 6) {
+				} else if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.RIGHT)) {
 					button_text_list[i].text.alignment = TextAnchor.MiddleCenter;
 					button_text_list[i].text.text = "" + table[map.GetMapValuesValues()[i, 3], keyboard_index] + mods + "                   " + table[map.GetMapValuesValues()[i, 2], keyboard_index] + mods;
-				} else if (map.GetMapValuesValues()[i, 1] == 4) { //media
+				} else if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.MEDIA)) { //media
 					button_text_list[i].text.alignment = TextAnchor.MiddleCenter;
 					button_text_list[i].text.text = "" + RallaNixMediaEvent.media_strings_short[map.GetMapValuesValues()[i, 2]];
 				} else {
@@ -679,8 +678,8 @@ namespace RallaNix {
 								values.settings[m, 3] = values.settings[m + 1, 3];
 								values.settings[m, 4] = values.settings[m + 1, 4];
 							}
-							// The saved widget goes into the last slot. Its *_original arrays stay
-							// zeroed from CopyTemp.
+							// The saved widget goes into the last slot. The *_original arrays are not
+							// shifted: CopyTemp zeroed only the selected slot's rows.
 							int k = values.positions.GetLength(0) - 1;
 							values.positions[k, 0] = temp_pos[0];
 							values.positions[k, 1] = temp_pos[1];
@@ -713,8 +712,8 @@ namespace RallaNix {
 		}
 
 		/// <summary>
-		/// Mirror of LayerBack. The widget moves to slot 0, which is drawn in front because it is
-		/// the last button sent to sibling 0.
+		/// Mirror of LayerBack. The widget moves to slot 0, which is drawn in front because every
+		/// later button is sent to sibling 0, behind it.
 		/// </summary>
 		public void LayerForward() {
 			if (mapper.GetOverlayList().GetCurrentMap() != null) {
@@ -813,7 +812,7 @@ namespace RallaNix {
 		/// <summary>
 		/// Flashes widgets for incoming MIDI. Note-type entries hold the flash while the note is on
 		/// (countdown 10) and let it fade once it ends (countdown 1). CC entries get a short
-		/// 5-frame flash.
+		/// flash (countdown 5).
 		/// </summary>
 		public void SetMIDIButton(bool on, int aNote, int cc, int aChannel) {
 			if (button_list != null) {
@@ -821,10 +820,10 @@ namespace RallaNix {
 				if (map != null) {
 					for (int i = 0; i < button_list.Count; i++) {
 						if (i < map.GetMapValuesValues().GetLength(0)) {
-							if (map.GetMapValuesValues()[i, 0] == 1) {
-								if (map.GetMapValuesValues()[i, 1] == 5
+							if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.CC_MIDI)) {
+								if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIMidiControlType.CONTROL_NOTE)
 									|| map.GetMapValuesValues()[i, 1] == 2
-									|| map.GetMapValuesValues()[i, 1] == 19) {
+									|| map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIMidiControlType.CC_TOUCH_VALUE)) {
 									if (map.GetMapValuesValues()[i, 2] == aChannel
 										&& map.GetMapValuesValues()[i, 3] == aNote) {
 										if (on) {
@@ -844,7 +843,7 @@ namespace RallaNix {
 						// MPE/XYZ entries match on the note in column 2 alone, whatever the
 						// channel.
 						if (i < map.GetMapValuesValues().GetLength(0)) {
-							if (map.GetMapValuesValues()[i, 0] == 3
+							if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.PROGRAM_CHANGE)
 								&& map.GetMapValuesValues()[i, 2] == aNote) {
 								if (on) {
 									button_list[i].countdown = 10;
@@ -1210,47 +1209,22 @@ namespace RallaNix {
 									SetColor(new Color(0.5f, 0.5f, 0.5f, 0.5f), i);
 								}
 							}
-							if (map.GetMapValuesValues()[i, 0] == 0) {
-								if (map.GetMapValuesValues()[i, 1] == 0
+							if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.KEYBOARD)) {
+								if (map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.KEYSTROKE)
 									|| map.GetMapValuesValues()[i, 1] == 3
 									|| map.GetMapValuesValues()[i, 1] == 1
-									|| map.GetMapValuesValues()[i, 1] == 7
+									|| map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.CCW)
 									|| map.GetMapValuesValues()[i, 1] == 9
 									|| map.GetMapValuesValues()[i, 1] == 8
-									|| map.GetMapValuesValues()[i, 1] == 6
-									|| map.GetMapValuesValues()[i, 1] == 2) {
-									byte bm = 0;
-									if (Input.GetKey(KeyCode.LeftControl)) {
-										bm += 1;
-									}
-									if (Input.GetKey(KeyCode.LeftShift)) {
-										bm += 2;
-									}
-									if (Input.GetKey(KeyCode.LeftAlt)) {
-										bm += 4;
-									}
-									if (Input.GetKey(KeyCode.LeftWindows) || Input.GetKey(KeyCode.LeftCommand)) {
-										bm += 8;
-									}
-									if (Input.GetKey(KeyCode.RightControl)) {
-										bm += 16;
-									}
-									if (Input.GetKey(KeyCode.RightShift)) {
-										bm += 32;
-									}
-									if (Input.GetKey(KeyCode.RightAlt)) {
-										bm += 64;
-									}
-									if (Input.GetKey(KeyCode.RightWindows) || Input.GetKey(KeyCode.RightCommand)) {
-										bm += 128;
-									}
+									|| map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.RIGHT)
+									|| map.GetMapValuesValues()[i, 1] == ((byte)RallaNixMap.UIKeyboardType.DOWN)) {
 									// Key-code columns are 0, 4 and 8, one per keyboard layout.
-									byte keyboard_index = 0; //defaults to new
+									byte keyboard_index = 0; //defaults to QWERTY
 									if (mapper.KeyboardLayout() == 1) {
-										keyboard_index = 4; //industrial iso
+										keyboard_index = 4; //AZERTY
 									}
 									if (mapper.KeyboardLayout() == 2) {
-										keyboard_index = 8; //macbook iso
+										keyboard_index = 8; //Dvorak
 									}
 
 									if (mapper.WinKeyboard()) {
@@ -1272,7 +1246,7 @@ namespace RallaNix {
 									}
 								}
 							}
-							if (map.GetMapValuesValues()[i, 0] == 2) {
+							if (map.GetMapValuesValues()[i, 0] == ((byte)RallaNixMap.MapValueTypeUI.GAMEPAD)) {
 								// Joystick entries store a button number that is added to
 								// JoystickButton0.
 								if (button_list[i].countdown == 0 && (Input.GetKey(KeyCode.JoystickButton0 + map.GetMapValuesValues()[i, 2]))) {
@@ -1351,7 +1325,7 @@ namespace RallaNix {
 							float x = button_list[ii].button.GetComponent<RectTransform>().localPosition.x;
 							float y = button_list[ii].button.GetComponent<RectTransform>().localPosition.y;
 							float width = button_list[ii].button.GetComponent<RectTransform>().sizeDelta.x;
-							float size = button_list[ii].button.GetComponent<RectTransform>().sizeDelta.y;
+							float height = button_list[ii].button.GetComponent<RectTransform>().sizeDelta.y;
 
 							hover_top[ii].gameObject.SetActive(true);
 							hover_left[ii].gameObject.SetActive(true);
@@ -1359,9 +1333,9 @@ namespace RallaNix {
 							hover_bottom[ii].gameObject.SetActive(true);
 
 							RallaNixUtil.SetTransform(hover_top[ii], x - border, y, width + 2 * border, border);
-							RallaNixUtil.SetTransform(hover_left[ii], x - border, y - size, border, size);
-							RallaNixUtil.SetTransform(hover_right[ii], x + width, y - size, border, size);
-							RallaNixUtil.SetTransform(hover_bottom[ii], x - border, y - border - size, width + 2 * border, border);
+							RallaNixUtil.SetTransform(hover_left[ii], x - border, y - height, border, height);
+							RallaNixUtil.SetTransform(hover_right[ii], x + width, y - height, border, height);
+							RallaNixUtil.SetTransform(hover_bottom[ii], x - border, y - border - height, width + 2 * border, border);
 							return;
 						}
 					}
@@ -1391,7 +1365,7 @@ namespace RallaNix {
 
 			overlay_image.overrideSprite = overlay.GetOverlaySprite();
 			if (!overlay.GetOverlayLabel().Equals("Innovator's")) {
-				overlay_image2.color = Color.clear;
+				background_image.color = Color.clear;
 			}
 			if (buttons_parent != null) {
 				GameObject.Destroy(buttons_parent);
@@ -1447,14 +1421,14 @@ namespace RallaNix {
 				}
 			}
 
-			float[,] prefab = null;
+			float[,] positions = null;
 			byte[,] settings = null;
 			if (mapper.GetOverlayList().GetCurrentMap() != null) {
-				prefab = mapper.GetOverlayList().GetCurrentMap().GetMapValues().positions;
+				positions = mapper.GetOverlayList().GetCurrentMap().GetMapValues().positions;
 				settings = mapper.GetOverlayList().GetCurrentMap().GetMapValues().settings;
 			}
-			if (prefab != null) {
-				for (int i = 0; i < prefab.GetLength(0); i++) {
+			if (positions != null) {
+				for (int i = 0; i < positions.GetLength(0); i++) {
 					float overlay_scale = 241.5f;
 					// The listener captures this per-iteration copy, because every closure would
 					// share the loop variable i.
@@ -1464,15 +1438,15 @@ namespace RallaNix {
 					// button_list only in that case.
 					if (overlay.GetOverlayLabel().Equals("Innovator's")) {
 						innovator_image_list.Add(new NorsanexImage(innovator_parent, "Image", new Color(settings[i, 1] / 255f, settings[i, 2] / 255f, settings[i, 3] / 255f)));
-						if (settings[i, 0] == (byte)1) {
+						if (settings[i, 0] == 1) {
 							innovator_image_list[i].image.overrideSprite = mapper.GetCircle();
-						} else if (settings[i, 0] == (byte)2) {
+						} else if (settings[i, 0] == 2) {
 							innovator_image_list[i].image.overrideSprite = mapper.GetHex();
 						} else {
 							innovator_image_list[i].image.overrideSprite = null;
 						}
 
-						RallaNixUtil.SetRect(innovator_image_list[i].rect, (prefab[i, 0] + 5.9f) / overlay_scale, (prefab[i, 1] + prefab[i, 3] + 4.9f) / overlay_scale, prefab[i, 2] / overlay_scale, prefab[i, 3] / overlay_scale);
+						RallaNixUtil.SetRect(innovator_image_list[i].rect, (positions[i, 0] + 5.9f) / overlay_scale, (positions[i, 1] + positions[i, 3] + 4.9f) / overlay_scale, positions[i, 2] / overlay_scale, positions[i, 3] / overlay_scale);
 						innovator_image_list[i].image.gameObject.transform.SetSiblingIndex(0);
 					}
 					// Labels are made only for slots that also exist in the overlay's own values.
@@ -1480,18 +1454,18 @@ namespace RallaNix {
 					// the number of map slots.
 					if (i < overlay.GetOverlayValues().values.GetLength(0) && mapper.GetOverlayList().GetCurrentMap() != null) {
 						RallaNixMap map = mapper.GetOverlayList().GetCurrentMap();
-						button_text_list.Add(new NorsanexText(text_parent, "" + map.GetMapValuesValues()[i, 2], med_font, FONT_SCALE_SMALL));
+						button_text_list.Add(new NorsanexText(text_parent, "" + map.GetMapValuesValues()[i, 2], book_font, FONT_SCALE_SMALL));
 						if (overlay.GetOverlayLabel().Equals("Art")) {
-							RallaNixUtil.SetRect(button_text_list[i].rect, (prefab[i, 0] + 5.9f) / overlay_scale, (prefab[i, 1] + prefab[i, 3] + 4.9f) / overlay_scale, prefab[i, 2] / overlay_scale, prefab[i, 3] / overlay_scale);
+							RallaNixUtil.SetRect(button_text_list[i].rect, (positions[i, 0] + 5.9f) / overlay_scale, (positions[i, 1] + positions[i, 3] + 4.9f) / overlay_scale, positions[i, 2] / overlay_scale, positions[i, 3] / overlay_scale);
 						} else {
-							RallaNixUtil.SetRect(button_text_list[i].rect, (prefab[i, 0] + 5.9f + pad) / overlay_scale, (prefab[i, 1] + prefab[i, 3] + 4.9f - pad) / overlay_scale, (prefab[i, 2] - 2 * pad) / overlay_scale, (prefab[i, 3] - 2 * pad) / overlay_scale);
+							RallaNixUtil.SetRect(button_text_list[i].rect, (positions[i, 0] + 5.9f + pad) / overlay_scale, (positions[i, 1] + positions[i, 3] + 4.9f - pad) / overlay_scale, (positions[i, 2] - 2 * pad) / overlay_scale, (positions[i, 3] - 2 * pad) / overlay_scale);
 						}
 
 						SetMapValue(i);
 					}
 					button_list.Add(new NorsanexButton(buttons_parent, "Widget Button " + i, mapper.button_widget_prefab));
 					button_list[i].button.GetComponent<RectTransform>().pivot = new Vector2(0, 1);
-					RallaNixUtil.SetRect(button_list[i].rect, (prefab[i, 0] + 5.9f) / overlay_scale, (prefab[i, 1] + 4.9f) / overlay_scale, prefab[i, 2] / overlay_scale, prefab[i, 3] / overlay_scale);
+					RallaNixUtil.SetRect(button_list[i].rect, (positions[i, 0] + 5.9f) / overlay_scale, (positions[i, 1] + 4.9f) / overlay_scale, positions[i, 2] / overlay_scale, positions[i, 3] / overlay_scale);
 					// Drum Pad keeps creation order so later pads are drawn on top. Every other
 					// overlay puts each new button at the back.
 					if (!overlay.GetOverlayLabel().Equals("Drum Pad")) {
@@ -1530,8 +1504,8 @@ namespace RallaNix {
 		}
 
 		public void SetBG(Sprite sprite) {
-			overlay_image2.overrideSprite = sprite;
-			overlay_image2.color = new Color(1, 1, 1, 0.5f);
+			background_image.overrideSprite = sprite;
+			background_image.color = new Color(1, 1, 1, 0.5f);
 		}
 
 		/// <summary>
@@ -1551,12 +1525,6 @@ namespace RallaNix {
 				highlight_left[i].gameObject.SetActive(false);
 				highlight_right[i].gameObject.SetActive(false);
 				highlight_bottom[i].gameObject.SetActive(false);
-			}
-			for (int i = 0; i < video_image_list.Count; i++) {
-				video_image_list[i].image.gameObject.SetActive(false);
-			}
-			for (int i = 0; i < drum_image_list.Count; i++) {
-				drum_image_list[i].image.gameObject.SetActive(false);
 			}
 			if (selected != null) {
 				if (selected.Count > 0) {
@@ -1580,15 +1548,15 @@ namespace RallaNix {
 							float x = button_list[selected[i]].button.GetComponent<RectTransform>().localPosition.x;
 							float y = button_list[selected[i]].button.GetComponent<RectTransform>().localPosition.y;
 							float width = button_list[selected[i]].button.GetComponent<RectTransform>().sizeDelta.x;
-							float size = button_list[selected[i]].button.GetComponent<RectTransform>().sizeDelta.y;
+							float height = button_list[selected[i]].button.GetComponent<RectTransform>().sizeDelta.y;
 							highlight_top[selected[i]].gameObject.SetActive(true);
 							highlight_left[selected[i]].gameObject.SetActive(true);
 							highlight_right[selected[i]].gameObject.SetActive(true);
 							highlight_bottom[selected[i]].gameObject.SetActive(true);
 							RallaNixUtil.SetTransform(highlight_top[selected[i]], x - border, y, width + 2 * border, border);
-							RallaNixUtil.SetTransform(highlight_left[selected[i]], x - border, y - size, border, size);
-							RallaNixUtil.SetTransform(highlight_right[selected[i]], x + width, y - size, border, size);
-							RallaNixUtil.SetTransform(highlight_bottom[selected[i]], x - border, y - border - size, width + 2 * border, border);
+							RallaNixUtil.SetTransform(highlight_left[selected[i]], x - border, y - height, border, height);
+							RallaNixUtil.SetTransform(highlight_right[selected[i]], x + width, y - height, border, height);
+							RallaNixUtil.SetTransform(highlight_bottom[selected[i]], x - border, y - border - height, width + 2 * border, border);
 						}
 					}
 				}

@@ -41,7 +41,7 @@ namespace RallaNix
         /// Text sizes and rects are fractions of the panel width. SetTransform multiplies each by
         /// the pixel width, so the layout scales with the panel.
         /// </summary>
-        static float FONT_HEIGHT_MEDIUM = 0.08775f; // divided by panel pixel height
+        static float FONT_HEIGHT_MEDIUM = 0.08775f; // times panel pixel width
         static float BUTTON_PANEL_MARGIN = 0.08f;
         static float BUTTON_PANEL_WIDTH = 1f; // divided by panel pixel width
         /// <summary>
@@ -289,8 +289,8 @@ namespace RallaNix
             // passed in does not affect any button; only width scales the rows.
             RallaNixUtil.SetTransform(panel_image, (int)x, (int)y, (int)width, (int)height);
 
-            // Help is placed last and so sits on the top row. With all ten buttons and width 320,
-            // it is at y 540.
+            // Help is placed last and so sits on the top row. With all eleven buttons and width 320,
+            // it is at y 600.
             help_button.GetComponent<RectTransform>().sizeDelta = new Vector2((int)(BUTTON_PANEL_WIDTH * width), (int)(BUTTON_PANEL_SPACING * width));
             help_button.GetComponent<RectTransform>().localPosition = new Vector3(0, (int)((s + BUTTON_PANEL_START) * width), 0);
             help_text.text.fontSize = (int)(help_text.font_scale * width);

@@ -45,65 +45,64 @@ namespace RallaNix
             {
                 // The loop variables are copied into locals so that each click handler captures
                 // its own index. The lambdas run later, after the loop has finished.
-                int tempInt = i;
+                int overlay_index = i;
                 add_overlay.Add(new RallaNixAddOverlay());
-                add_overlay[i].overlay_image_button = RallaNixUtil.CreateButton(panel_image.gameObject, overlays[tempInt].overlay, mapper.button_overlay_prefab);
-                add_overlay[i].overlay_image = RallaNixUtil.CreateImage(add_overlay[i].overlay_image_button.gameObject, overlays[tempInt].overlay, Resources.Load<Sprite>("Overlays/" + overlays[tempInt].overlay));
-                add_overlay[i].overlay_image_text = RallaNixUtil.CreateText(add_overlay[i].overlay_image_button.gameObject, overlays[tempInt].overlay, book_font);
+                add_overlay[i].overlay_image_button = RallaNixUtil.CreateButton(panel_image.gameObject, overlays[overlay_index].overlay, mapper.button_overlay_prefab);
+                add_overlay[i].overlay_image = RallaNixUtil.CreateImage(add_overlay[i].overlay_image_button.gameObject, overlays[overlay_index].overlay, Resources.Load<Sprite>("Overlays/" + overlays[overlay_index].overlay));
+                add_overlay[i].overlay_image_text = RallaNixUtil.CreateText(add_overlay[i].overlay_image_button.gameObject, overlays[overlay_index].overlay, book_font);
                 add_overlay[i].overlay_image_button.onClick.AddListener(() =>
                 {
-                    // Clicking the preview always starts from map 0. The string.Empty append turns
-                    // the map name into a string for the call.
-                    RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[tempInt].overlay, overlays[tempInt], 0, overlays[tempInt].overlay_maps[0]);
-                    mapper.CreateNewOverlay(overlay, null, overlays[tempInt].overlay_maps[0] + string.Empty);
+                    // Clicking the preview always starts from map 0.
+                    RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[overlay_index].overlay, overlays[overlay_index], 0, overlays[overlay_index].overlay_maps[0]);
+                    mapper.CreateNewOverlay(overlay, null, overlays[overlay_index].overlay_maps[0]);
                 });
 
                 // One button per row of values. Each row index is also used as an index into
                 // overlay_maps, so overlay_maps needs at least as many entries as values has rows.
                 for (int j = 0; j < overlays[i].values.GetLength(0); j++)
                 {
-                    int tempMap = j;
-                    add_overlay[i].overlay_text_buttons.Add(RallaNixUtil.CreateButton(panel_image.gameObject, overlays[tempInt].overlay, mapper.button_overlay_prefab));
+                    int map_index = j;
+                    add_overlay[i].overlay_text_buttons.Add(RallaNixUtil.CreateButton(panel_image.gameObject, overlays[overlay_index].overlay, mapper.button_overlay_prefab));
                     // All four branches add the same handler and label, so every map button
                     // behaves the same whatever the overlay or row.
-                    if (overlays[tempInt].overlay.Equals("QWERTY Keyboard") || overlays[tempInt].overlay.Equals("Video Editing"))
+                    if (overlays[overlay_index].overlay.Equals("QWERTY Keyboard") || overlays[overlay_index].overlay.Equals("Video Editing"))
                     {
                         if (j == 0)
                         {
                             add_overlay[i].overlay_text_buttons[j].onClick.AddListener(() =>
                             {
-                                RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[tempInt].overlay, overlays[tempInt], tempMap, overlays[tempInt].overlay_maps[tempMap]);
-                                mapper.CreateNewOverlay(overlay, null, overlays[tempInt].overlay_maps[tempMap]);
+                                RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[overlay_index].overlay, overlays[overlay_index], map_index, overlays[overlay_index].overlay_maps[map_index]);
+                                mapper.CreateNewOverlay(overlay, null, overlays[overlay_index].overlay_maps[map_index]);
                             });
-                            add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[tempInt].overlay_maps[tempMap], book_font));
+                            add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[overlay_index].overlay_maps[map_index], book_font));
                         }
                         else
                         {
                             add_overlay[i].overlay_text_buttons[j].onClick.AddListener(() =>
                             {
-                                RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[tempInt].overlay, overlays[tempInt], tempMap, overlays[tempInt].overlay_maps[tempMap]);
-                                mapper.CreateNewOverlay(overlay, null, overlays[tempInt].overlay_maps[tempMap]);
+                                RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[overlay_index].overlay, overlays[overlay_index], map_index, overlays[overlay_index].overlay_maps[map_index]);
+                                mapper.CreateNewOverlay(overlay, null, overlays[overlay_index].overlay_maps[map_index]);
                             });
-                            add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[tempInt].overlay_maps[tempMap], book_font));
+                            add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[overlay_index].overlay_maps[map_index], book_font));
                         }
                     }
                     else if (j == 0)
                     {
                         add_overlay[i].overlay_text_buttons[j].onClick.AddListener(() =>
                         {
-                            RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[tempInt].overlay, overlays[tempInt], tempMap, overlays[tempInt].overlay_maps[tempMap]);
-                            mapper.CreateNewOverlay(overlay, null, overlays[tempInt].overlay_maps[tempMap]);
+                            RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[overlay_index].overlay, overlays[overlay_index], map_index, overlays[overlay_index].overlay_maps[map_index]);
+                            mapper.CreateNewOverlay(overlay, null, overlays[overlay_index].overlay_maps[map_index]);
                         });
-                        add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[tempInt].overlay_maps[tempMap], book_font));
+                        add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[overlay_index].overlay_maps[map_index], book_font));
                     }
                     else
                     {
                         add_overlay[i].overlay_text_buttons[j].onClick.AddListener(() =>
                         {
-                            RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[tempInt].overlay, overlays[tempInt], tempMap, overlays[tempInt].overlay_maps[tempMap]);
-                            mapper.CreateNewOverlay(overlay, null, overlays[tempInt].overlay_maps[tempMap]);
+                            RallaNixOverlay overlay = new RallaNixOverlay(mapper, overlays[overlay_index].overlay, overlays[overlay_index], map_index, overlays[overlay_index].overlay_maps[map_index]);
+                            mapper.CreateNewOverlay(overlay, null, overlays[overlay_index].overlay_maps[map_index]);
                         });
-                        add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[tempInt].overlay_maps[tempMap], book_font));
+                        add_overlay[i].overlay_texts.Add(RallaNixUtil.CreateText(add_overlay[i].overlay_text_buttons[j].gameObject, overlays[overlay_index].overlay_maps[map_index], book_font));
                     }
                 }
             }
@@ -138,20 +137,20 @@ namespace RallaNix
                 // Map labels use 1.4% of the panel width as their font size, and the caption uses
                 // 1.75%. At a width of 1000 those are 14 and 17.
                 int text_height = (int)(0.014f * panel_width);
-                int text_size_diff = (int)(0.0175f * panel_width);
-                add_overlay[i].overlay_image_text.fontSize = text_size_diff;
+                int caption_size = (int)(0.0175f * panel_width);
+                add_overlay[i].overlay_image_text.fontSize = caption_size;
                 add_overlay[i].overlay_image_text.color = Color.black;
                 add_overlay[i].overlay_image_text.alignment = TextAnchor.MiddleCenter;
-                add_overlay[i].overlay_image_text.GetComponent<RectTransform>().sizeDelta = new Vector2(width, text_size_diff);
+                add_overlay[i].overlay_image_text.GetComponent<RectTransform>().sizeDelta = new Vector2(width, caption_size);
                 // The caption sits one caption height below the tile's centre.
-                add_overlay[i].overlay_image_text.GetComponent<RectTransform>().localPosition = new Vector3(0, -text_size_diff, 0);
+                add_overlay[i].overlay_image_text.GetComponent<RectTransform>().localPosition = new Vector3(0, -caption_size, 0);
 
                 for (int j = 0; j < add_overlay[i].overlay_text_buttons.Count; j++)
                 {
                     add_overlay[i].overlay_text_buttons[j].GetComponent<RectTransform>().sizeDelta = new Vector2(width, 1.2f * text_height);
                     // Map rows start below the caption, each row 1.2 label heights apart. At a
                     // width of 1000 the first row is 17 + 16.8 below the tile centre.
-                    add_overlay[i].overlay_text_buttons[j].GetComponent<RectTransform>().localPosition = new Vector3(image_x, image_y - 1 * text_size_diff - ((j + 1) * 1.2f * text_height), 0);
+                    add_overlay[i].overlay_text_buttons[j].GetComponent<RectTransform>().localPosition = new Vector3(image_x, image_y - caption_size - ((j + 1) * 1.2f * text_height), 0);
                     add_overlay[i].overlay_texts[j].fontSize = text_height;
                     add_overlay[i].overlay_texts[j].color = Color.black;
                     add_overlay[i].overlay_texts[j].alignment = TextAnchor.MiddleCenter;
