@@ -347,7 +347,7 @@ namespace RallaNix
 
             // Any positive led value shows the LED as on. The sprite is set directly, without
             // calling SwitchRadioLED.
-            radio_led_toggle = (led > 0 ? true : false);
+            radio_led_toggle = led > 0;
 
             if (radio_led_toggle)
                 radio_led.button.image.overrideSprite = mapper.GetCheckOn();

@@ -421,7 +421,7 @@ public class RallaNixCCSliderEvent {
             }
         }
         // Any positive LED value counts as radio mode on.
-        radio_led_toggle = (led>0) ? true : false;
+        radio_led_toggle = led>0;
         if (radio_led_toggle) {
             radio_led.button.image.overrideSprite = mapper.GetCheckOn();
         } else {

@@ -260,7 +260,7 @@ public class RallaNixCustomMIDIEvent
         }
         // Any positive led value counts as on. Only the sprite and the flag change here; ToggleLED
         // is not called.
-        radio_led_toggle = (led>0)?true:false;
+        radio_led_toggle = led>0;
         if (radio_led_toggle) {
             this.radio_led.button.image.overrideSprite = mapper.GetCheckOn();
         }

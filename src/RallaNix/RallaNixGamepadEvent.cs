@@ -153,7 +153,7 @@ public class RallaNixGamepadEvent
             }
         }
         // Any positive led value shows the check; ToggleLED is not called here.
-        radio_led_toggle = (led>0)?true:false;
+        radio_led_toggle = led>0;
         if (radio_led_toggle) {
             this.radio_led.button.image.overrideSprite = mapper.GetCheckOn();
         }

@@ -18,7 +18,7 @@ namespace RallaNix
         /// </summary>
         public RallaNixKeyMap() { }
 
-        //                              NONE         NONE       NONE              NONE        Azerty     Azerty     Azerty_name       Azerty_Name       Dvorak     Dvorak     Dvorak_name       Dvorak_Name 
+        //                              QWERTY       QWERTY     QWERTY_name       QWERTY_Name Azerty     Azerty     Azerty_name       Azerty_Name       Dvorak     Dvorak     Dvorak_name       Dvorak_Name 
         public static object[,] map_win = new object[,]{
 		{KeyCode.None, 255,    "Off",    "Off",   KeyCode.None,   255, "Off", "Off",   KeyCode.None,   255, "Off", "Off"	},//0
                                                                                                               

@@ -57,7 +57,7 @@ namespace RallaNix
             // Key code
             keycode = new NorsanexDropdown(keyboard_event, "Key", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
             RallaNixUtil.SetRect(keycode.rect, 0.08f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
-            // Keycode dropdown options: text is index @ 3 of first dimension of map array
+            // Keycode dropdown options: text is column 3 (second dimension) of the map array
             for (int i = 0; i < RallaNixKeyMap.map_win.GetLength(0); i++)
             {
                 keycode.dropdown.options.Add(new Dropdown.OptionData(RallaNixKeyMap.map_win[i, 3] + " (" + i + ")"));
@@ -67,7 +67,7 @@ namespace RallaNix
             keycode.dropdown.value = 0;
             // Column 2 of the selected keys' map values holds the key code, stored as the dropdown
             // index cast to a byte. An index above 255 would wrap when cast.
-            keycode.dropdown.onValueChanged.AddListener(delegate (int foo)
+            keycode.dropdown.onValueChanged.AddListener(delegate (int index)
             {
                 // Absorb any interface changes from within this class initiated by a change from outside
                 if (!changing)
@@ -100,7 +100,7 @@ namespace RallaNix
             // FN key code
             keycode_fn = new NorsanexDropdown(keyboard_event, "FN Key", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
             RallaNixUtil.SetRect(keycode_fn.rect, 0.3f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
-            // FN key dropdown options: text is index @ 3 of first dimension of map array
+            // FN key dropdown options: text is column 3 (second dimension) of the map array
             for (int i = 0; i < RallaNixKeyMap.map_win.GetLength(0); i++)
             {
                 keycode_fn.dropdown.options.Add(new Dropdown.OptionData(RallaNixKeyMap.map_win[i, 3] + " (" + i + ")"));
@@ -110,7 +110,7 @@ namespace RallaNix
             keycode_fn.dropdown.value = 0;
             // Same flow as the key code dropdown, but it writes column 3 of the map values, which
             // holds the function-layer key code.
-            keycode_fn.dropdown.onValueChanged.AddListener(delegate (int foo)
+            keycode_fn.dropdown.onValueChanged.AddListener(delegate (int index)
             {
                 // Absorb any interface changes from within this class initiated by a change from outside
                 if (!changing)
@@ -341,7 +341,7 @@ namespace RallaNix
             threshold.dropdown.value = 0;
             // Skips the write while changing is set, so SetValues moving the index does not rewrite
             // the selected keys' thresholds.
-            threshold.dropdown.onValueChanged.AddListener(delegate (int foo)
+            threshold.dropdown.onValueChanged.AddListener(delegate (int index)
             {
                 if (changing)
                     return;
@@ -387,104 +387,104 @@ namespace RallaNix
             });
         }
 
-        // Incoming values from containter panel to adjust transformations on sizes
+        // Incoming values from container panel to adjust transformations on sizes
         public void SetTransform(float x, float y, float panel_width, float panel_height)
         {
 
             // Fit the panel contents to the sensor aspect ratio
             // If there are sizing problems with the UI, try working from here first
-            float am_pad = panel_width / 64f;
-            float rect_padding = am_pad;
-            float rect_calc = am_pad;
+            float margin = panel_width / 64f;
+            float margin_x = margin;
+            float margin_y = margin;
             // if the panel is too wide to match and min height, adjust for width
-            if ((panel_width - (2 * am_pad)) / (panel_height - (2 * am_pad)) > 6.66f)
+            if ((panel_width - (2 * margin)) / (panel_height - (2 * margin)) > 6.66f)
             {
                 // Here the panel is too wide, so extra side margin centres a box that is 6.66
-                // times the padded height. For example, a panel of 1280 by 200 gives am_pad 20.
-                // The padded ratio is 1240/160 = 7.75, so rect_padding = (1280 - 160*6.66)/2 =
+                // times the padded height. For example, a panel of 1280 by 200 gives margin 20.
+                // The padded ratio is 1240/160 = 7.75, so margin_x = (1280 - 160*6.66)/2 =
                 // 107.2.
-                rect_padding = (panel_width - ((panel_height - (2 * am_pad)) * 6.66f)) / 2f;
+                margin_x = (panel_width - ((panel_height - (2 * margin)) * 6.66f)) / 2f;
             } else
             {
                 // adjust for height
-                rect_calc = (panel_height - ((panel_width - (2 * am_pad)) / 6.66f)) / 2f;
+                margin_y = (panel_height - ((panel_width - (2 * margin)) / 6.66f)) / 2f;
             }
-            // rati is the width of the content box, and every font size and dropdown row height
-            // below is scaled by it. In the 1280 by 200 example it is 1280 - 214.4 = 1065.6. The
-            // threshold and LED elements are passed rati directly, which is the same width the
-            // other elements get.
-            float rati = panel_width - (rect_padding * 2);
+            // Every font size and dropdown row height below is scaled by the content box's width.
+            // In the 1280 by 200 example it is 1280 - 214.4 = 1065.6. The threshold and LED
+            // elements are passed content_width directly, which is the same width the other
+            // elements get.
+            float content_width = panel_width - (margin_x * 2);
 
             // Each element gets the content box size, so its normalised rect set in the
             // constructor maps into the box and not the whole panel.
-            RallaNixUtil.SetRectTransform(keycode.dropdown.GetComponent<RectTransform>(), keycode.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(keycode.dropdown.GetComponent<RectTransform>(), keycode.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
             // Set the font scale
-            keycode.dropdown.itemText.fontSize = (int)(keycode.font_scale * rati);
-            keycode.dropdown.captionText.fontSize = (int)(keycode.font_scale * rati);
+            keycode.dropdown.itemText.fontSize = (int)(keycode.font_scale * content_width);
+            keycode.dropdown.captionText.fontSize = (int)(keycode.font_scale * content_width);
             // Fixup the dropdown element heights
             Toggle toggle = keycode.dropdown.template.GetComponentInChildren<Toggle>();
             // The dropdown template's item row is sized from the element's normalised height times
-            // rati, so the list rows grow with the fonts. The row's parent gets the same height
+            // content_width, so the list rows grow with the fonts. The row's parent gets the same height
             // too.
-            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode.rect.height * rati));
-            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode.rect.height * rati));
+            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode.rect.height * content_width));
+            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode.rect.height * content_width));
 
-            RallaNixUtil.SetRectTransform(keycode_fn.dropdown.GetComponent<RectTransform>(), keycode_fn.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(keycode_fn.dropdown.GetComponent<RectTransform>(), keycode_fn.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
             // Set the font scale
-            keycode_fn.dropdown.itemText.fontSize = (int)(keycode_fn.font_scale * rati);
-            keycode_fn.dropdown.captionText.fontSize = (int)(keycode_fn.font_scale * rati);
+            keycode_fn.dropdown.itemText.fontSize = (int)(keycode_fn.font_scale * content_width);
+            keycode_fn.dropdown.captionText.fontSize = (int)(keycode_fn.font_scale * content_width);
             // Fixup the dropdown element heights
             toggle = keycode_fn.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode_fn.rect.height * rati));
-            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode_fn.rect.height * rati));
+            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode_fn.rect.height * content_width));
+            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(keycode_fn.rect.height * content_width));
 
             // UI Object: Radio Button Keycode Modifier Control
-            RallaNixUtil.SetRectTransform(radio_ctrl.button.GetComponent<RectTransform>(), radio_ctrl.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(radio_ctrl.button.GetComponent<RectTransform>(), radio_ctrl.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
             // UI Object: Radio Button Keycode Modifier Alt
-            RallaNixUtil.SetRectTransform(radio_alt.button.GetComponent<RectTransform>(), radio_alt.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(radio_alt.button.GetComponent<RectTransform>(), radio_alt.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
             // UI Object: Radio Button Keycode Modifier Shift
-            RallaNixUtil.SetRectTransform(radio_shift.button.GetComponent<RectTransform>(), radio_shift.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(radio_shift.button.GetComponent<RectTransform>(), radio_shift.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
             // UI Object: Radio Button Keycode Modifier GUI
-            RallaNixUtil.SetRectTransform(radio_gui.button.GetComponent<RectTransform>(), radio_gui.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(radio_gui.button.GetComponent<RectTransform>(), radio_gui.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
 
             // Key code
-            RallaNixUtil.SetRectTransform(text_keycode.text.GetComponent<RectTransform>(), text_keycode.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
-            text_keycode.text.fontSize = (int)(text_keycode.font_scale * rati);
+            RallaNixUtil.SetRectTransform(text_keycode.text.GetComponent<RectTransform>(), text_keycode.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
+            text_keycode.text.fontSize = (int)(text_keycode.font_scale * content_width);
 
             // FN key
-            RallaNixUtil.SetRectTransform(text_keycode_fn.text.GetComponent<RectTransform>(), text_keycode_fn.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
-            text_keycode_fn.text.fontSize = (int)(text_keycode_fn.font_scale * rati);
+            RallaNixUtil.SetRectTransform(text_keycode_fn.text.GetComponent<RectTransform>(), text_keycode_fn.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
+            text_keycode_fn.text.fontSize = (int)(text_keycode_fn.font_scale * content_width);
 
             // UI Object: Radio Button Keycode Modifier Control
             // Default Ctrl
-            RallaNixUtil.SetRectTransform(text_ctrl.text.GetComponent<RectTransform>(), text_ctrl.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
-            text_ctrl.text.fontSize = (int)(text_ctrl.font_scale * rati);
+            RallaNixUtil.SetRectTransform(text_ctrl.text.GetComponent<RectTransform>(), text_ctrl.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
+            text_ctrl.text.fontSize = (int)(text_ctrl.font_scale * content_width);
             // Default Alt
-            RallaNixUtil.SetRectTransform(text_alt.text.GetComponent<RectTransform>(), text_alt.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
-            text_alt.text.fontSize = (int)(text_alt.font_scale * rati);
+            RallaNixUtil.SetRectTransform(text_alt.text.GetComponent<RectTransform>(), text_alt.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
+            text_alt.text.fontSize = (int)(text_alt.font_scale * content_width);
             // Default Shift
-            RallaNixUtil.SetRectTransform(text_shift.text.GetComponent<RectTransform>(), text_shift.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
-            text_shift.text.fontSize = (int)(text_shift.font_scale * rati);
+            RallaNixUtil.SetRectTransform(text_shift.text.GetComponent<RectTransform>(), text_shift.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
+            text_shift.text.fontSize = (int)(text_shift.font_scale * content_width);
             // Default GUI
-            RallaNixUtil.SetRectTransform(text_gui.text.GetComponent<RectTransform>(), text_gui.rect, panel_width - (rect_padding * 2), panel_height - (rect_calc * 2));
-            text_gui.text.fontSize = (int)(text_gui.font_scale * rati);
+            RallaNixUtil.SetRectTransform(text_gui.text.GetComponent<RectTransform>(), text_gui.rect, panel_width - (margin_x * 2), panel_height - (margin_y * 2));
+            text_gui.text.fontSize = (int)(text_gui.font_scale * content_width);
 
             // Threshold
-            RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect, rati, panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect, content_width, panel_height - (margin_y * 2));
             // Set the font scale
-            threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * rati);
-            threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * rati);
+            threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * content_width);
+            threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * content_width);
             // Fixup the dropdown element heights
             toggle = threshold.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * rati));
-            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * rati));
-            RallaNixUtil.SetRectTransform(text_threshold.text.GetComponent<RectTransform>(), text_threshold.rect, rati, panel_height - (rect_calc * 2));
-            text_threshold.text.fontSize = (int)(text_threshold.font_scale * rati);
+            toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * content_width));
+            toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * content_width));
+            RallaNixUtil.SetRectTransform(text_threshold.text.GetComponent<RectTransform>(), text_threshold.rect, content_width, panel_height - (margin_y * 2));
+            text_threshold.text.fontSize = (int)(text_threshold.font_scale * content_width);
             // UI Object: Radio Button 
-            RallaNixUtil.SetRectTransform(radio_led.button.GetComponent<RectTransform>(), radio_led.rect, rati, panel_height - (rect_calc * 2));
+            RallaNixUtil.SetRectTransform(radio_led.button.GetComponent<RectTransform>(), radio_led.rect, content_width, panel_height - (margin_y * 2));
             // Default LED
-            RallaNixUtil.SetRectTransform(text_led.text.GetComponent<RectTransform>(), text_led.rect, rati, panel_height - (rect_calc * 2));
-            text_led.text.fontSize = (int)(text_led.font_scale * rati);
+            RallaNixUtil.SetRectTransform(text_led.text.GetComponent<RectTransform>(), text_led.rect, content_width, panel_height - (margin_y * 2));
+            text_led.text.fontSize = (int)(text_led.font_scale * content_width);
            
         }
 
@@ -498,17 +498,17 @@ namespace RallaNix
                 // Absorb interface changes while repopulating
                 changing = true;
 
-                // Platform specific alternatives for the keycodes selections
+                // Layout-specific labels for the keycode selections
                 keycode.dropdown.options.Clear();
                 keycode_fn.dropdown.options.Clear();
                 byte keyboard_index = 3;
                 switch (mapper.KeyboardLayout())
                 {
-                    // Win Swap
+                    // AZERTY
                     case 1:
                         keyboard_index = 7;
                         break;
-                    // Mac
+                    // Dvorak
                     case 2:
                         keyboard_index = 11;
                         break;
@@ -551,10 +551,10 @@ namespace RallaNix
             // Set the value of the FN key dropdown
             keycode_fn.dropdown.value = fn;
             // Set the states of the keycode modifier radio buttons
-            radio_ctrl_toggle = ((modifiers & (1 << 0)) > 0) ? true : false;
-            radio_shift_toggle = ((modifiers & (1 << 1)) > 0) ? true : false;
-            radio_alt_toggle = ((modifiers & (1 << 2)) > 0) ? true : false;
-            radio_gui_toggle = ((modifiers & (1 << 3)) > 0) ? true : false;
+            radio_ctrl_toggle = (modifiers & (1 << 0)) > 0;
+            radio_shift_toggle = (modifiers & (1 << 1)) > 0;
+            radio_alt_toggle = (modifiers & (1 << 2)) > 0;
+            radio_gui_toggle = (modifiers & (1 << 3)) > 0;
             if (radio_ctrl_toggle)
             {
                 radio_ctrl.button.image.overrideSprite = mapper.GetCheckOn();
@@ -595,7 +595,7 @@ namespace RallaNix
             }
 
             // LED on/off
-            radio_led_toggle = (led > 0) ? true : false;
+            radio_led_toggle = led > 0;
             if (radio_led_toggle)
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOn();

@@ -41,7 +41,7 @@ public class RallaNixKeyboardSliderEvent
     bool changing;
 
     // V Slider, H Slider, Knob
-    byte[] slider_map = { 2, 6, 7 };
+    byte[] slider_map = { ((byte)RallaNixMap.UIKeyboardType.DOWN), ((byte)RallaNixMap.UIKeyboardType.RIGHT), ((byte)RallaNixMap.UIKeyboardType.CCW) };
 
     /// <summary>
     /// Instantiate all the UI elements for the Slider panel
@@ -364,19 +364,19 @@ public class RallaNixKeyboardSliderEvent
     /// <param name="panel_height">Height of the panel</param>
     public void SetTransform(float x, float y, float panel_width, float panel_height)
     {
-        float pixel_l = panel_width / 64f;
-        float margin_x = pixel_l, margin_y = pixel_l;
+        float margin = panel_width / 64f;
+        float margin_x = margin, margin_y = margin;
         // The content area keeps a 6.66:1 aspect ratio inside a one-sixty-fourth-width border. If
         // the panel is wider than that, the extra width becomes side margin; otherwise the extra
-        // height becomes top and bottom margin. Example: 640×60 gives pixel_l = 10, a ratio of
+        // height becomes top and bottom margin. Example: 640×60 gives margin = 10, a ratio of
         // 620/40 = 15.5, so margin_x = (640 − 40 × 6.66) / 2 = 186.8.
-        if ((panel_width - 2 * pixel_l) / (panel_height - 2 * pixel_l) > 6.66f)
+        if ((panel_width - 2 * margin) / (panel_height - 2 * margin) > 6.66f)
         {
-            margin_x = (panel_width - (panel_height - 2 * pixel_l) * 6.66f) / 2f;
+            margin_x = (panel_width - (panel_height - 2 * margin) * 6.66f) / 2f;
         }
         else
         {
-            margin_y = (panel_height - (panel_width - 2 * pixel_l) / 6.66f) / 2f;
+            margin_y = (panel_height - (panel_width - 2 * margin) / 6.66f) / 2f;
         }
 
         // Font sizes and dropdown row heights scale with the content width w, so text keeps its
@@ -508,7 +508,7 @@ public class RallaNixKeyboardSliderEvent
     }
 
     /// <summary>
-    /// Set the the parameters of the Unity UI elements to match the given values
+    /// Set the parameters of the Unity UI elements to match the given values
     /// </summary>
     /// <param name="type">Slider Type</param>
     /// <param name="val">Keyboard Value</param>
@@ -538,10 +538,10 @@ public class RallaNixKeyboardSliderEvent
 
         // Bits are read with the same layout the radio listeners write: 1 = Ctrl, 2 = Shift, 4 =
         // Alt, 8 = GUI.
-        radio_ctrl_toggle = (modifiers & 1) > 0 ? true : false;
-        radio_alt_toggle = (modifiers & 4) > 0 ? true : false;
-        radio_shift_toggle = (modifiers & 2) > 0 ? true : false;
-        radio_gui_toggle = (modifiers & 8) > 0 ? true : false;
+        radio_ctrl_toggle = (modifiers & 1) > 0;
+        radio_alt_toggle = (modifiers & 4) > 0;
+        radio_shift_toggle = (modifiers & 2) > 0;
+        radio_gui_toggle = (modifiers & 8) > 0;
         if (radio_ctrl_toggle)
         {
             radio_ctrl.button.image.overrideSprite = mapper.GetCheckOn();
@@ -587,7 +587,7 @@ public class RallaNixKeyboardSliderEvent
             }
         }
 
-        radio_led_toggle = (led > 0) ? true : false;
+        radio_led_toggle = led > 0;
         if (radio_led_toggle)
         {
             radio_led.button.image.overrideSprite = mapper.GetCheckOn();

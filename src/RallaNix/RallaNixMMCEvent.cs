@@ -385,7 +385,7 @@ namespace RallaNix
 
             // Any positive led value counts as on. Unlike SwitchRadioLED, this sets the state
             // directly instead of flipping it.
-            radio_led_toggle = led > 0 ? true : false;
+            radio_led_toggle = led > 0;
             if (radio_led_toggle)
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOn();

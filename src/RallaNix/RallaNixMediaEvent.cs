@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 namespace RallaNix
 {
     /// <summary>
-    /// Panel for the media-event overlay: edits the media action, fallback key, modifier bits,
+    /// Panel for the media-event overlay: edits the media action, FN key, modifier bits,
     /// pressure threshold and LED flag of every selected pad area, saving after each change.
     /// </summary>
     public class RallaNixMediaEvent
@@ -156,7 +156,7 @@ namespace RallaNix
                         for (int i = 0; i < selected_key.Count; i++)
                         {
                             // Column 3 holds the row index into RallaNixKeyMap.map_win, not a key
-                            // code; the cast to byte assumes the table has at most 256 rows.
+                            // code; an index above 255 would wrap when cast.
                             mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 3] = (byte)keycode_fn.dropdown.value;
                         }
                     }
@@ -197,13 +197,13 @@ namespace RallaNix
                         byte modifiers = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4];
                         if (radio_ctrl_toggle)
                         {
-                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)((int)modifiers | 1);
+                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)(modifiers | 1);
                         }
                         else
                         {
                             // 14 is 0b1110, which clears Ctrl and keeps the other three bits; e.g.
                             // 0b0111 becomes 0b0110. Any bits above 8 are dropped too.
-                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)((int)modifiers & 14);
+                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)(modifiers & 14);
                         }
                     }
                 }
@@ -233,12 +233,12 @@ namespace RallaNix
                         byte modifiers = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4];
                         if (radio_alt_toggle)
                         {
-                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)((int)modifiers | 4);
+                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)(modifiers | 4);
                         }
                         else
                         {
                             // 11 is 0b1011, which clears Alt (4) and keeps Ctrl, Shift and Win.
-                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)((int)modifiers & 11);
+                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)(modifiers & 11);
                         }
                     }
                 }
@@ -269,12 +269,12 @@ namespace RallaNix
                         byte modifiers = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4];
                         if (radio_shift_toggle)
                         {
-                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)((int)modifiers | 2);
+                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)(modifiers | 2);
                         }
                         else
                         {
                             // 13 is 0b1101, which clears Shift (2).
-                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)((int)modifiers & 13);
+                            mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected_key[i], 4] = (byte)(modifiers & 13);
                         }
                     }
                 }
@@ -306,13 +306,13 @@ namespace RallaNix
                         if (radio_gui_toggle)
                         {
                             mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[
-                                selected_key[i], 4] = (byte)((int)modifiers | 8);
+                                selected_key[i], 4] = (byte)(modifiers | 8);
                         }
                         else
                         {
                             // 7 is 0b0111, which clears Win/Cmd (8).
                             mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[
-                                selected_key[i], 4] = (byte)((int)modifiers & 7);
+                                selected_key[i], 4] = (byte)(modifiers & 7);
                         }
                     }
                 }
@@ -409,27 +409,27 @@ namespace RallaNix
             }
             // Font sizes and dropdown row heights scale with the usable width, so text grows with
             // the panel's width rather than its height.
-            float scale = panel_width - (border_x * 2f);
+            float content_width = panel_width - (border_x * 2f);
 
             RallaNixUtil.SetRectTransform(media.dropdown.GetComponent<RectTransform>(), media.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            media.dropdown.itemText.fontSize = (int)(media.font_scale * scale);
-            media.dropdown.captionText.fontSize = (int)(media.font_scale * scale);
+            media.dropdown.itemText.fontSize = (int)(media.font_scale * content_width);
+            media.dropdown.captionText.fontSize = (int)(media.font_scale * content_width);
             // Sizes both the template item and its parent, so the open list rows match the
             // control's height; a template without a Toggle would throw here.
             Toggle toggle_drop = media.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle_drop.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)((media.rect.height) * scale));
+            toggle_drop.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)((media.rect.height) * content_width));
             toggle_drop.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-                new Vector2(0, (int)((media.rect.height) * scale));
+                new Vector2(0, (int)((media.rect.height) * content_width));
 
             RallaNixUtil.SetRectTransform(keycode_fn.dropdown.GetComponent<RectTransform>(), keycode_fn.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            keycode_fn.dropdown.itemText.fontSize = (int)(keycode_fn.font_scale * scale);
-            keycode_fn.dropdown.captionText.fontSize = (int)(keycode_fn.font_scale * scale);
+            keycode_fn.dropdown.itemText.fontSize = (int)(keycode_fn.font_scale * content_width);
+            keycode_fn.dropdown.captionText.fontSize = (int)(keycode_fn.font_scale * content_width);
             toggle_drop = keycode_fn.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle_drop.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)((keycode_fn.rect.height) * scale));
+            toggle_drop.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)((keycode_fn.rect.height) * content_width));
             toggle_drop.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-                new Vector2(0, (int)((keycode_fn.rect.height) * scale));
+                new Vector2(0, (int)((keycode_fn.rect.height) * content_width));
             RallaNixUtil.SetRectTransform(radio_ctrl.button.GetComponent<RectTransform>(), radio_ctrl.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
             RallaNixUtil.SetRectTransform(radio_alt.button.GetComponent<RectTransform>(), radio_alt.rect,
@@ -440,38 +440,38 @@ namespace RallaNix
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
             RallaNixUtil.SetRectTransform(text_media.text.GetComponent<RectTransform>(), text_media.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_media.text.fontSize = (int)(text_media.font_scale * scale);
+            text_media.text.fontSize = (int)(text_media.font_scale * content_width);
             RallaNixUtil.SetRectTransform(text_keycode_fn.text.GetComponent<RectTransform>(), text_keycode_fn.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_keycode_fn.text.fontSize = (int)(text_keycode_fn.font_scale * scale);
+            text_keycode_fn.text.fontSize = (int)(text_keycode_fn.font_scale * content_width);
             RallaNixUtil.SetRectTransform(text_ctrl.text.GetComponent<RectTransform>(), text_ctrl.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_ctrl.text.fontSize = (int)(text_ctrl.font_scale * scale);
+            text_ctrl.text.fontSize = (int)(text_ctrl.font_scale * content_width);
             RallaNixUtil.SetRectTransform(text_alt.text.GetComponent<RectTransform>(), text_alt.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_alt.text.fontSize = (int)(text_alt.font_scale * scale);
+            text_alt.text.fontSize = (int)(text_alt.font_scale * content_width);
             RallaNixUtil.SetRectTransform(text_shift.text.GetComponent<RectTransform>(), text_shift.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_shift.text.fontSize = (int)(text_shift.font_scale * scale);
+            text_shift.text.fontSize = (int)(text_shift.font_scale * content_width);
             RallaNixUtil.SetRectTransform(text_gui.text.GetComponent<RectTransform>(), text_gui.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_gui.text.fontSize = (int)(text_gui.font_scale * scale);
+            text_gui.text.fontSize = (int)(text_gui.font_scale * content_width);
             RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * scale);
-            threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * scale);
+            threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * content_width);
+            threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * content_width);
             toggle_drop = threshold.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle_drop.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)((threshold.rect.height) * scale));
+            toggle_drop.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)((threshold.rect.height) * content_width));
             toggle_drop.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-                new Vector2(0, (int)((threshold.rect.height) * scale));
+                new Vector2(0, (int)((threshold.rect.height) * content_width));
             RallaNixUtil.SetRectTransform(text_threshold.text.GetComponent<RectTransform>(), text_threshold.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_threshold.text.fontSize = (int)(text_threshold.font_scale * scale);
+            text_threshold.text.fontSize = (int)(text_threshold.font_scale * content_width);
             RallaNixUtil.SetRectTransform(radio_led.button.GetComponent<RectTransform>(), radio_led.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
             RallaNixUtil.SetRectTransform(text_led.text.GetComponent<RectTransform>(), text_led.rect,
                 panel_width - (border_x * 2f), panel_height - (border_y * 2f), 0f);
-            text_led.text.fontSize = (int)(text_led.font_scale * scale);
+            text_led.text.fontSize = (int)(text_led.font_scale * content_width);
         }
 
         /// <summary>
@@ -527,10 +527,10 @@ namespace RallaNix
             media.dropdown.value = val;
             keycode_fn.dropdown.value = fn;
             // Bit layout as written by the radio listeners: 1 Ctrl, 2 Shift, 4 Alt, 8 Win/Cmd.
-            radio_ctrl_toggle = ((modifiers & 1) > 0) ? true : false;
-            radio_shift_toggle = ((modifiers & 2) > 0) ? true : false;
-            radio_alt_toggle = ((modifiers & 4) > 0) ? true : false;
-            radio_gui_toggle = ((modifiers & 8) > 0) ? true : false;
+            radio_ctrl_toggle = (modifiers & 1) > 0;
+            radio_shift_toggle = (modifiers & 2) > 0;
+            radio_alt_toggle = (modifiers & 4) > 0;
+            radio_gui_toggle = (modifiers & 8) > 0;
 
             if (radio_ctrl_toggle)
             {
@@ -576,7 +576,7 @@ namespace RallaNix
                 }
             }
 
-            radio_led_toggle = (led > 0) ? true : false;
+            radio_led_toggle = led > 0;
             if (radio_led_toggle)
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOn();

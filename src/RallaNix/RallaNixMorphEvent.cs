@@ -328,8 +328,8 @@ namespace RallaNix
             keyboard_layout.dropdown.value = aftertouch_val;
 
             // Any positive value turns the checkbox on.
-            radio_absolute_toggle_x = (x > 0) ? true : false;
-            radio_absolute_toggle_y = (y > 0) ? true : false;
+            radio_absolute_toggle_x = x > 0;
+            radio_absolute_toggle_y = y > 0;
             // The range is only taken from the low nibble when bit 4 is set. Otherwise the
             // dropdown falls back to index 0 (29 mm).
             if ((range_val & (1 << 4)) > 0)
@@ -344,7 +344,7 @@ namespace RallaNix
             // layout written to column 6.
             round.dropdown.value = ((led >> 4) & 15);
             // The slide-out flag is bit 5 of range_val, the same byte that holds the range.
-            radio_led_toggle = ((range_val & (1 << 5)) > 0) ? true : false;
+            radio_led_toggle = (range_val & (1 << 5)) > 0;
 
             // The sprites are set from the loaded flags directly instead of through the Switch
             // methods. Those methods flip the flag, which would invert the state that was just

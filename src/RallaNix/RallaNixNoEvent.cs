@@ -11,7 +11,7 @@ namespace RallaNix {
 
 		private GameObject no_event;
 
-		private NorsanexText text_button;
+		private NorsanexText text_message;
 
 		/* Constructs the panel and the panel elements, assigning them to the respective fields. */
 		public RallaNixNoEvent(RallaNixMapper map, GameObject inspector) {
@@ -24,8 +24,8 @@ namespace RallaNix {
 
 			// The label gets no layout until SetTransform runs, so call SetTransform after
 			// construction and on every resize.
-			text_button = new NorsanexText(no_event, "You cannot map this control. ", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-			RallaNixUtil.SetRect(text_button.rect, 0.38f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH, RallaNixBottomPanel.TEXT_HEIGHT);
+			text_message = new NorsanexText(no_event, "You cannot map this control. ", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+			RallaNixUtil.SetRect(text_message.rect, 0.38f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH, RallaNixBottomPanel.TEXT_HEIGHT);
 		}
 
 		/* ============================================================
@@ -45,10 +45,10 @@ namespace RallaNix {
 			}
 			float content_width = panel_width - margin_horizontal * 2;
 
-			RallaNixUtil.SetRectTransform(text_button.text.GetComponent<RectTransform>(), text_button.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
+			RallaNixUtil.SetRectTransform(text_message.text.GetComponent<RectTransform>(), text_message.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
 			// Font size scales with the content width and is truncated. For example, a scale of
 			// 0.019 and a width of 399.6 give size 7.
-			text_button.text.fontSize = (int)(text_button.font_scale * content_width);
+			text_message.text.fontSize = (int)(text_message.font_scale * content_width);
 		}
 
 		/// <summary>

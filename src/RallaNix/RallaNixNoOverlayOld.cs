@@ -8,9 +8,9 @@ namespace RallaNix {
 
 		private GameObject no_overlay_event;
 
-		private NorsanexDropdown dropdown1;
+		private NorsanexDropdown overlay_setting;
 
-		private NorsanexText text1;
+		private NorsanexText text_overlay_setting;
 
 		/// <summary>
 		/// These layout fractions are local to this panel; they are not shared with
@@ -39,34 +39,34 @@ namespace RallaNix {
 			no_overlay_event = new GameObject("Keyboard Event");
 			no_overlay_event.transform.SetParent(inspector.transform);
 
-			dropdown1 = new NorsanexDropdown(no_overlay_event, "Dropdown", mapper.dropdown_prefab, FONT_SCALE_MED);
-			RallaNixUtil.SetRect(dropdown1.rect, 0.37f, INPUT_Y, INPUT_WIDTH, INPUT_HEIGHT);
+			overlay_setting = new NorsanexDropdown(no_overlay_event, "Dropdown", mapper.dropdown_prefab, FONT_SCALE_MED);
+			RallaNixUtil.SetRect(overlay_setting.rect, 0.37f, INPUT_Y, INPUT_WIDTH, INPUT_HEIGHT);
 
-			dropdown1.dropdown.options.Add(new Dropdown.OptionData("None"));
-			dropdown1.dropdown.options.Add(new Dropdown.OptionData("Touchpad"));
-			dropdown1.dropdown.options.Add(new Dropdown.OptionData("Win 10 Touchpad"));
-			dropdown1.dropdown.options.Add(new Dropdown.OptionData("Stylus Mode"));
-			dropdown1.dropdown.options.Add(new Dropdown.OptionData("Painting Mode"));
-			dropdown1.dropdown.options.Add(new Dropdown.OptionData("MPE"));
-			dropdown1.dropdown.options.Add(new Dropdown.OptionData("Innovator's"));
+			overlay_setting.dropdown.options.Add(new Dropdown.OptionData("None"));
+			overlay_setting.dropdown.options.Add(new Dropdown.OptionData("Touchpad"));
+			overlay_setting.dropdown.options.Add(new Dropdown.OptionData("Win 10 Touchpad"));
+			overlay_setting.dropdown.options.Add(new Dropdown.OptionData("Stylus Mode"));
+			overlay_setting.dropdown.options.Add(new Dropdown.OptionData("Painting Mode"));
+			overlay_setting.dropdown.options.Add(new Dropdown.OptionData("MPE"));
+			overlay_setting.dropdown.options.Add(new Dropdown.OptionData("Innovator's"));
 			// Unity's Dropdown only refreshes the caption when the value changes. Setting 1 and
 			// then 0 forces the caption to show the first option. The listener is not attached
 			// yet, so this does not call SetNoOverlay.
-			dropdown1.dropdown.value = 1;
-			dropdown1.dropdown.value = 0;
+			overlay_setting.dropdown.value = 1;
+			overlay_setting.dropdown.value = 0;
 			// The listener is attached after the initial value is set, so only later changes reach
 			// the mapper.
-			dropdown1.dropdown.onValueChanged.AddListener(delegate {
-				mapper.SetNoOverlay(no_setting[dropdown1.dropdown.value]);
+			overlay_setting.dropdown.onValueChanged.AddListener(delegate {
+				mapper.SetNoOverlay(no_setting[overlay_setting.dropdown.value]);
 			});
 
-			text1 = new NorsanexText(no_overlay_event, "No Overlay Setting", book_font, FONT_SCALE_MED);
-			RallaNixUtil.SetRect(text1.rect, 0.37f, TEXT_Y, TEXT_WIDTH*4, TEXT_HEIGHT);
+			text_overlay_setting = new NorsanexText(no_overlay_event, "No Overlay Setting", book_font, FONT_SCALE_MED);
+			RallaNixUtil.SetRect(text_overlay_setting.rect, 0.37f, TEXT_Y, TEXT_WIDTH*4, TEXT_HEIGHT);
 		}
 
 		/* Sets the dropdown value. */
 		public void SetValues(int button_val, int button_val2) {
-			dropdown1.dropdown.value = button_val;
+			overlay_setting.dropdown.value = button_val;
 		}
 
 		/* ============================================================
@@ -85,17 +85,17 @@ namespace RallaNix {
 			}
 			float content_width = panel_width - margin_horizontal * 2;
 
-			RallaNixUtil.SetRectTransform(dropdown1.dropdown.GetComponent<RectTransform>(), dropdown1.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			dropdown1.dropdown.itemText.fontSize = (int)(dropdown1.font_scale * content_width);
-			dropdown1.dropdown.captionText.fontSize = (int)(dropdown1.font_scale * content_width);
+			RallaNixUtil.SetRectTransform(overlay_setting.dropdown.GetComponent<RectTransform>(), overlay_setting.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
+			overlay_setting.dropdown.itemText.fontSize = (int)(overlay_setting.font_scale * content_width);
+			overlay_setting.dropdown.captionText.fontSize = (int)(overlay_setting.font_scale * content_width);
 			// The dropdown's item template height follows the control's relative height. Both the
 			// item toggle and its parent are resized so the list rows match the caption.
-			Toggle blank_template = dropdown1.dropdown.template.GetComponentInChildren<Toggle>();
-			blank_template.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(dropdown1.rect.height * content_width));
-			blank_template.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(dropdown1.rect.height * content_width));
+			Toggle toggle = overlay_setting.dropdown.template.GetComponentInChildren<Toggle>();
+			toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(overlay_setting.rect.height * content_width));
+			toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(overlay_setting.rect.height * content_width));
 
-			RallaNixUtil.SetRectTransform(text1.text.GetComponent<RectTransform>(), text1.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
-			text1.text.fontSize = (int)(text1.font_scale * content_width);
+			RallaNixUtil.SetRectTransform(text_overlay_setting.text.GetComponent<RectTransform>(), text_overlay_setting.rect, panel_width - margin_horizontal * 2, panel_height - margin_vertical * 2, 0f);
+			text_overlay_setting.text.fontSize = (int)(text_overlay_setting.font_scale * content_width);
 		}
 
 		/// <summary>

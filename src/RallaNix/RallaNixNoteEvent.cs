@@ -243,7 +243,7 @@ namespace RallaNix {
 				pitchbend.button.image.overrideSprite = mapper.GetCheckOn();
 			}
 			// Any positive led value counts as on.
-			radio_led_toggle = (led > 0) ? true:false;
+			radio_led_toggle = led > 0;
 			if(radio_led_toggle) {
 				radio_led.button.image.overrideSprite = mapper.GetCheckOn();
 			} else {

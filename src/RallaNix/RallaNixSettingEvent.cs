@@ -265,7 +265,7 @@ namespace RallaNix
                 }
             }
             // Any positive led counts as on.
-            radio_led_toggle = led > 0 ? true : false;
+            radio_led_toggle = led > 0;
             if (radio_led_toggle)
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOn();

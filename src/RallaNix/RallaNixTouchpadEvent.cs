@@ -211,7 +211,7 @@ namespace RallaNix
                     break;
                 }
             }
-            radio_led_toggle = led > 0 ? true : false;
+            radio_led_toggle = led > 0;
             if (radio_led_toggle)
             {
                 radio_led.button.image.overrideSprite = mapper.GetCheckOn();

@@ -302,9 +302,9 @@ namespace RallaNix
 			x_dropdown.dropdown.value = x_val;
 			y_dropdown.dropdown.value = y_val;
 			aftertouch.dropdown.value = aftertouch_val;
-			radio_bits_toggle = (settings & 0x01)>0 ? true:false;
-			radio_absolute_toggle_x = (settings & 0x02)>0 ? true:false;
-			radio_absolute_toggle_y = (settings & 0x04)>0 ? true:false;
+			radio_bits_toggle = (settings & 0x01)>0;
+			radio_absolute_toggle_x = (settings & 0x02)>0;
+			radio_absolute_toggle_y = (settings & 0x04)>0;
 			// The high nibble is the channel index. For example, settings 0x25 gives index 2,
 			// shown as channel 3, with the 14-bit and absolute Y flags set.
 			range.dropdown.value = (settings>>4)&0x0f;
@@ -312,7 +312,7 @@ namespace RallaNix
 			// two steps rounds up. If thres is above every entry, the dropdown keeps its previous
 			// value.
 			for(int i=0; i<RallaNixMapper.threshold_vals.Length; i++) { if(thres <= RallaNixMapper.threshold_vals[i]) { threshold.dropdown.value = i; break; } }			
-			radio_led_toggle = led>0 ? true:false;
+			radio_led_toggle = led>0;
 
 			if(radio_bits_toggle) { radio_bits.button.image.overrideSprite = mapper.GetCheckOn(); }
 			else { radio_bits.button.image.overrideSprite = mapper.GetCheckOff(); }				

@@ -505,9 +505,9 @@ namespace RallaNix
             aftertouch.dropdown.value = aftertouch_val;
             // The flags are read straight from the settings byte instead of through the Switch
             // methods. The sprites are then set from the flags at the end.
-            radio_bits_toggle = ((settings & 0x01) > 0) ? true : false;
-            radio_absolute_toggle_x = ((settings & 0x02) > 0) ? true : false;
-            radio_absolute_toggle_y = ((settings & 0x04) > 0) ? true : false;
+            radio_bits_toggle = (settings & 0x01) > 0;
+            radio_absolute_toggle_x = (settings & 0x02) > 0;
+            radio_absolute_toggle_y = (settings & 0x04) > 0;
             // Without bit 7 the range bits are not trusted, and the first option, 460 mm, is
             // shown. For example, 0xA5 has bit 7 set, and (0xA5 & 0x70) >> 4 gives 2, which is 130
             // mm.
@@ -529,7 +529,7 @@ namespace RallaNix
                     break;
                 }
             }
-            radio_led_toggle = (led > 0) ? true : false;
+            radio_led_toggle = led > 0;
             if (radio_bits_toggle)
             {
                 radio_bits.button.image.overrideSprite = mapper.GetCheckOn();
