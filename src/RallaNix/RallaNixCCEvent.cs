@@ -243,8 +243,8 @@ namespace RallaNix
             Toggle toggleComponent = slider_type.dropdown.template.GetComponentInChildren<Toggle>();
             // The template Toggle and its parent item must have the same height, or the list items
             // misalign.
-            toggleComponent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(slider_type.rect.height * inner_width)); //NOTE:this is the prefeb scroll image element sizeDelta
-            toggleComponent.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(slider_type.rect.height * inner_width)); // this sizeDelta needs to match the one for the Toggle in the prefeb
+            toggleComponent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(slider_type.rect.height * inner_width)); //NOTE:this is the prefab scroll image element sizeDelta
+            toggleComponent.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(slider_type.rect.height * inner_width)); // this sizeDelta needs to match the one for the Toggle in the prefab
 
             RallaNixUtil.SetRectTransform(channel.dropdown.GetComponent<RectTransform>(), channel.rect, panel_width - (inner_padding_x * 2), panel_height - (inner_padding_y * 2), 0);
             channel.dropdown.itemText.fontSize = (int)(channel.font_scale * inner_width);

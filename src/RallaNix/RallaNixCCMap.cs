@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using System.Net.Sockets;
 
 namespace RallaNix {
 //Lookup table of CC Control Change numbers

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System;
-using System.Net.Sockets;
 
 namespace RallaNix {
 //CC Slider Event Inspector
@@ -254,7 +253,6 @@ public class RallaNixCCSliderEvent {
 
         text_led = new NorsanexText(note_event, "LED", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
         RallaNixUtil.SetRect(text_led.rect, .88f, RallaNixBottomPanel.RADIO_TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH, RallaNixBottomPanel.TEXT_HEIGHT);
-        //conditional connect to force toggle
 
         radio_led_toggle = false;
         // SwitchRadioLED flips the flag first, so ToggleLED receives the new state.
@@ -268,7 +266,8 @@ public class RallaNixCCSliderEvent {
     /// <summary>
     /// Fits a 6.66:1 content box inside the panel: a margin of width/64 on every side, then the
     /// longer axis gets extra margin to keep the ratio. Example: 640 by 100 gives margin 10 and
-    /// ratio 620/80 = 7.75, above 6.66, so wmargins = (640 - 80*6.66)/2 = 53.6 and scale = 532.8.
+    /// ratio 620/80 = 7.75, above 6.66, so wmargins = (640 - 80*6.66)/2 = 53.6 and
+    /// content_width = 532.8.
     /// </summary>
     public void SetTransform(float x, float y, float panel_width, float panel_height) {
         float hmargins = panel_width / 64f;
@@ -282,92 +281,87 @@ public class RallaNixCCSliderEvent {
         }
 
         // Font sizes and item heights are fractions of this content width.
-        float scale = panel_width - 2 * wmargins;
+        float content_width = panel_width - 2 * wmargins;
 
         RallaNixUtil.SetRectTransform(slider_type.dropdown.GetComponent<RectTransform>(), slider_type.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        slider_type.dropdown.itemText.fontSize = (int)(slider_type.font_scale * scale);
-        slider_type.dropdown.captionText.fontSize = (int)(slider_type.font_scale * scale);
+        slider_type.dropdown.itemText.fontSize = (int)(slider_type.font_scale * content_width);
+        slider_type.dropdown.captionText.fontSize = (int)(slider_type.font_scale * content_width);
 
-        //not limited to either of these... but not sure of these name changes
         Toggle toggle = slider_type.dropdown.template.GetComponentInChildren<Toggle>();
         // Sizes the template's item toggle and its parent to the control's height so list rows
         // match the closed dropdown.
-        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(slider_type.rect.height * scale));
+        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(slider_type.rect.height * content_width));
         toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-            new Vector2(0, (int)(slider_type.rect.height * scale));
+            new Vector2(0, (int)(slider_type.rect.height * content_width));
 
         RallaNixUtil.SetRectTransform(channel.dropdown.GetComponent<RectTransform>(), channel.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        channel.dropdown.itemText.fontSize = (int)(channel.font_scale * scale);
-        channel.dropdown.captionText.fontSize = (int)(channel.font_scale * scale);
+        channel.dropdown.itemText.fontSize = (int)(channel.font_scale * content_width);
+        channel.dropdown.captionText.fontSize = (int)(channel.font_scale * content_width);
 
-        //not limited to either of these... but not sure of these name changes
         toggle = channel.dropdown.template.GetComponentInChildren<Toggle>();
-        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(channel.rect.height * scale));
+        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(channel.rect.height * content_width));
         toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-            new Vector2(0, (int)(channel.rect.height * scale));
+            new Vector2(0, (int)(channel.rect.height * content_width));
 
         RallaNixUtil.SetRectTransform(cc.dropdown.GetComponent<RectTransform>(), cc.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        cc.dropdown.itemText.fontSize = (int)(cc.font_scale * scale);
-        cc.dropdown.captionText.fontSize = (int)(cc.font_scale * scale);
+        cc.dropdown.itemText.fontSize = (int)(cc.font_scale * content_width);
+        cc.dropdown.captionText.fontSize = (int)(cc.font_scale * content_width);
 
-        //not limited to either of these... but not sure of these name changes
         toggle = cc.dropdown.template.GetComponentInChildren<Toggle>();
-        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(cc.rect.height * scale));
+        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(cc.rect.height * content_width));
         toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-            new Vector2(0, (int)(cc.rect.height * scale));
+            new Vector2(0, (int)(cc.rect.height * content_width));
 
         RallaNixUtil.SetRectTransform(aftertouch.dropdown.GetComponent<RectTransform>(), aftertouch.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        aftertouch.dropdown.itemText.fontSize = (int)(aftertouch.font_scale * scale);
-        aftertouch.dropdown.captionText.fontSize = (int)(aftertouch.font_scale * scale);
+        aftertouch.dropdown.itemText.fontSize = (int)(aftertouch.font_scale * content_width);
+        aftertouch.dropdown.captionText.fontSize = (int)(aftertouch.font_scale * content_width);
 
-        //not limited to either of these... but not sure of these name changes
         toggle = aftertouch.dropdown.template.GetComponentInChildren<Toggle>();
-        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * scale));
+        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * content_width));
         toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-            new Vector2(0, (int)(aftertouch.rect.height * scale));
+            new Vector2(0, (int)(aftertouch.rect.height * content_width));
 
 
 
         //title text
         RallaNixUtil.SetRectTransform(text_slider.text.GetComponent<RectTransform>(), text_slider.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        text_slider.text.fontSize = (int)(text_slider.font_scale * scale);
+        text_slider.text.fontSize = (int)(text_slider.font_scale * content_width);
 
 
         //title text
         RallaNixUtil.SetRectTransform(text_channel.text.GetComponent<RectTransform>(), text_channel.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        text_channel.text.fontSize = (int)(text_channel.font_scale * scale);
+        text_channel.text.fontSize = (int)(text_channel.font_scale * content_width);
 
         //title text
         RallaNixUtil.SetRectTransform(text_cc.text.GetComponent<RectTransform>(), text_cc.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        text_cc.text.fontSize = (int)(text_cc.font_scale * scale);
+        text_cc.text.fontSize = (int)(text_cc.font_scale * content_width);
 
         //title text
         RallaNixUtil.SetRectTransform(text_aftertouch.text.GetComponent<RectTransform>(), text_aftertouch.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * scale);
+        text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * content_width);
 
         RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * scale);
-        threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * scale);
+        threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * content_width);
+        threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * content_width);
 
-        //not limited to either of these... but not sure of these name changes
         toggle = threshold.dropdown.template.GetComponentInChildren<Toggle>();
-        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * scale));
+        toggle.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * content_width));
         toggle.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta =
-            new Vector2(0, (int)(threshold.rect.height * scale));
+            new Vector2(0, (int)(threshold.rect.height * content_width));
 
         //title text
         RallaNixUtil.SetRectTransform(text_threshold.text.GetComponent<RectTransform>(), text_threshold.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        text_threshold.text.fontSize = (int)(text_threshold.font_scale * scale);
+        text_threshold.text.fontSize = (int)(text_threshold.font_scale * content_width);
 
         //Radio Mode LED (Morph)
         RallaNixUtil.SetRectTransform(radio_led.button.GetComponent<RectTransform>(), radio_led.rect, panel_width - 2 * wmargins,
@@ -376,7 +370,7 @@ public class RallaNixCCSliderEvent {
         //title text
         RallaNixUtil.SetRectTransform(text_led.text.GetComponent<RectTransform>(), text_led.rect, panel_width - 2 * wmargins,
             panel_height - 2 * hmargins, 0);
-        text_led.text.fontSize = (int)(text_led.font_scale * scale);
+        text_led.text.fontSize = (int)(text_led.font_scale * content_width);
     }
     public void SetActive(bool active) {
         note_event.SetActive(active);

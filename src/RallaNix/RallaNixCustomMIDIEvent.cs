@@ -37,10 +37,10 @@ public class RallaNixCustomMIDIEvent
         custom_midi = new NorsanexDropdown(midi_event, "CC", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
         RallaNixUtil.SetRect(custom_midi.rect, 0.180f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
         for (int i=0; i<custom_choices.Length; i++) {
-            // Both edits below run before the listener is attached, so they only refresh the
-            // caption and never write to a zone or save.
-            custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]+""));
+            custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
         }
+        // Both edits below run before the listener is attached, so they only refresh the
+        // caption and never write to a zone or save.
         // The Dropdown only refreshes its caption when the value actually changes, so stepping to
         // 1 and back to 0 makes the first choice show.
         custom_midi.dropdown.value=1;
@@ -60,7 +60,7 @@ public class RallaNixCustomMIDIEvent
                 // written; e.g. "Sustain" (index 7) is stored as 15. SetValues reverses this
                 // split, so the two must change together.
                 for (int i=0; i<selected.Count; i++) {
-                    // Map our indices to midi note values
+                    // Map our indices to MIDI modifier codes (column 1)
                     if (custom_midi.dropdown.value<7)
                         mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i],1]=(byte) (custom_midi.dropdown.value+7);
                     else
@@ -139,7 +139,7 @@ public class RallaNixCustomMIDIEvent
         text_threshold = new NorsanexText(midi_event, "Threshold", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
         RallaNixUtil.SetRect(text_threshold.rect, 0.600f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH*3, RallaNixBottomPanel.TEXT_HEIGHT);
 
-        // Create morph radialized LED checkbox
+        // Create morph radio LED checkbox
         radio_led = new NorsanexButton(midi_event, "Morph Radio LED", mapper.button_radio_prefab);
         RallaNixUtil.SetRect(radio_led.rect, 0.75f, RallaNixBottomPanel.CHECK_Y, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
         text_led = new NorsanexText(midi_event, "LED", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
@@ -172,8 +172,6 @@ public class RallaNixCustomMIDIEvent
             offset_y = (panel_height-(panel_width-2*border)/6.66f)/2.0f;
         }
 
-        // Calculate new insepctor pos
-        // Since we want a 6.66 : 1 ratio, and panels will always be greater than this, we have to calc exact pos
         float width = panel_width - (offset_x*2);
         RallaNixUtil.SetRectTransform(custom_midi.dropdown.GetComponent<RectTransform>(), custom_midi.rect, panel_width - (offset_x*2), panel_height - (offset_y*2), 0);
         // Font sizes are fractions of the fitted width, so text scales with the panel.

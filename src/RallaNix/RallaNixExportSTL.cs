@@ -74,12 +74,12 @@ namespace RallaNix
 			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,ySize,zTop,xBorderMin,yBorderMax,zBottom});
 			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yStart,zTop,xStart,ySize,zTop});
 
-			//buttom
+			//bottom
 			normal.AddRange(new List<float>{sin,0,cos,sin,0,cos});
 			position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xBorderMax,yBorderMax,zBottom,xSize,ySize,zTop});
 			position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xSize,ySize,zTop,xSize,yStart,zTop});
 
-            	// iterate throught all pixels
+            	// iterate through all pads
             for (int x = 0; x < map.GetMapValues().positions.GetLength(0); x++)
             {
             	// The arrays are fetched again on every pass; the loop bound reads the same
@@ -137,7 +137,7 @@ namespace RallaNix
 						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,ySize,zTop,xBorderMin,yBorderMax,zBottom});
 						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yStart,zTop,xStart,ySize,zTop});
 
-						//buttom
+						//bottom
 						normal.AddRange(new List<float>{sin,0,cos,sin,0,cos});
 						position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xBorderMax,yBorderMax,zBottom,xSize,ySize,zTop});
 						position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xSize,ySize,zTop,xSize,yStart,zTop});

@@ -68,7 +68,7 @@ namespace RallaNix
 			borderParts = "<rect x=\""+234.5+"\" y=\""+13.3+"\" width=\""+0.5+"\" height=\""+113.8+"\" fill=\"rgb("+0+","+0+","+0+")\" />" + "\n";
 			content = Encoding.ASCII.GetBytes(borderParts);
    			fs.Write(content, 0, content.Length);
-            // iterate throught all pixels
+            // iterate through all pads
             for (int x = 0; x < map.GetMapValues().positions.GetLength(0); x++)
             {
             	string pixelSVG = string.Empty;

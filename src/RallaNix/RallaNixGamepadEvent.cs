@@ -40,7 +40,7 @@ public class RallaNixGamepadEvent
         // The gamepad type index is stored directly in column 1, so the order of custom_choices is
         // the stored encoding.
         for (int i=0; i<custom_choices.Length; i++) {
-            custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]+""));
+            custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
         }
         // Done before the listener is attached: moving to 1 and back to 0 forces the caption to
         // refresh without writing or saving.
@@ -118,7 +118,7 @@ public class RallaNixGamepadEvent
         text_threshold = new NorsanexText(game_event, "Threshold", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
         RallaNixUtil.SetRect(text_threshold.rect, 0.570f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH*3, RallaNixBottomPanel.TEXT_HEIGHT);
     
-        // Create morph radialized LED checkbox
+        // Create morph radio LED checkbox
         radio_led = new NorsanexButton(game_event, "Morph Radio LED", mapper.button_radio_prefab);
         RallaNixUtil.SetRect(radio_led.rect, 0.72f, RallaNixBottomPanel.CHECK_Y, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
         text_led = new NorsanexText(game_event, "LED", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
@@ -178,8 +178,6 @@ public class RallaNixGamepadEvent
             offset_y = (panel_height-(panel_width-2*border)/6.66f)/2.0f;
         }
 
-        // Calculate new insepctor pos
-        // Since we want a 6.66 : 1 ratio, and panels will always be greater than this, we have to calc exact pos
         float width = panel_width - (offset_x*2);
         RallaNixUtil.SetRectTransform(custom_midi.dropdown.GetComponent<RectTransform>(), custom_midi.rect, panel_width - (offset_x*2), panel_height - (offset_y*2), 0);
         // Font sizes are fractions of the fitted width.

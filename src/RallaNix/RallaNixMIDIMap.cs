@@ -28,7 +28,7 @@ namespace RallaNix
                 {
                     // Octave numbering puts note 0 in octave -2, so 60 gives "C3" and 127 gives
                     // "G8".
-                    map[i] = noteValues[i % 12] + (i / 12 - 2) + "";
+                    map[i] = noteValues[i % 12] + (i / 12 - 2);
                 }
             }
         }

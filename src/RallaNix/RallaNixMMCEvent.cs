@@ -72,7 +72,7 @@ namespace RallaNix
 
             for (int i = 0; i < mmc_choices.Length; ++i)
             {
-                custom_midi.dropdown.options.Add(new Dropdown.OptionData(mmc_choices[i] + ""));
+                custom_midi.dropdown.options.Add(new Dropdown.OptionData(mmc_choices[i]));
             }
 
             // Unity's Dropdown skips its caption refresh when the value is set to what it already
@@ -272,64 +272,64 @@ namespace RallaNix
 
         /// <summary>
         /// Fits the controls into a 6.66:1 area centred in the panel, with a margin of width/64.
-        /// The wider dimension gets the extra margin. Example: for 1280x100, edge_f is 20 and
+        /// The wider dimension gets the extra margin. Example: for 1280x100, margin is 20 and
         /// 1240/60 is about 20.7, which is above 6.66. So edge_x = (1280 - 60*6.66)/2 = 440.2 and
         /// edge_y stays 20.
         /// </summary>
         public void SetTransform(float x, float y, float panel_width, float panel_height)
         {
-            float edge_f = panel_width / 64f;
+            float margin = panel_width / 64f;
 
-            float edge_x = edge_f;
-            float edge_y = edge_f;
+            float edge_x = margin;
+            float edge_y = margin;
 
-            if ((panel_width - edge_f * 2) / (panel_height - edge_f * 2) > 6.66f)
+            if ((panel_width - margin * 2) / (panel_height - margin * 2) > 6.66f)
             {
-                edge_x = (panel_width - ((panel_height - edge_f * 2) * 6.66f)) / 2;
+                edge_x = (panel_width - ((panel_height - margin * 2) * 6.66f)) / 2;
             }
             else
             {
-                edge_y = (panel_height - ((panel_width - edge_f * 2) / 6.66f)) / 2;
+                edge_y = (panel_height - ((panel_width - margin * 2) / 6.66f)) / 2;
             }
 
             // Every font size and item height is a scale factor times this fitted width. In the
             // example above it is 399.6, so a font_scale of 0.03 gives a size of 11 after
             // truncation.
-            float calc_w = panel_width - (edge_x * 2);
+            float content_width = panel_width - (edge_x * 2);
             RallaNixUtil.SetRectTransform(custom_midi.dropdown.GetComponent<RectTransform>(), custom_midi.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
-            custom_midi.dropdown.itemText.fontSize = (int)(custom_midi.font_scale * calc_w);
-            custom_midi.dropdown.captionText.fontSize = (int)(custom_midi.font_scale * calc_w);
+            custom_midi.dropdown.itemText.fontSize = (int)(custom_midi.font_scale * content_width);
+            custom_midi.dropdown.captionText.fontSize = (int)(custom_midi.font_scale * content_width);
             // Sets the height of the dropdown list items and of their parent row, in pixels, from
             // the control's relative height. This keeps the open list in step with the control's
             // size.
             Toggle toggle_temp = custom_midi.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle_temp.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * calc_w));
-            toggle_temp.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * calc_w));
+            toggle_temp.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * content_width));
+            toggle_temp.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * content_width));
 
             RallaNixUtil.SetRectTransform(aftertouch.dropdown.GetComponent<RectTransform>(), aftertouch.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
-            aftertouch.dropdown.itemText.fontSize = (int)(aftertouch.font_scale * calc_w);
-            aftertouch.dropdown.captionText.fontSize = (int)(aftertouch.font_scale * calc_w);
+            aftertouch.dropdown.itemText.fontSize = (int)(aftertouch.font_scale * content_width);
+            aftertouch.dropdown.captionText.fontSize = (int)(aftertouch.font_scale * content_width);
             toggle_temp = aftertouch.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle_temp.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * calc_w));
-            toggle_temp.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * calc_w));
+            toggle_temp.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * content_width));
+            toggle_temp.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * content_width));
             RallaNixUtil.SetRectTransform(text_custom_midi.text.GetComponent<RectTransform>(), text_custom_midi.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
-            text_custom_midi.text.fontSize = (int)(text_custom_midi.font_scale * calc_w);
+            text_custom_midi.text.fontSize = (int)(text_custom_midi.font_scale * content_width);
             RallaNixUtil.SetRectTransform(text_aftertouch.text.GetComponent<RectTransform>(), text_aftertouch.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
-            text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * calc_w);
+            text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * content_width);
 
             RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
-            threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * calc_w);
-            threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * calc_w);
+            threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * content_width);
+            threshold.dropdown.captionText.fontSize = (int)(threshold.font_scale * content_width);
             toggle_temp = threshold.dropdown.template.GetComponentInChildren<Toggle>();
-            toggle_temp.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * calc_w));
-            toggle_temp.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * calc_w));
+            toggle_temp.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * content_width));
+            toggle_temp.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(threshold.rect.height * content_width));
             RallaNixUtil.SetRectTransform(text_threshold.text.GetComponent<RectTransform>(), text_threshold.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
-            text_threshold.text.fontSize = (int)(text_threshold.font_scale * calc_w);
+            text_threshold.text.fontSize = (int)(text_threshold.font_scale * content_width);
 
             RallaNixUtil.SetRectTransform(radio_led.button.GetComponent<RectTransform>(), radio_led.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
 
             RallaNixUtil.SetRectTransform(text_led.text.GetComponent<RectTransform>(), text_led.rect, panel_width - (edge_x * 2), panel_height - (edge_y * 2), 0);
-            text_led.text.fontSize = (int)(text_led.font_scale * calc_w);
+            text_led.text.fontSize = (int)(text_led.font_scale * content_width);
         }
 
         /// <summary>

@@ -179,7 +179,7 @@ namespace RallaNix {
 			radio_led_toggle = false;
 
 			// The flag is flipped first, so ToggleLED receives the new state. Unlike pitchbend,
-			// this runs and saves even when nothing is selected.
+			// this flips the checkbox even when nothing is selected.
 			radio_led.button.onClick.AddListener(() => {
 				SwitchRadioLED();
 
@@ -235,7 +235,7 @@ namespace RallaNix {
 				}
 			}
 			// Bit 7 of pitch decides the checkbox: set shows it unchecked, clear shows it checked.
-			if(((int)pitch & 128) > 0) {
+			if((pitch & 128) > 0) {
 				radio_pitchbend_toggle = false;
 				pitchbend.button.image.overrideSprite = mapper.GetCheckOff();
 			} else {

@@ -43,7 +43,7 @@ namespace RallaNix
             RallaNixUtil.SetRect(custom_midi.rect, 0.18f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
             for (int i = 0; i < custom_choices.Length; ++i)
             {
-                custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i] + ""));
+                custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
             }
             // Unity's Dropdown ignores a value equal to the current one, so its caption would not
             // refresh. Stepping to 1 and back to 0 forces the label to draw. This runs before

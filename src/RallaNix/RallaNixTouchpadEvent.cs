@@ -138,7 +138,7 @@ namespace RallaNix
             RallaNixUtil.SetRect(custom_midi.rect, 0.08f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
             for (int i = 0; i < custom_choices.Length; ++i)
             {
-                custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i] + ""));
+                custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
             }
             // Moves away and back so the caption refreshes, because an unchanged value would be
             // ignored. This runs before AddListener, so nothing is saved here.
@@ -320,7 +320,7 @@ namespace RallaNix
                 touchpad_event.SetActive(false);
             }
             touchpad_event2.SetActive(active);
-            // Disable "switching to windows 10 mode mode" when overlay non-default
+            // Disable "switching to windows 10 mode" when overlay non-default
             // Don't duplicate add keep Windows10 mode option
             if (custom_midi.dropdown.options.Count < custom_choices.Length && mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel().Equals("No Overlay"))
             {

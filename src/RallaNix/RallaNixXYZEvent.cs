@@ -50,7 +50,7 @@ namespace RallaNix
 
 			note = new NorsanexDropdown(mpe_event, "Note", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
 			RallaNixUtil.SetRect(note.rect, 0.06f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
-			for(int i=0; i<128; i++) { note.dropdown.options.Add(new Dropdown.OptionData(RallaNixMIDIMap.map[i]+"")); }
+			for(int i=0; i<128; i++) { note.dropdown.options.Add(new Dropdown.OptionData(RallaNixMIDIMap.map[i])); }
 			// Unity's Dropdown refreshes its caption only when value changes. Stepping 1 then 0
 			// forces the caption to show the first option. No listener is attached yet, so nothing
 			// is saved.

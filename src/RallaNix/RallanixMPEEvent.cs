@@ -63,7 +63,7 @@ namespace RallaNix
             // column 2.
             for (int i = 0; i < 128; i++)
             {
-                note.dropdown.options.Add(new Dropdown.OptionData(RallaNixMIDIMap.map[i] + ""));
+                note.dropdown.options.Add(new Dropdown.OptionData(RallaNixMIDIMap.map[i]));
             }
             // Unity only refreshes the caption when the value actually changes, and 0 is already
             // the current value. Stepping to 1 and back to 0 forces the caption to show the first
@@ -253,7 +253,7 @@ namespace RallaNix
                         // Column 6 is a packed settings byte. Bit 7 marks the range as set, bits
                         // 4–6 hold the range index, and the low nibble holds the flags: 0x01 for
                         // 14-bit, 0x02 for absolute X and 0x04 for absolute Y.
-                        byte val = (byte)mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
+                        byte val = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
                         // The low nibble is kept, the range goes into bits 4–6, and bit 7 is set.
                         // The + binds before |, but the parts never overlap, so the result is the
                         // same. For example, range 2 with flags 0x05 gives 0x80 | 0x20 | 0x05 =
@@ -333,7 +333,7 @@ namespace RallaNix
                     }
                     for (int i = 0; i < select_list.Count; i++)
                     {
-                        byte val = (byte)mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
+                        byte val = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
                         if (radio_bits_toggle)
                         {
                             // Only bit 0x01 changes. The range bits and the other flags in column
@@ -367,7 +367,7 @@ namespace RallaNix
                     }
                     for (int i = 0; i < select_list.Count; i++)
                     {
-                        byte val = (byte)mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
+                        byte val = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
                         if (radio_absolute_toggle_x)
                         {
                             mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6] = (byte)(val | (0x02));
@@ -399,7 +399,7 @@ namespace RallaNix
                     }
                     for (int i = 0; i < select_list.Count; i++)
                     {
-                        byte val = (byte)mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
+                        byte val = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6];
                         if (radio_absolute_toggle_y)
                         {
                             mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[select_list[i], 6] = (byte)(val | (0x04));
