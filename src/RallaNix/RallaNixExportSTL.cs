@@ -34,8 +34,8 @@ namespace RallaNix
             // sloped sides are vertical and the plate is 0.8 thick.
             float xStart = -0.8f;
             float yStart = 121.9f;
-            float xSize = 230.8f;
-            float ySize = 8.1f;
+            float xEnd = 230.8f;
+            float yEnd = 8.1f;
 
             float xBorderMin = -0.8f;
             float yBorderMin = 121.9f;
@@ -51,8 +51,8 @@ namespace RallaNix
             float sin  = Mathf.Sin(Mathf.Atan2(1, 1));
 			//back
 			normal.AddRange(new List<float>{0f,0f,1f,0f,0f,1f});
-			position.AddRange(new List<float>{xStart,yStart,zTop,xSize,yStart,zTop,xSize,ySize,zTop});
-			position.AddRange(new List<float>{xStart,yStart,zTop,xSize,ySize,zTop,xStart,ySize,zTop});
+			position.AddRange(new List<float>{xStart,yStart,zTop,xEnd,yStart,zTop,xEnd,yEnd,zTop});
+			position.AddRange(new List<float>{xStart,yStart,zTop,xEnd,yEnd,zTop,xStart,yEnd,zTop});
 
 			//bottom
 			normal.AddRange(new List<float>{0,0,-1,0,0,-1});
@@ -61,23 +61,23 @@ namespace RallaNix
 			
 			//right 
 			normal.AddRange(new List<float>{0,-sin,cos,0,-sin,cos});
-			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xBorderMax,yBorderMin,zBottom,xSize,yStart,zTop});
-			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xSize,yStart,zTop,xStart,yStart,zTop});
+			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xBorderMax,yBorderMin,zBottom,xEnd,yStart,zTop});
+			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xEnd,yStart,zTop,xStart,yStart,zTop});
 
 			//left
 			normal.AddRange(new List<float>{0,sin,cos,0,sin,cos});
-			position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xSize,ySize,zTop,xBorderMax,yBorderMax,zBottom});
-			position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xStart,ySize,zTop,xSize,ySize,zTop});
+			position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xEnd,yEnd,zTop,xBorderMax,yBorderMax,zBottom});
+			position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xStart,yEnd,zTop,xEnd,yEnd,zTop});
 
 			//top
 			normal.AddRange(new List<float>{-sin,0,cos,-sin,0,cos});
-			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,ySize,zTop,xBorderMin,yBorderMax,zBottom});
-			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yStart,zTop,xStart,ySize,zTop});
+			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yEnd,zTop,xBorderMin,yBorderMax,zBottom});
+			position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yStart,zTop,xStart,yEnd,zTop});
 
 			//bottom
 			normal.AddRange(new List<float>{sin,0,cos,sin,0,cos});
-			position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xBorderMax,yBorderMax,zBottom,xSize,ySize,zTop});
-			position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xSize,ySize,zTop,xSize,yStart,zTop});
+			position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xBorderMax,yBorderMax,zBottom,xEnd,yEnd,zTop});
+			position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xEnd,yEnd,zTop,xEnd,yStart,zTop});
 
             	// iterate through all pads
             for (int x = 0; x < map.GetMapValues().positions.GetLength(0); x++)
@@ -98,8 +98,8 @@ namespace RallaNix
 						yStart = 130f - (pos[x,1] + 1);
 						// The top face is inset by 1 on each side, so with a 0.5 rise the pad
 						// walls slope outward; a 20 wide pad has an 18 wide top.
-						xSize = pos[x,0] + pos[x,2] - 1;
-						ySize = 130f - (pos[x,1] + pos[x,3] - 1);
+						xEnd = pos[x,0] + pos[x,2] - 1;
+						yEnd = 130f - (pos[x,1] + pos[x,3] - 1);
 
 						xBorderMin =  pos[x,0];
 						yBorderMin = 130f  - pos[x,1];
@@ -115,8 +115,8 @@ namespace RallaNix
 
 						//back
 						normal.AddRange(new List<float>{0f,0f,1f,0f,0f,1f});
-						position.AddRange(new List<float>{xStart,yStart,zTop,xSize,yStart,zTop,xSize,ySize,zTop});
-						position.AddRange(new List<float>{xStart,yStart,zTop,xSize,ySize,zTop,xStart,ySize,zTop});
+						position.AddRange(new List<float>{xStart,yStart,zTop,xEnd,yStart,zTop,xEnd,yEnd,zTop});
+						position.AddRange(new List<float>{xStart,yStart,zTop,xEnd,yEnd,zTop,xStart,yEnd,zTop});
 						//bottom
 						normal.AddRange(new List<float>{0,0,-1,0,0,-1});
 						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xBorderMax,yBorderMax,zBottom,xBorderMax,yBorderMin,zBottom});
@@ -124,23 +124,23 @@ namespace RallaNix
 						
 						//right 
 						normal.AddRange(new List<float>{0,-sin,cos,0,-sin,cos});
-						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xBorderMax,yBorderMin,zBottom,xSize,yStart,zTop});
-						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xSize,yStart,zTop,xStart,yStart,zTop});
+						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xBorderMax,yBorderMin,zBottom,xEnd,yStart,zTop});
+						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xEnd,yStart,zTop,xStart,yStart,zTop});
 
 						//left
 						normal.AddRange(new List<float>{0,sin,cos,0,sin,cos});
-						position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xSize,ySize,zTop,xBorderMax,yBorderMax,zBottom});
-						position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xStart,ySize,zTop,xSize,ySize,zTop});
+						position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xEnd,yEnd,zTop,xBorderMax,yBorderMax,zBottom});
+						position.AddRange(new List<float>{xBorderMin,yBorderMax,zBottom,xStart,yEnd,zTop,xEnd,yEnd,zTop});
 
 						//top
 						normal.AddRange(new List<float>{-sin,0,cos,-sin,0,cos});
-						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,ySize,zTop,xBorderMin,yBorderMax,zBottom});
-						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yStart,zTop,xStart,ySize,zTop});
+						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yEnd,zTop,xBorderMin,yBorderMax,zBottom});
+						position.AddRange(new List<float>{xBorderMin,yBorderMin,zBottom,xStart,yStart,zTop,xStart,yEnd,zTop});
 
 						//bottom
 						normal.AddRange(new List<float>{sin,0,cos,sin,0,cos});
-						position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xBorderMax,yBorderMax,zBottom,xSize,ySize,zTop});
-						position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xSize,ySize,zTop,xSize,yStart,zTop});
+						position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xBorderMax,yBorderMax,zBottom,xEnd,yEnd,zTop});
+						position.AddRange(new List<float>{xBorderMax,yBorderMin,zBottom,xEnd,yEnd,zTop,xEnd,yStart,zTop});
                     }
                     else
                     {
@@ -153,7 +153,6 @@ namespace RallaNix
 
 						float zCenter = 0.8f;
 						float zTop2 = zCenter + 0.5f;
-						float zTop3 = zCenter + 0.5f;
 
 						float PI2 = 2 * Mathf.PI;
 						// Round pads use 128 segments; setting 2 uses 6 segments, turning the same
@@ -163,7 +162,7 @@ namespace RallaNix
 						{
 						 amount = 6;
 						}
-						float StepAngle = (PI2 / (1 * amount));
+						float StepAngle = PI2 / amount;
 
 						cos = Mathf.Cos(Mathf.Atan2(1, 1));
 						sin = Mathf.Sin(Mathf.Atan2(1, 1));
@@ -184,19 +183,19 @@ namespace RallaNix
 
                             xStart = xCenter + (xRad) * Mathf.Cos(angle1);
                             yStart = yCenter + (yRad) * Mathf.Sin(angle1);
-                            xSize = xCenter + (xRad) * Mathf.Cos(angle2);
-                            ySize = yCenter + (yRad) * Mathf.Sin(angle2);
+                            xEnd = xCenter + (xRad) * Mathf.Cos(angle2);
+                            yEnd = yCenter + (yRad) * Mathf.Sin(angle2);
 
 
 
 							//back
 							normal.AddRange(new List<float>{0f,0f,1f,0f,0f,-1f});
 							position.AddRange(new List<float>{xTop1,yTop1,zTop2,xCenter,yCenter,zTop2,xTop2,yTop2,zTop2});
-							position.AddRange(new List<float>{xSize,ySize,zCenter,xCenter,yCenter,zCenter,xStart,yStart,zCenter});
+							position.AddRange(new List<float>{xEnd,yEnd,zCenter,xCenter,yCenter,zCenter,xStart,yStart,zCenter});
 							//side
 							normal.AddRange(new List<float>{Mathf.Cos(angle1)*sin,Mathf.Sin(angle1)*sin,cos,Mathf.Cos(angle1)*sin,Mathf.Sin(angle1)*sin,cos});
-							position.AddRange(new List<float>{xStart,yStart,zCenter,xTop1,yTop1,zTop3,xSize,ySize,zCenter});
-							position.AddRange(new List<float>{xSize,ySize,zCenter,xTop1,yTop1,zTop3,xTop2,yTop2,zTop3});
+							position.AddRange(new List<float>{xStart,yStart,zCenter,xTop1,yTop1,zTop2,xEnd,yEnd,zCenter});
+							position.AddRange(new List<float>{xEnd,yEnd,zCenter,xTop1,yTop1,zTop2,xTop2,yTop2,zTop2});
 						}
                     }
 				}

@@ -30,7 +30,7 @@ namespace RallaNix
 			float paddingX = 5;
 			float paddingY = 4.9f;
 			//border
-			string borderParts = string.Empty;
+			string borderParts;
 			// The first four bars, 0.5 thick, outline the whole 240 by 140 sheet at its edges.
 			borderParts = "<rect x=\""+0+"\" y=\""+0+"\" width=\""+240+"\" height=\""+0.5+"\" fill=\"rgb("+0+","+0+","+0+")\" />" + "\n";
 			content = Encoding.ASCII.GetBytes(borderParts);
@@ -85,7 +85,7 @@ namespace RallaNix
 	                else if(set[x,0] == 1)
 	                {
                        // Ellipse center is the box corner plus half its size; a 20 by 10 box at 0,
-                       // 0 gives center 25, 9.9 and radii 10, 5.
+                       // 0 gives center 15, 9.9 and radii 10, 5.
                        pixelSVG = "<ellipse cx=\"" + (pos[x,0] + paddingX +(pos[x,2]/2f)) + "\" cy=\"" + (pos[x,1] + paddingY + (pos[x,3]/2f)) + "\" rx=\"" + (pos[x,2]/2f)+ "\" ry=\"" + (pos[x,3]/2f) + "\" fill=\"rgb(" + set[x,1] + "," + set[x,2]+ "," + set[x,3] + ")\"/>" + "\n";
 		            }
 		            else if (set[x,0] == 2)

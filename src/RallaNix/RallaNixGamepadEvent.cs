@@ -12,8 +12,8 @@ public class RallaNixGamepadEvent
     
     private GameObject game_event;
 
-    private NorsanexDropdown custom_midi;
-    private NorsanexText text_custom_midi;
+    private NorsanexDropdown gamepad_type;
+    private NorsanexText text_gamepad_type;
 
     private NorsanexDropdown button;
     private NorsanexText text_button;
@@ -35,18 +35,18 @@ public class RallaNixGamepadEvent
         game_event = new GameObject("Keyboard Event");
         game_event.transform.SetParent(inspector.transform);
 
-        custom_midi = new NorsanexDropdown(game_event, "CC", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
-        RallaNixUtil.SetRect(custom_midi.rect, 0.200f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
+        gamepad_type = new NorsanexDropdown(game_event, "CC", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
+        RallaNixUtil.SetRect(gamepad_type.rect, 0.200f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
         // The gamepad type index is stored directly in column 1, so the order of custom_choices is
         // the stored encoding.
         for (int i=0; i<custom_choices.Length; i++) {
-            custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
+            gamepad_type.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
         }
         // Done before the listener is attached: moving to 1 and back to 0 forces the caption to
         // refresh without writing or saving.
-        custom_midi.dropdown.value=1;
-        custom_midi.dropdown.value=0;
-        custom_midi.dropdown.onValueChanged.AddListener(delegate{
+        gamepad_type.dropdown.value=1;
+        gamepad_type.dropdown.value=0;
+        gamepad_type.dropdown.onValueChanged.AddListener(delegate{
             if (changing)
                 return;
             List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
@@ -54,14 +54,14 @@ public class RallaNixGamepadEvent
                 if (selected.Count>1)
                     mapper.SwitchButtonEvent();
                 for (int i=0; i<selected.Count; i++) {
-                    mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i],1]=(byte)custom_midi.dropdown.value;
+                    mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i],1]=(byte)gamepad_type.dropdown.value;
                 }
             }
             mapper.Save();
         });
 
-        text_custom_midi = new NorsanexText(game_event, "Gamepad Type", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-        RallaNixUtil.SetRect(text_custom_midi.rect, 0.200f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH*3, RallaNixBottomPanel.TEXT_HEIGHT);
+        text_gamepad_type = new NorsanexText(game_event, "Gamepad Type", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+        RallaNixUtil.SetRect(text_gamepad_type.rect, 0.200f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH*3, RallaNixBottomPanel.TEXT_HEIGHT);
 
         button = new NorsanexDropdown(game_event, "Button", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
         RallaNixUtil.SetRect(button.rect, 0.420f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
@@ -90,7 +90,7 @@ public class RallaNixGamepadEvent
 
         threshold = new NorsanexDropdown(game_event, "Threshold", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
         RallaNixUtil.SetRect(threshold.rect, 0.570f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
-        // Eleven steps whose indices select an entry of threshold_vals in SetValues.
+        // Eleven steps; the index selects an entry of RallaNixMapper.threshold_vals.
         for (int i=0; i<11; i++) {
             if (i==0)
                 threshold.dropdown.options.Add(new Dropdown.OptionData(i+" (Low)"));
@@ -142,7 +142,7 @@ public class RallaNixGamepadEvent
     /// </summary>
     public void SetValues(int button_val, int custom_val, int thres, int led) {
         changing = true;
-        custom_midi.dropdown.value = custom_val;
+        gamepad_type.dropdown.value = custom_val;
         button.dropdown.value = button_val;
         // Picks the first step whose table value is not below thres; if none matches, the
         // threshold dropdown is left unchanged.
@@ -179,18 +179,18 @@ public class RallaNixGamepadEvent
         }
 
         float width = panel_width - (offset_x*2);
-        RallaNixUtil.SetRectTransform(custom_midi.dropdown.GetComponent<RectTransform>(), custom_midi.rect, panel_width - (offset_x*2), panel_height - (offset_y*2), 0);
+        RallaNixUtil.SetRectTransform(gamepad_type.dropdown.GetComponent<RectTransform>(), gamepad_type.rect, panel_width - (offset_x*2), panel_height - (offset_y*2), 0);
         // Font sizes are fractions of the fitted width.
-        custom_midi.dropdown.itemText.fontSize = (int)(custom_midi.font_scale*width);
-        custom_midi.dropdown.captionText.fontSize = (int)(custom_midi.font_scale*width);
+        gamepad_type.dropdown.itemText.fontSize = (int)(gamepad_type.font_scale*width);
+        gamepad_type.dropdown.captionText.fontSize = (int)(gamepad_type.font_scale*width);
         // Resizing the template's item and its parent makes rows in the opened list match the
         // height of the closed dropdown.
-        Toggle t = custom_midi.dropdown.template.GetComponentInChildren<Toggle>();
-        t.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height*width));
-        t.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height*width));
+        Toggle t = gamepad_type.dropdown.template.GetComponentInChildren<Toggle>();
+        t.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(gamepad_type.rect.height*width));
+        t.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(gamepad_type.rect.height*width));
 
-        RallaNixUtil.SetRectTransform(text_custom_midi.text.GetComponent<RectTransform>(), text_custom_midi.rect, panel_width - (offset_x*2), panel_height - (offset_y*2), 0);
-        text_custom_midi.text.fontSize = (int)(text_custom_midi.font_scale*width);
+        RallaNixUtil.SetRectTransform(text_gamepad_type.text.GetComponent<RectTransform>(), text_gamepad_type.rect, panel_width - (offset_x*2), panel_height - (offset_y*2), 0);
+        text_gamepad_type.text.fontSize = (int)(text_gamepad_type.font_scale*width);
 
 
         RallaNixUtil.SetRectTransform(button.dropdown.GetComponent<RectTransform>(), button.rect, panel_width - (offset_x*2), panel_height - (offset_y*2), 0);

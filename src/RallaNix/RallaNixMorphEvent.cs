@@ -30,21 +30,21 @@ namespace RallaNix
         private NorsanexDropdown round;
         private NorsanexText text_round;
 
-        private NorsanexText text_bits;
+        private NorsanexText text_defaults;
 
-        private NorsanexButton radio_absolute_x;
-        private NorsanexText text_absolute_x;
-        private bool radio_absolute_toggle_x;
+        private NorsanexButton radio_pressure;
+        private NorsanexText text_pressure;
+        private bool radio_pressure_toggle;
 
-        private NorsanexButton radio_absolute_y;
-        private NorsanexText text_absolute_y;
-        private bool radio_absolute_toggle_y;
+        private NorsanexButton radio_xy;
+        private NorsanexText text_xy;
+        private bool radio_xy_toggle;
 
 
 
-        private NorsanexButton radio_led;
-        private NorsanexText text_led;
-        private bool radio_led_toggle;
+        private NorsanexButton radio_slide_out;
+        private NorsanexText text_slide_out;
+        private bool radio_slide_out_toggle;
 
 
 
@@ -190,23 +190,23 @@ namespace RallaNix
             text_round = new NorsanexText(morph_event, "MPE Pitch Round", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
             RallaNixUtil.SetRect(text_round.rect, 0.5f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3f, RallaNixBottomPanel.TEXT_HEIGHT);
 
-            text_bits = new NorsanexText(morph_event, "MIDI and MPE Defaults", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_bits.rect, 0.75f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
+            text_defaults = new NorsanexText(morph_event, "MIDI and MPE Defaults", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_defaults.rect, 0.75f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
 
-            radio_absolute_x = new NorsanexButton(morph_event, "Pressure/Velocity On", mapper.button_radio_prefab);
-            RallaNixUtil.SetRect(radio_absolute_x.rect, 0.75f, RallaNixBottomPanel.CHECK_Y, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
-            text_absolute_x = new NorsanexText(morph_event, "Pressure/Velocity On", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_absolute_x.rect, 0.78f, RallaNixBottomPanel.RADIO_TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
-            radio_absolute_toggle_x = false;
-            radio_absolute_x.button.onClick.AddListener(delegate {
+            radio_pressure = new NorsanexButton(morph_event, "Pressure/Velocity On", mapper.button_radio_prefab);
+            RallaNixUtil.SetRect(radio_pressure.rect, 0.75f, RallaNixBottomPanel.CHECK_Y, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
+            text_pressure = new NorsanexText(morph_event, "Pressure/Velocity On", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_pressure.rect, 0.78f, RallaNixBottomPanel.RADIO_TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
+            radio_pressure_toggle = false;
+            radio_pressure.button.onClick.AddListener(delegate {
                 // The flag is flipped before it is read, so the stored byte matches the new
                 // checkbox state: 1 when on, 0 when off.
-                SwitchRadioAbsoluteX();
+                SwitchRadioPressure();
                 byte[,] db = mapper.GetNorsanexDevices().GetSettings();
                 int morph_id = mapper.GetCurrentMorph();
                 if (morph_id < db.GetLength(0))
                 {
-                    if (radio_absolute_toggle_x == true)
+                    if (radio_pressure_toggle == true)
                     {
                         db[mapper.GetCurrentMorph(), 4] = 1;
                     }
@@ -218,19 +218,19 @@ namespace RallaNix
                 }
             });
 
-            radio_absolute_y = new NorsanexButton(morph_event, "X/Y/Pitch Bend On", mapper.button_radio_prefab);
-            RallaNixUtil.SetRect(radio_absolute_y.rect, 0.75f, RallaNixBottomPanel.CHECK_Y + 0.035f, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
-            text_absolute_y = new NorsanexText(morph_event, "X/Y/Pitch Bend On", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_absolute_y.rect, 0.78f, RallaNixBottomPanel.RADIO_TEXT_Y + 0.035f, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
-            radio_absolute_toggle_y = false;
-            radio_absolute_y.button.onClick.AddListener(delegate {
+            radio_xy = new NorsanexButton(morph_event, "X/Y/Pitch Bend On", mapper.button_radio_prefab);
+            RallaNixUtil.SetRect(radio_xy.rect, 0.75f, RallaNixBottomPanel.CHECK_Y + 0.035f, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
+            text_xy = new NorsanexText(morph_event, "X/Y/Pitch Bend On", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_xy.rect, 0.78f, RallaNixBottomPanel.RADIO_TEXT_Y + 0.035f, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
+            radio_xy_toggle = false;
+            radio_xy.button.onClick.AddListener(delegate {
                 // Same order as the pressure checkbox: flip first, then store 1 or 0 in column 5.
-                SwitchRadioAbsoluteY();
+                SwitchRadioXY();
                 byte[,] db = mapper.GetNorsanexDevices().GetSettings();
                 int morph_id = mapper.GetCurrentMorph();
                 if (morph_id < db.GetLength(0))
                 {
-                    if (radio_absolute_toggle_y == true)
+                    if (radio_xy_toggle == true)
                     {
                         db[mapper.GetCurrentMorph(), 5] = 1;
                     }
@@ -242,19 +242,19 @@ namespace RallaNix
                 }
             });
 
-            radio_led = new NorsanexButton(morph_event, "LEDs", mapper.button_radio_prefab);
-            RallaNixUtil.SetRect(radio_led.rect, 0.75f, RallaNixBottomPanel.CHECK_Y + 0.07f, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
-            text_led = new NorsanexText(morph_event, "Slide Out of Areas", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_led.rect, 0.78f, RallaNixBottomPanel.RADIO_TEXT_Y + 0.07f, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
-            radio_led_toggle = false;
-            radio_led.button.onClick.AddListener(delegate {
+            radio_slide_out = new NorsanexButton(morph_event, "LEDs", mapper.button_radio_prefab);
+            RallaNixUtil.SetRect(radio_slide_out.rect, 0.75f, RallaNixBottomPanel.CHECK_Y + 0.07f, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
+            text_slide_out = new NorsanexText(morph_event, "Slide Out of Areas", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_slide_out.rect, 0.78f, RallaNixBottomPanel.RADIO_TEXT_Y + 0.07f, RallaNixBottomPanel.TEXT_WIDTH_RADIO, RallaNixBottomPanel.TEXT_HEIGHT);
+            radio_slide_out_toggle = false;
+            radio_slide_out.button.onClick.AddListener(delegate {
                 // Flip first, so bit 5 is set or cleared to match the checkbox as it now appears.
-                SwitchRadioLED();
+                SwitchRadioSlideOut();
                 byte[,] db = mapper.GetNorsanexDevices().GetSettings();
                 int morph_id = mapper.GetCurrentMorph();
                 if (morph_id < db.GetLength(0))
                 {
-                    if (radio_led_toggle == true)
+                    if (radio_slide_out_toggle == true)
                     {
                         // Bit 5 of column 7 is the slide-out flag. It shares the byte with the
                         // range nibble and the bit 4 flag, so only this bit is touched.
@@ -275,43 +275,43 @@ namespace RallaNix
         /// Swaps the check sprite to the opposite of the current flag, then inverts the flag. The
         /// sprite and the flag must change together.
         /// </summary>
-        public void SwitchRadioAbsoluteX()
+        public void SwitchRadioPressure()
         {
-            if (radio_absolute_toggle_x == false)
+            if (radio_pressure_toggle == false)
             {
-                ((Image)radio_absolute_x.button.image).overrideSprite = mapper.GetCheckOn();
+                radio_pressure.button.image.overrideSprite = mapper.GetCheckOn();
             }
             else
             {
-                ((Image)radio_absolute_x.button.image).overrideSprite = mapper.GetCheckOff();
+                radio_pressure.button.image.overrideSprite = mapper.GetCheckOff();
             }
-            radio_absolute_toggle_x = !radio_absolute_toggle_x;
+            radio_pressure_toggle = !radio_pressure_toggle;
         }
 
-        public void SwitchRadioAbsoluteY()
+        public void SwitchRadioXY()
         {
-            if (radio_absolute_toggle_y == false)
+            if (radio_xy_toggle == false)
             {
-                ((Image)radio_absolute_y.button.image).overrideSprite = mapper.GetCheckOn();
+                radio_xy.button.image.overrideSprite = mapper.GetCheckOn();
             }
             else
             {
-                ((Image)radio_absolute_y.button.image).overrideSprite = mapper.GetCheckOff();
+                radio_xy.button.image.overrideSprite = mapper.GetCheckOff();
             }
-            radio_absolute_toggle_y = !radio_absolute_toggle_y;
+            radio_xy_toggle = !radio_xy_toggle;
         }
 
-        public void SwitchRadioLED()
+        public void SwitchRadioSlideOut()
         {
-            if (radio_led_toggle == false)
+            if (radio_slide_out_toggle == false)
             {
-                ((Image)radio_led.button.image).overrideSprite = mapper.GetCheckOn();
+                radio_slide_out.button.image.overrideSprite = mapper.GetCheckOn();
             }
             else
             {
-                ((Image)radio_led.button.image).overrideSprite = mapper.GetCheckOff();
+                radio_slide_out.button.image.overrideSprite = mapper.GetCheckOff();
             }
-            radio_led_toggle = !radio_led_toggle;
+            radio_slide_out_toggle = !radio_slide_out_toggle;
         }
 
         /// <summary>
@@ -320,16 +320,16 @@ namespace RallaNix
         /// changed. The three checkboxes only set their flags and sprites here, so nothing is
         /// written for them.
         /// </summary>
-        public void SetValues(int note_val, int x_val, int y_val, int aftertouch_val, int x, int y, int led, int range_val)
+        public void SetValues(int os_val, int mpe_start_val, int mpe_end_val, int keyboard_layout_val, int pressure_val, int xy_val, int round_val, int range_val)
         {
-            os.dropdown.value = note_val;
-            mpe_start.dropdown.value = x_val;
-            mpe_end.dropdown.value = y_val;
-            keyboard_layout.dropdown.value = aftertouch_val;
+            os.dropdown.value = os_val;
+            mpe_start.dropdown.value = mpe_start_val;
+            mpe_end.dropdown.value = mpe_end_val;
+            keyboard_layout.dropdown.value = keyboard_layout_val;
 
             // Any positive value turns the checkbox on.
-            radio_absolute_toggle_x = x > 0;
-            radio_absolute_toggle_y = y > 0;
+            radio_pressure_toggle = pressure_val > 0;
+            radio_xy_toggle = xy_val > 0;
             // The range is only taken from the low nibble when bit 4 is set. Otherwise the
             // dropdown falls back to index 0 (29 mm).
             if ((range_val & (1 << 4)) > 0)
@@ -342,36 +342,36 @@ namespace RallaNix
             }
             // The round choice is read from the high nibble of this argument, which matches the
             // layout written to column 6.
-            round.dropdown.value = ((led >> 4) & 15);
+            round.dropdown.value = ((round_val >> 4) & 15);
             // The slide-out flag is bit 5 of range_val, the same byte that holds the range.
-            radio_led_toggle = (range_val & (1 << 5)) > 0;
+            radio_slide_out_toggle = (range_val & (1 << 5)) > 0;
 
             // The sprites are set from the loaded flags directly instead of through the Switch
             // methods. Those methods flip the flag, which would invert the state that was just
             // loaded.
-            if (radio_absolute_toggle_x == true)
+            if (radio_pressure_toggle == true)
             {
-                ((Image)radio_absolute_x.button.image).overrideSprite = mapper.GetCheckOn();
+                radio_pressure.button.image.overrideSprite = mapper.GetCheckOn();
             }
             else
             {
-                ((Image)radio_absolute_x.button.image).overrideSprite = mapper.GetCheckOff();
+                radio_pressure.button.image.overrideSprite = mapper.GetCheckOff();
             }
-            if (radio_absolute_toggle_y == true)
+            if (radio_xy_toggle == true)
             {
-                ((Image)radio_absolute_y.button.image).overrideSprite = mapper.GetCheckOn();
-            }
-            else
-            {
-                ((Image)radio_absolute_y.button.image).overrideSprite = mapper.GetCheckOff();
-            }
-            if (radio_led_toggle == true)
-            {
-                ((Image)radio_led.button.image).overrideSprite = mapper.GetCheckOn();
+                radio_xy.button.image.overrideSprite = mapper.GetCheckOn();
             }
             else
             {
-                ((Image)radio_led.button.image).overrideSprite = mapper.GetCheckOff();
+                radio_xy.button.image.overrideSprite = mapper.GetCheckOff();
+            }
+            if (radio_slide_out_toggle == true)
+            {
+                radio_slide_out.button.image.overrideSprite = mapper.GetCheckOn();
+            }
+            else
+            {
+                radio_slide_out.button.image.overrideSprite = mapper.GetCheckOff();
             }
         }
 
@@ -382,19 +382,19 @@ namespace RallaNix
         /// </summary>
         public void SetTransform(float x, float y, float panel_width, float panel_height)
         {
-            float x_offset = panel_width / 64.0f;
-            float x_space = x_offset;
-            float y_space = x_offset;
+            float margin = panel_width / 64.0f;
+            float x_space = margin;
+            float y_space = margin;
             // A panel wider than 4.48:1 is padded left and right; otherwise it is padded top and
             // bottom. Example: 1280x200 gives a margin of 20, 1240/160 = 7.75 > 4.48, x_space =
             // (1280 - 160*4.48)/2 = 281.6, so the box is 716.8 wide.
-            if ((panel_width - 2 * x_offset) / (panel_height - 2 * x_offset) > 4.48f)
+            if ((panel_width - 2 * margin) / (panel_height - 2 * margin) > 4.48f)
             {
-                x_space = (panel_width - (panel_height - 2 * x_offset) * 4.48f) / 2.0f;
+                x_space = (panel_width - (panel_height - 2 * margin) * 4.48f) / 2.0f;
             }
             else
             {
-                y_space = (panel_height - (panel_width - 2 * x_offset) / 4.48f) / 2.0f;
+                y_space = (panel_height - (panel_width - 2 * margin) / 4.48f) / 2.0f;
             }
             float new_width = panel_width - x_space * 2;
             RallaNixUtil.SetRectTransform(os.dropdown.GetComponent<RectTransform>(), os.rect, panel_width - x_space * 2, panel_height - y_space * 2);
@@ -449,17 +449,17 @@ namespace RallaNix
             tog.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(round.rect.height * new_width));
             RallaNixUtil.SetRectTransform(text_round.text.GetComponent<RectTransform>(), text_round.rect, panel_width - x_space * 2, panel_height - y_space * 2);
             text_round.text.fontSize = (int)(text_round.font_scale * new_width);
-            RallaNixUtil.SetRectTransform(radio_absolute_x.button.GetComponent<RectTransform>(), radio_absolute_x.rect, panel_width - x_space * 2, panel_height - y_space * 2);
-            RallaNixUtil.SetRectTransform(radio_absolute_y.button.GetComponent<RectTransform>(), radio_absolute_y.rect, panel_width - x_space * 2, panel_height - y_space * 2);
-            RallaNixUtil.SetRectTransform(radio_led.button.GetComponent<RectTransform>(), radio_led.rect, panel_width - x_space * 2, panel_height - y_space * 2);
-            RallaNixUtil.SetRectTransform(text_bits.text.GetComponent<RectTransform>(), text_bits.rect, panel_width - x_space * 2, panel_height - y_space * 2);
-            text_bits.text.fontSize = (int)(text_bits.font_scale * new_width);
-            RallaNixUtil.SetRectTransform(text_absolute_x.text.GetComponent<RectTransform>(), text_absolute_x.rect, panel_width - x_space * 2, panel_height - y_space * 2);
-            text_absolute_x.text.fontSize = (int)(text_absolute_x.font_scale * new_width);
-            RallaNixUtil.SetRectTransform(text_absolute_y.text.GetComponent<RectTransform>(), text_absolute_y.rect, panel_width - x_space * 2, panel_height - y_space * 2);
-            text_absolute_y.text.fontSize = (int)(text_absolute_y.font_scale * new_width);
-            RallaNixUtil.SetRectTransform(text_led.text.GetComponent<RectTransform>(), text_led.rect, panel_width - x_space * 2, panel_height - y_space * 2);
-            text_led.text.fontSize = (int)(text_led.font_scale * new_width);
+            RallaNixUtil.SetRectTransform(radio_pressure.button.GetComponent<RectTransform>(), radio_pressure.rect, panel_width - x_space * 2, panel_height - y_space * 2);
+            RallaNixUtil.SetRectTransform(radio_xy.button.GetComponent<RectTransform>(), radio_xy.rect, panel_width - x_space * 2, panel_height - y_space * 2);
+            RallaNixUtil.SetRectTransform(radio_slide_out.button.GetComponent<RectTransform>(), radio_slide_out.rect, panel_width - x_space * 2, panel_height - y_space * 2);
+            RallaNixUtil.SetRectTransform(text_defaults.text.GetComponent<RectTransform>(), text_defaults.rect, panel_width - x_space * 2, panel_height - y_space * 2);
+            text_defaults.text.fontSize = (int)(text_defaults.font_scale * new_width);
+            RallaNixUtil.SetRectTransform(text_pressure.text.GetComponent<RectTransform>(), text_pressure.rect, panel_width - x_space * 2, panel_height - y_space * 2);
+            text_pressure.text.fontSize = (int)(text_pressure.font_scale * new_width);
+            RallaNixUtil.SetRectTransform(text_xy.text.GetComponent<RectTransform>(), text_xy.rect, panel_width - x_space * 2, panel_height - y_space * 2);
+            text_xy.text.fontSize = (int)(text_xy.font_scale * new_width);
+            RallaNixUtil.SetRectTransform(text_slide_out.text.GetComponent<RectTransform>(), text_slide_out.rect, panel_width - x_space * 2, panel_height - y_space * 2);
+            text_slide_out.text.fontSize = (int)(text_slide_out.font_scale * new_width);
         }
 
         public void SetActive(bool active)

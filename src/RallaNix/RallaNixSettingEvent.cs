@@ -8,12 +8,12 @@ namespace RallaNix
     public class RallaNixSettingEvent
     {
         private RallaNixMapper mapper;
-        private GameObject midi_event;
-        private NorsanexDropdown custom_midi;
-        private NorsanexText text_custom_midi;
+        private GameObject setting_event;
+        private NorsanexDropdown setting_type;
+        private NorsanexText text_setting_type;
 
-        private NorsanexDropdown aftertouch;
-        private NorsanexText text_aftertouch;
+        private NorsanexDropdown setting_value;
+        private NorsanexText text_setting_value;
 
         private NorsanexDropdown threshold;
         private NorsanexText text_threshold;
@@ -36,23 +36,23 @@ namespace RallaNix
         public RallaNixSettingEvent(RallaNixMapper map, GameObject inspector)
         {
             mapper = map;
-            midi_event = new GameObject("MIDI Event");
-            midi_event.transform.SetParent(inspector.transform);
+            setting_event = new GameObject("MIDI Event");
+            setting_event.transform.SetParent(inspector.transform);
             // Create a script dropdown for the setting type
-            custom_midi = new NorsanexDropdown(midi_event, "CC", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(custom_midi.rect, 0.18f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
+            setting_type = new NorsanexDropdown(setting_event, "CC", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(setting_type.rect, 0.18f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
             for (int i = 0; i < custom_choices.Length; ++i)
             {
-                custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
+                setting_type.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
             }
             // Unity's Dropdown ignores a value equal to the current one, so its caption would not
             // refresh. Stepping to 1 and back to 0 forces the label to draw. This runs before
             // AddListener, so no save fires here.
-            custom_midi.dropdown.value = 1;
-            custom_midi.dropdown.value = 0;
+            setting_type.dropdown.value = 1;
+            setting_type.dropdown.value = 0;
             // The setting type is stored as the option index in column 1 of the map values. With
             // the two choices here, that is 0 or 1.
-            custom_midi.dropdown.onValueChanged.AddListener(delegate {
+            setting_type.dropdown.onValueChanged.AddListener(delegate {
                 if (changing)
                     return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
@@ -65,29 +65,29 @@ namespace RallaNix
                         mapper.SwitchButtonEvent();
                     for (int i = 0; i < selected.Count; ++i)
                     {
-                        mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i], 1] = (byte)custom_midi.dropdown.value;
+                        mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i], 1] = (byte)setting_type.dropdown.value;
                     }
                 }
                 mapper.Save();
             });
-            text_custom_midi = new NorsanexText(midi_event, "Setting", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_custom_midi.rect, 0.18f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3, RallaNixBottomPanel.TEXT_HEIGHT);
+            text_setting_type = new NorsanexText(setting_event, "Setting", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_setting_type.rect, 0.18f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3, RallaNixBottomPanel.TEXT_HEIGHT);
 
-            // Create aftertouch dropdown
-            text_aftertouch = new NorsanexText(midi_event, "Value", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_aftertouch.rect, 0.45f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3, RallaNixBottomPanel.TEXT_HEIGHT);
-            aftertouch = new NorsanexDropdown(midi_event, "Value", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(aftertouch.rect, 0.45f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
+            // Create value dropdown
+            text_setting_value = new NorsanexText(setting_event, "Value", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_setting_value.rect, 0.45f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3, RallaNixBottomPanel.TEXT_HEIGHT);
+            setting_value = new NorsanexDropdown(setting_event, "Value", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(setting_value.rect, 0.45f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
             // This builds 255 options, 0 through 254, so the option index is the stored value and
             // always fits the byte cast.
             for (int i = 0; i < 255; ++i)
             {
-                aftertouch.dropdown.options.Add(new Dropdown.OptionData(i + ""));
+                setting_value.dropdown.options.Add(new Dropdown.OptionData(i + ""));
             }
-            aftertouch.dropdown.value = 1;
-            aftertouch.dropdown.value = 0;
+            setting_value.dropdown.value = 1;
+            setting_value.dropdown.value = 0;
             // Stores the chosen value in column 2 of the map values for each selected region.
-            aftertouch.dropdown.onValueChanged.AddListener(delegate {
+            setting_value.dropdown.onValueChanged.AddListener(delegate {
                 if (changing)
                     return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
@@ -97,14 +97,14 @@ namespace RallaNix
                         mapper.SwitchButtonEvent();
                     for (int i = 0; i < selected.Count; ++i)
                     {
-                        mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i], 2] = (byte)aftertouch.dropdown.value;
+                        mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i], 2] = (byte)setting_value.dropdown.value;
                     }
                 }
                 mapper.Save();
             });
 
             // Create Hover threshold dropdown
-            threshold = new NorsanexDropdown(midi_event, "Threshold", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
+            threshold = new NorsanexDropdown(setting_event, "Threshold", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
             RallaNixUtil.SetRect(threshold.rect, 0.6f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
             // Eleven levels, 0 through 10, are labelled Low and High at the ends. The index
             // selects an entry in RallaNixMapper.threshold_vals, so that array needs at least 11
@@ -136,13 +136,13 @@ namespace RallaNix
                 }
                 mapper.Save();
             });
-            text_threshold = new NorsanexText(midi_event, "Threshold", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            text_threshold = new NorsanexText(setting_event, "Threshold", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
             RallaNixUtil.SetRect(text_threshold.rect, 0.6f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3, RallaNixBottomPanel.TEXT_HEIGHT);
 
             // Create radio LED button
-            radio_led = new NorsanexButton(midi_event, "Morph Radio LED", mapper.button_radio_prefab);
+            radio_led = new NorsanexButton(setting_event, "Morph Radio LED", mapper.button_radio_prefab);
             RallaNixUtil.SetRect(radio_led.rect, 0.75f, RallaNixBottomPanel.CHECK_Y, RallaNixBottomPanel.CHECK_SIZE, RallaNixBottomPanel.CHECK_SIZE);
-            text_led = new NorsanexText(midi_event, "LED", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            text_led = new NorsanexText(setting_event, "LED", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
             RallaNixUtil.SetRect(text_led.rect, 0.78f, RallaNixBottomPanel.RADIO_TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH, RallaNixBottomPanel.TEXT_HEIGHT);
             // This flag tracks only the checkbox sprite. The real LED state is pushed through
             // mapper.ToggleLED on each click.
@@ -173,40 +173,40 @@ namespace RallaNix
             }
             else
             {
-                yoff = (panel_height - (panel_width - 2 * offset) * 1.0f / 6.66f) / 2;
+                yoff = (panel_height - (panel_width - 2 * offset) / 6.66f) / 2;
             }
             // Font sizes and item heights scale with this fitted width and are truncated to int. A
             // font_scale of 0.02 at width 1054.8 gives size 21.
             float actual_width = panel_width - xoff * 2;
-            RallaNixUtil.SetRectTransform(custom_midi.dropdown.GetComponent<RectTransform>(), custom_midi.rect,
+            RallaNixUtil.SetRectTransform(setting_type.dropdown.GetComponent<RectTransform>(), setting_type.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
             // Update font of dropdown
-            custom_midi.dropdown.itemText.fontSize = (int)(custom_midi.font_scale * actual_width);
-            custom_midi.dropdown.captionText.fontSize = (int)(custom_midi.font_scale * actual_width);
+            setting_type.dropdown.itemText.fontSize = (int)(setting_type.font_scale * actual_width);
+            setting_type.dropdown.captionText.fontSize = (int)(setting_type.font_scale * actual_width);
             // The template's Toggle is the row used for each list item, and its parent is the
             // content row. Both are set to the control's scaled height so list entries match the
             // closed dropdown.
-            Toggle tog = custom_midi.dropdown.template.GetComponentInChildren<Toggle>();
-            tog.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * actual_width));
-            tog.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * actual_width));
+            Toggle tog = setting_type.dropdown.template.GetComponentInChildren<Toggle>();
+            tog.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(setting_type.rect.height * actual_width));
+            tog.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(setting_type.rect.height * actual_width));
 
-            RallaNixUtil.SetRectTransform(aftertouch.dropdown.GetComponent<RectTransform>(), aftertouch.rect,
+            RallaNixUtil.SetRectTransform(setting_value.dropdown.GetComponent<RectTransform>(), setting_value.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
             // Update font of dropdown
-            aftertouch.dropdown.itemText.fontSize = (int)(aftertouch.font_scale * actual_width);
-            aftertouch.dropdown.captionText.fontSize = (int)(aftertouch.font_scale * actual_width);
-            tog = aftertouch.dropdown.template.GetComponentInChildren<Toggle>();
-            tog.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * actual_width));
-            tog.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(aftertouch.rect.height * actual_width));
-            RallaNixUtil.SetRectTransform(text_custom_midi.text.GetComponent<RectTransform>(), text_custom_midi.rect,
+            setting_value.dropdown.itemText.fontSize = (int)(setting_value.font_scale * actual_width);
+            setting_value.dropdown.captionText.fontSize = (int)(setting_value.font_scale * actual_width);
+            tog = setting_value.dropdown.template.GetComponentInChildren<Toggle>();
+            tog.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(setting_value.rect.height * actual_width));
+            tog.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(setting_value.rect.height * actual_width));
+            RallaNixUtil.SetRectTransform(text_setting_type.text.GetComponent<RectTransform>(), text_setting_type.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
             // Update font of text
-            text_custom_midi.text.fontSize = (int)(text_custom_midi.font_scale * actual_width);
+            text_setting_type.text.fontSize = (int)(text_setting_type.font_scale * actual_width);
 
-            RallaNixUtil.SetRectTransform(text_aftertouch.text.GetComponent<RectTransform>(), text_aftertouch.rect,
+            RallaNixUtil.SetRectTransform(text_setting_value.text.GetComponent<RectTransform>(), text_setting_value.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
             // Update font of text
-            text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * actual_width);
+            text_setting_value.text.fontSize = (int)(text_setting_value.font_scale * actual_width);
 
             RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
@@ -238,10 +238,10 @@ namespace RallaNix
         /// </summary>
         public void SetActive(bool active)
         {
-            midi_event.SetActive(active);
+            setting_event.SetActive(active);
             if (active)
             {
-                custom_midi.dropdown.Select();
+                setting_type.dropdown.Select();
             }
         }
 
@@ -249,11 +249,11 @@ namespace RallaNix
         /// Assigning dropdown.value fires onValueChanged when the value actually changes. changing
         /// keeps those listeners from rewriting the selected regions and calling Save.
         /// </summary>
-        public void SetValues(int custom_val, int aftertouch_val, int thres, int led)
+        public void SetValues(int custom_val, int setting_val, int thres, int led)
         {
             changing = true;
-            custom_midi.dropdown.value = custom_val;
-            aftertouch.dropdown.value = aftertouch_val;
+            setting_type.dropdown.value = custom_val;
+            setting_value.dropdown.value = setting_val;
             // Picks the first level whose stored threshold is at or above thres. If thres exceeds
             // every entry, the dropdown keeps its previous level.
             for (int i = 0; i < RallaNixMapper.threshold_vals.Length; ++i)

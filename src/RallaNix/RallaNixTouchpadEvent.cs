@@ -9,8 +9,8 @@ namespace RallaNix
     {
         private GameObject touchpad_event;
         private GameObject touchpad_event2;
-        private NorsanexDropdown custom_midi;
-        private NorsanexText text_custom_midi;
+        private NorsanexDropdown touchpad_mode;
+        private NorsanexText text_touchpad_mode;
         private NorsanexText pen_activation;
         private NorsanexDropdown pen_dropdown;
 
@@ -78,13 +78,11 @@ namespace RallaNix
                 mapper.Save();
             });
             pen_activation = new NorsanexText(touchpad_event, "Click Activation", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            // This label uses fixed layout numbers instead of the shared TEXT_Y/TEXT_WIDTH
-            // constants.
-            RallaNixUtil.SetRect(pen_activation.rect, 0.35f, 0.075f, 0.16f, 0.025f);
+            RallaNixUtil.SetRect(pen_activation.rect, 0.35f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 2, RallaNixBottomPanel.TEXT_HEIGHT);
 
             // Create text for touchpad
-            text_custom_midi = new NorsanexText(touchpad_event2, "Touchpad Setting", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(text_custom_midi.rect, 0.08f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3, RallaNixBottomPanel.TEXT_HEIGHT);
+            text_touchpad_mode = new NorsanexText(touchpad_event2, "Touchpad Setting", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(text_touchpad_mode.rect, 0.08f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH * 3, RallaNixBottomPanel.TEXT_HEIGHT);
 
             // Create Hover threshold dropdown
             threshold = new NorsanexDropdown(touchpad_event, "Threshold", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
@@ -134,20 +132,20 @@ namespace RallaNix
             });
 
             // Create a script dropdown for the setting type
-            custom_midi = new NorsanexDropdown(touchpad_event2, "CC", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
-            RallaNixUtil.SetRect(custom_midi.rect, 0.08f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
+            touchpad_mode = new NorsanexDropdown(touchpad_event2, "CC", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
+            RallaNixUtil.SetRect(touchpad_mode.rect, 0.08f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.LARGE_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
             for (int i = 0; i < custom_choices.Length; ++i)
             {
-                custom_midi.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
+                touchpad_mode.dropdown.options.Add(new Dropdown.OptionData(custom_choices[i]));
             }
             // Moves away and back so the caption refreshes, because an unchanged value would be
             // ignored. This runs before AddListener, so nothing is saved here.
-            custom_midi.dropdown.value = 1;
-            custom_midi.dropdown.value = 0;
+            touchpad_mode.dropdown.value = 1;
+            touchpad_mode.dropdown.value = 0;
             // Option indexes are 0–2 for switch to stylus, paintbrush or trackpad, 3–5 for the
             // matching areas, and 6 for the extra Windows 10 entry. The index is stored in column
             // 1.
-            custom_midi.dropdown.onValueChanged.AddListener(delegate {
+            touchpad_mode.dropdown.onValueChanged.AddListener(delegate {
                 if (changing)
                     return;
                 List<int> selected = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
@@ -157,18 +155,18 @@ namespace RallaNix
                         mapper.SwitchButtonEvent();
                     for (int i = 0; i < selected.Count; ++i)
                     {
-                        mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i], 1] = (byte)custom_midi.dropdown.value;
+                        mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[selected[i], 1] = (byte)touchpad_mode.dropdown.value;
                     }
                 }
                 // Stylus and Paintbrush switch or area
-                if ((byte)custom_midi.dropdown.value == 3 || (byte)custom_midi.dropdown.value == 0 || (byte)custom_midi.dropdown.value == 4 || (byte)custom_midi.dropdown.value == 1)
+                if (touchpad_mode.dropdown.value == 3 || touchpad_mode.dropdown.value == 0 || touchpad_mode.dropdown.value == 4 || touchpad_mode.dropdown.value == 1)
                 {
                     touchpad_event.SetActive(true);
                     pen_dropdown.dropdown.value = 3;
                     threshold.dropdown.value = 0;
                 }
                 // Trackpad switch or area
-                else if ((byte)custom_midi.dropdown.value == 5 || (byte)custom_midi.dropdown.value == 2)
+                else if (touchpad_mode.dropdown.value == 5 || touchpad_mode.dropdown.value == 2)
                 {
                     touchpad_event.SetActive(true);
                     pen_dropdown.dropdown.value = 9;
@@ -194,7 +192,7 @@ namespace RallaNix
         public void SetValues(int custom_val, int material, int click_value, int thres, int led)
         {
             changing = true;
-            custom_midi.dropdown.value = custom_val;
+            touchpad_mode.dropdown.value = custom_val;
             for (int i = 0; i < RallaNixMapper.click_vals.Length; ++i)
             {
                 if (click_value <= RallaNixMapper.click_vals[i])
@@ -222,7 +220,7 @@ namespace RallaNix
             }
             // Indexes 0–5 need click and hover controls, and only index 6 hides them. This must
             // match the same test in SetActive.
-            if (custom_midi.dropdown.value < 6)
+            if (touchpad_mode.dropdown.value < 6)
             {
                 touchpad_event.SetActive(true);
             }
@@ -249,23 +247,23 @@ namespace RallaNix
             }
             else
             {
-                yoff = (panel_height - (panel_width - 2 * offset) * 1.0f / 6.66f) / 2;
+                yoff = (panel_height - (panel_width - 2 * offset) / 6.66f) / 2;
             }
             float actual_width = panel_width - xoff * 2;
-            RallaNixUtil.SetRectTransform(custom_midi.dropdown.GetComponent<RectTransform>(), custom_midi.rect,
+            RallaNixUtil.SetRectTransform(touchpad_mode.dropdown.GetComponent<RectTransform>(), touchpad_mode.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
             // Update font of dropdown
-            custom_midi.dropdown.itemText.fontSize = (int)(custom_midi.font_scale * actual_width);
-            custom_midi.dropdown.captionText.fontSize = (int)(custom_midi.font_scale * actual_width);
+            touchpad_mode.dropdown.itemText.fontSize = (int)(touchpad_mode.font_scale * actual_width);
+            touchpad_mode.dropdown.captionText.fontSize = (int)(touchpad_mode.font_scale * actual_width);
             // Sizes the list item row and its parent content row to the control height so the open
             // list matches the closed dropdown.
-            Toggle tog = custom_midi.dropdown.template.GetComponentInChildren<Toggle>();
-            tog.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * actual_width));
-            tog.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(custom_midi.rect.height * actual_width));
-            RallaNixUtil.SetRectTransform(text_custom_midi.text.GetComponent<RectTransform>(), text_custom_midi.rect,
+            Toggle tog = touchpad_mode.dropdown.template.GetComponentInChildren<Toggle>();
+            tog.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(touchpad_mode.rect.height * actual_width));
+            tog.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (int)(touchpad_mode.rect.height * actual_width));
+            RallaNixUtil.SetRectTransform(text_touchpad_mode.text.GetComponent<RectTransform>(), text_touchpad_mode.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
             // Update font of text
-            text_custom_midi.text.fontSize = (int)(text_custom_midi.font_scale * actual_width);
+            text_touchpad_mode.text.fontSize = (int)(text_touchpad_mode.font_scale * actual_width);
 
             RallaNixUtil.SetRectTransform(pen_activation.text.GetComponent<RectTransform>(), pen_activation.rect,
                 panel_width - xoff * 2, panel_height - yoff * 2);
@@ -311,7 +309,7 @@ namespace RallaNix
         /// </summary>
         public void SetActive(bool active)
         {
-            if (custom_midi.dropdown.value < 6)
+            if (touchpad_mode.dropdown.value < 6)
             {
                 touchpad_event.SetActive(active);
             }
@@ -322,17 +320,17 @@ namespace RallaNix
             touchpad_event2.SetActive(active);
             // Disable "switching to windows 10 mode" when overlay non-default
             // Don't duplicate add keep Windows10 mode option
-            if (custom_midi.dropdown.options.Count < custom_choices.Length && mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel().Equals("No Overlay"))
+            if (touchpad_mode.dropdown.options.Count < custom_choices.Length && mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel().Equals("No Overlay"))
             {
-                custom_midi.dropdown.options.Add(new Dropdown.OptionData("Windows 10 Trackpad"));
+                touchpad_mode.dropdown.options.Add(new Dropdown.OptionData("Windows 10 Trackpad"));
             }
-            else if (custom_midi.dropdown.options.Count >= custom_choices.Length && !mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel().Equals("No Overlay"))
+            else if (touchpad_mode.dropdown.options.Count >= custom_choices.Length && !mapper.GetOverlayList().GetCurrentOverlay().GetOverlayLabel().Equals("No Overlay"))
             {
-                custom_midi.dropdown.options.RemoveAt(custom_choices.Length - 1);
+                touchpad_mode.dropdown.options.RemoveAt(custom_choices.Length - 1);
             }
             if (active)
             {
-                custom_midi.dropdown.Select();
+                touchpad_mode.dropdown.Select();
             }
         }
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace RallaNix
 {
 	/// <summary>
-	/// Inspector panel for touch-pad regions. Each control writes its value into every selected
+	/// Inspector panel for XYZ MIDI pad regions. Each control writes its value into every selected
 	/// region of the current map and then saves at once.
 	/// </summary>
 	public class RallaNixXYZEvent
@@ -18,8 +18,8 @@ namespace RallaNix
 		NorsanexText text_x;
 		NorsanexDropdown y_dropdown;
 		NorsanexText text_y;
-		NorsanexDropdown range;
-		NorsanexText text_range;
+		NorsanexDropdown channel;
+		NorsanexText text_channel;
 		NorsanexDropdown threshold;
 		NorsanexText text_threshold;
 		NorsanexDropdown aftertouch;
@@ -144,13 +144,13 @@ namespace RallaNix
 				mapper.Save();
 			});
 
-			range = new NorsanexDropdown(mpe_event, "Channel", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
-			RallaNixUtil.SetRect(range.rect, 0.6f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
+			channel = new NorsanexDropdown(mpe_event, "Channel", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
+			RallaNixUtil.SetRect(channel.rect, 0.6f, RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
 			// The option shows channels 1–16, but the index 0–15 is what gets stored.
-			for(int i=0; i<16; i++) { range.dropdown.options.Add(new Dropdown.OptionData((i+1)+"")); }
-			range.dropdown.value = 1;
-			range.dropdown.value = 0;
-			range.dropdown.onValueChanged.AddListener(delegate {
+			for(int i=0; i<16; i++) { channel.dropdown.options.Add(new Dropdown.OptionData((i+1)+"")); }
+			channel.dropdown.value = 1;
+			channel.dropdown.value = 0;
+			channel.dropdown.onValueChanged.AddListener(delegate {
 				if(changing) { return; }
 				List<int> sel_map = mapper.GetOverlayList().GetCurrentMap().GetSelectList();
 				if(sel_map != null && sel_map.Count>0)
@@ -160,12 +160,12 @@ namespace RallaNix
 					// replaced and the low nibble is kept. For example, index 2 with existing byte
 					// 0x05 gives (2<<4)+5 = 0x25. Indices stay at 15 or below, so the value never
 					// overflows the byte.
-					for(int i=0; i<sel_map.Count; i++) { byte b = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[sel_map[i],6]; mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[sel_map[i],6] = (byte)((range.dropdown.value << 4)+(b & 0x0f)); }
+					for(int i=0; i<sel_map.Count; i++) { byte b = mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[sel_map[i],6]; mapper.GetOverlayList().GetCurrentMap().GetMapValuesValues()[sel_map[i],6] = (byte)((channel.dropdown.value << 4)+(b & 0x0f)); }
 				}
 				mapper.Save();
 			});
-			text_range = new NorsanexText(mpe_event, "Channel", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
-			RallaNixUtil.SetRect(text_range.rect, 0.6f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH*3,RallaNixBottomPanel.TEXT_HEIGHT);
+			text_channel = new NorsanexText(mpe_event, "Channel", mapper.GetBookFont(), RallaNixBottomPanel.FONT_SCALE_MED);
+			RallaNixUtil.SetRect(text_channel.rect, 0.6f, RallaNixBottomPanel.TEXT_Y, RallaNixBottomPanel.TEXT_WIDTH*3,RallaNixBottomPanel.TEXT_HEIGHT);
 
 			threshold = new NorsanexDropdown(mpe_event, "Threshold", mapper.dropdown_prefab, RallaNixBottomPanel.FONT_SCALE_MED);
 			RallaNixUtil.SetRect(threshold.rect, 0.6f, 0.07f+RallaNixBottomPanel.INPUT_Y, RallaNixBottomPanel.SMALL_INPUT_WIDTH, RallaNixBottomPanel.INPUT_HEIGHT);
@@ -307,7 +307,7 @@ namespace RallaNix
 			radio_absolute_toggle_y = (settings & 0x04)>0;
 			// The high nibble is the channel index. For example, settings 0x25 gives index 2,
 			// shown as channel 3, with the 14-bit and absolute Y flags set.
-			range.dropdown.value = (settings>>4)&0x0f;
+			channel.dropdown.value = (settings>>4)&0x0f;
 			// Picks the first step whose stored threshold is at least thres, so a value between
 			// two steps rounds up. If thres is above every entry, the dropdown keeps its previous
 			// value.
@@ -376,12 +376,12 @@ namespace RallaNix
 			t.GetComponent<RectTransform>().sizeDelta = new Vector2(0,(int)(aftertouch.rect.height * displayActualWidth));
 			t.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0,(int)(aftertouch.rect.height * displayActualWidth));
 
-			RallaNixUtil.SetRectTransform(range.dropdown.GetComponent<RectTransform>(), range.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);
-			range.dropdown.itemText.fontSize = (int)(range.font_scale * displayActualWidth);
-			range.dropdown.captionText.fontSize = (int)(range.font_scale * displayActualWidth);
-			t = range.dropdown.template.GetComponentInChildren<Toggle>();
-			t.GetComponent<RectTransform>().sizeDelta = new Vector2(0,(int)(range.rect.height * displayActualWidth));
-			t.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0,(int)(range.rect.height * displayActualWidth));
+			RallaNixUtil.SetRectTransform(channel.dropdown.GetComponent<RectTransform>(), channel.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);
+			channel.dropdown.itemText.fontSize = (int)(channel.font_scale * displayActualWidth);
+			channel.dropdown.captionText.fontSize = (int)(channel.font_scale * displayActualWidth);
+			t = channel.dropdown.template.GetComponentInChildren<Toggle>();
+			t.GetComponent<RectTransform>().sizeDelta = new Vector2(0,(int)(channel.rect.height * displayActualWidth));
+			t.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0,(int)(channel.rect.height * displayActualWidth));
 
 			RallaNixUtil.SetRectTransform(threshold.dropdown.GetComponent<RectTransform>(), threshold.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);
 			threshold.dropdown.itemText.fontSize = (int)(threshold.font_scale * displayActualWidth);
@@ -398,8 +398,8 @@ namespace RallaNix
 			text_y.text.fontSize = (int)(text_y.font_scale * displayActualWidth);
 			RallaNixUtil.SetRectTransform(text_aftertouch.text.GetComponent<RectTransform>(), text_aftertouch.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);
 			text_aftertouch.text.fontSize = (int)(text_aftertouch.font_scale * displayActualWidth);
-			RallaNixUtil.SetRectTransform(text_range.text.GetComponent<RectTransform>(), text_range.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);
-			text_range.text.fontSize = (int)(text_range.font_scale * displayActualWidth);
+			RallaNixUtil.SetRectTransform(text_channel.text.GetComponent<RectTransform>(), text_channel.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);
+			text_channel.text.fontSize = (int)(text_channel.font_scale * displayActualWidth);
 			RallaNixUtil.SetRectTransform(text_threshold.text.GetComponent<RectTransform>(), text_threshold.rect, panel_width-displaySideMarginX*2, panel_height-displaySideMarginY*2);
 			text_threshold.text.fontSize = (int)(text_threshold.font_scale * displayActualWidth);
 
