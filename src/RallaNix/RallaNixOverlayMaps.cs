@@ -3,7 +3,7 @@ using UnityEngine;
 namespace RallaNix
 {
     /// <summary>
-    /// Fills one row of the overlay tables below. Values rows are type, sub type and up to five
+    /// Allocates and fills the rows of the overlay tables below. Values rows are type, sub type and up to five
     /// more bytes; positions rows are x, y, width and height in mm inside the 230 x 130 area.
     /// </summary>
     public static class RallaNixMapRows
@@ -25,8 +25,8 @@ namespace RallaNix
         }
 
         /// <summary>
-        /// Sets the allocated tables of data: rows rows in each of values (one table per map
-        /// name), positions and led, every led row off with the given press threshold.
+        /// Allocates the tables of data, each of the given number of rows: one values table per
+        /// map name, positions and led, every led row off with the given press threshold.
         /// </summary>
         public static void Allocate(RallaNixMapData data, int rows, int threshold)
         {
