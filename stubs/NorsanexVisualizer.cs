@@ -4,10 +4,7 @@ using UnityEngine;
 
 namespace RallaNix {
     public class NorsanexVisualizer : MonoBehaviour {
-        public int morph = -1;
-
         public void Open(int morph, Norsanex.NorsanexDeviceList devices) {
-            this.morph = morph;
             gameObject.SetActive(true);
             string serial = morph < devices.num_devices ? " " + devices.devices[morph].SerialNumber : "";
             print("Visualizer: Morph " + (morph + 1) + serial);

@@ -22,7 +22,7 @@ namespace Norsanex.StandIn
         const byte FLASH_APP_RESET = 200;
         const int FLASH_APP_SIZE = 256 * 1024;
         const int FLASH_OVERLAYS_SIZE = 12800;
-        const ushort DEVICE_ID = 0x0002;
+        const ushort DEVICE_ID_VALUE = 0x0002;
 
         /// <summary>
         /// What the overlay sensors read for each overlay, by the overlay column of pads.txt.
@@ -92,8 +92,8 @@ namespace Norsanex.StandIn
                 r[FW_VERSION_PROTOCOL + 2] = pad.minor;
                 r[FW_VERSION_PROTOCOL + 3] = (byte)pad.build;
                 r[FW_VERSION_PROTOCOL + 4] = (byte)(pad.build >> 8);
-                r[FW_VERSION_PROTOCOL + 6] = (byte)DEVICE_ID;
-                r[FW_VERSION_PROTOCOL + 7] = (byte)(DEVICE_ID >> 8);
+                r[FW_VERSION_PROTOCOL + 6] = (byte)DEVICE_ID_VALUE;
+                r[FW_VERSION_PROTOCOL + 7] = (byte)(DEVICE_ID_VALUE >> 8);
                 r[FW_VERSION_PROTOCOL + 8] = 1;
                 r[BATTERY_PERCENTAGE] = pad.battery;
                 r[HALL_EFFECT_STATUS] = OVERLAY_SENSORS[pad.overlay, 0];

@@ -125,7 +125,7 @@ namespace UnityEngine.StandIn
 
         internal static void Select(GameObject go)
         {
-            if (go == selected && (object)go == (object)selected) return;
+            if ((object)go == (object)selected) return;
             GameObject old = selected;
             selected = go;
             BaseEventData e = new BaseEventData();
