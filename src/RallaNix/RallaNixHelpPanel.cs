@@ -69,7 +69,7 @@ namespace RallaNix
 		
 		public void SetTransform(float x, float y, float width, float height)
 		{
-			//Square main box
+			//Full-window background
 			RallaNixUtil.SetTransform(panel_image, (int)x, (int)y, (int)width, (int)height);
 			//Update notice.
 			update_text.text.fontSize = (int)(update_text.font_scale * width);

@@ -192,12 +192,12 @@ namespace RallaNix
         private static string MorphName(string serial)
         {
             serial = Regex.Replace(serial == null ? string.Empty : serial, "[^0-9A-Za-z ,]", "").Replace(" ", "");
-            string mor = string.Empty;
+            string name_suffix = string.Empty;
             if (serial.Length > 5)
             {
-                mor = serial.Substring(serial.Length - 4);
+                name_suffix = serial.Substring(serial.Length - 4);
             }
-            return "Morph-" + mor;
+            return "Morph-" + name_suffix;
         }
 
         public void CreateMorphs()

@@ -1025,9 +1025,9 @@ namespace RallaNix {
 						string serial = GetDevices().devices[map].SerialNumber;
 
 						serial = System.Text.RegularExpressions.Regex.Replace(serial, "[^0-9A-Za-z ,]", "").Replace(" ", "");
-						string mor = string.Empty;	
+						string name_suffix = string.Empty;	
 						if(serial.Length > 5) {
-							mor = serial.Substring(serial.Length - 4);
+							name_suffix = serial.Substring(serial.Length - 4);
 						}
 						Norsanex.NorsanexFirmwareInfo[] firms = norsanex_devices.GetFirmwareInfo();
 						int[] battery = norsanex_devices.GetBattery();
@@ -1035,15 +1035,15 @@ namespace RallaNix {
 							Norsanex.NorsanexFirmwareInfo fw = firms[map];
 							string firmware_version = fw.fw_version_major + "." + fw.fw_version_minor + "." + fw.fw_version_build;
 							
-							overlay_panel.SetText("Morph Name: Morph-" + mor + "\n" + "Serial Number: " + serial + "\n" + "Firmware Version: " + firmware_version + "\n" + "Battery: " + battery[map] + "% ");
+							overlay_panel.SetText("Morph Name: Morph-" + name_suffix + "\n" + "Serial Number: " + serial + "\n" + "Firmware Version: " + firmware_version + "\n" + "Battery: " + battery[map] + "% ");
 							overlay_panel.SetUpdateText("Reinstall Firmware");
 							if(GetFirmwareUpdate() != null && GetFirmwareUpdate().Length > map) {
 								if(GetFirmwareUpdate()[map] == 1) {
 									overlay_panel.SetUpdateText("Update Firmware");
-									overlay_panel.SetText("Morph Name: Morph-" + mor + "\n" + "Serial Number: " + serial + "\n" + "Firmware Version: " + firmware_version + "\n" + "Battery: " + battery[map] + "% ");
+									overlay_panel.SetText("Morph Name: Morph-" + name_suffix + "\n" + "Serial Number: " + serial + "\n" + "Firmware Version: " + firmware_version + "\n" + "Battery: " + battery[map] + "% ");
 								} else if(GetFirmwareUpdate()[map] == 2) {
 									overlay_panel.SetUpdateText("Reinstall Firmware");
-									overlay_panel.SetText("Morph Name: Morph-" + mor + "\n" + "Serial Number: " + serial + "\n" + "Firmware Version: " + firmware_version + " (Up To Date)\n" + "Battery: " + battery[map] + "% ");
+									overlay_panel.SetText("Morph Name: Morph-" + name_suffix + "\n" + "Serial Number: " + serial + "\n" + "Firmware Version: " + firmware_version + " (Up To Date)\n" + "Battery: " + battery[map] + "% ");
 								}
 								overlay_panel.SetNoOverlay(true);
 							}

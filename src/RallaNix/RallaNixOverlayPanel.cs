@@ -1145,29 +1145,29 @@ namespace RallaNix {
 
 			for (int i = 0; i < button_list.Count; i++) {
 				if (RectTransformUtility.RectangleContainsScreenPoint(button_list[i].button.GetComponent<RectTransform>(), Input.mousePosition)) {
-					float mouse_x = Input.mousePosition.x;
-					float mouse_y = Input.mousePosition.y;
+					float pointer_x = Input.mousePosition.x;
+					float pointer_y = Input.mousePosition.y;
 					float border = (int)(panel_image.rectTransform.sizeDelta.x / 200) + 1;
 					RectTransform r = button_list[i].button.GetComponent<RectTransform>();
 					//Arrows Nw-SE
-					if (((mouse_x < (r.position.x + border)) && (mouse_y > (r.position.y - border))) || ((mouse_x > (r.position.x + r.sizeDelta.x - border)) && (mouse_y < (r.position.y - r.sizeDelta.y + 2 * border)))) {
+					if (((pointer_x < (r.position.x + border)) && (pointer_y > (r.position.y - border))) || ((pointer_x > (r.position.x + r.sizeDelta.x - border)) && (pointer_y < (r.position.y - r.sizeDelta.y + 2 * border)))) {
 						// The resize cursors use a hotspot of 16,16, which assumes 32 x 32
 						// textures.
 						Cursor.SetCursor(mapper.GetSECursor(), new Vector2(16, 16), CursorMode.Auto);
 						return;
 					}
 					//Arrows SW-NE
-					if (((mouse_x < (r.position.x + border)) && (mouse_y < (r.position.y - r.sizeDelta.y + 2 * border))) || ((mouse_x > (r.position.x + r.sizeDelta.x - border)) && (mouse_y > (r.position.y - border)))) {
+					if (((pointer_x < (r.position.x + border)) && (pointer_y < (r.position.y - r.sizeDelta.y + 2 * border))) || ((pointer_x > (r.position.x + r.sizeDelta.x - border)) && (pointer_y > (r.position.y - border)))) {
 						Cursor.SetCursor(mapper.GetNECursor(), new Vector2(16, 16), CursorMode.Auto);
 						return;
 					}
 					//Arrows E-W
-					if ((mouse_x < (r.position.x + border)) || (mouse_x > (r.position.x + r.sizeDelta.x - border))) {
+					if ((pointer_x < (r.position.x + border)) || (pointer_x > (r.position.x + r.sizeDelta.x - border))) {
 						Cursor.SetCursor(mapper.GetECursor(), new Vector2(16, 16), CursorMode.Auto);
 						return;
 					}
 					//Arrows S-N
-					if ((mouse_y < (r.position.y - r.sizeDelta.y + 2 * border)) || (mouse_y > (r.position.y - border))) {
+					if ((pointer_y < (r.position.y - r.sizeDelta.y + 2 * border)) || (pointer_y > (r.position.y - border))) {
 						Cursor.SetCursor(mapper.GetNCursor(), new Vector2(16, 16), CursorMode.Auto);
 						return;
 					}
